@@ -11,7 +11,7 @@ using bririlin.unity.m3d4.util3d;
 using bririlin.unity.math;
 using bririlin.unity.surface;
 using bririlin.unity.util;
-using form.data;
+using data;
 using main;
 using game;
 using surface;
@@ -65,7 +65,7 @@ namespace form {
 							if (this.apdat_.map_.CheckDataRange(cellLocation[0], cellLocation[1]))
 							{
 								MapChip mapChip = this.apdat_.map_.mapchips_[cellLocation[1]][cellLocation[0]];
-								if (mapChip.Check(form.data.ChipModel.FLAG_SELECT))
+								if (mapChip.Check(data.ChipModel.FLAG_SELECT))
 								{
 									this.focus_ = null;
 								}

@@ -21,7 +21,7 @@ using main;
 using form;
 using data;
 using game;
-using panel;
+using dalviren.panel;
 using thread;
 
 namespace form {

@@ -14,7 +14,7 @@ using game;
 using main;
 using surface;
 
-public class MyFormBase : FormBase
+public partial class MyFormBase : FormBase
 {
 
     // ---- field ---

@@ -404,7 +404,7 @@ namespace form
                     g.DrawString("使用金額", ret[WNDRET_BOX_RIGHT] - 10, boxy, Graphics.TOP | Graphics.RIGHT);
 
                     int num2 = apdat_.lodgingLog_.Size() + 1;
-                    DrawScroll(g, ret, num2, SHOW_LOG_H);
+                    DrawScroll(g, ret, num2, SHOW_LOG_H, 0, -1);
 
                     boxy = ret[WNDRET_BOX_TOP] + 7 + 4;
 
@@ -678,7 +678,7 @@ namespace form
                     g.DrawString("施設", boxx, boxy);
                     g.DrawString("料金", ret[WNDRET_BOX_RIGHT] - 10, boxy, Graphics.TOP | Graphics.RIGHT);
                     g.DrawString("満足", ret[WNDRET_BOX_RIGHT] - 80, boxy, Graphics.TOP | Graphics.RIGHT);
-                    DrawScroll(g, ret, num, SHOW_ACTREC_H);
+                    DrawScroll(g, ret, num, SHOW_ACTREC_H, 0, -1);
 
                     boxy = ret[WNDRET_BOX_TOP] + 7;
                     for (int i = scrollValue_; i < scrollValue_ + SHOW_ACTREC_H; i++)

@@ -47,7 +47,7 @@ namespace form
 					g.DrawString("総合順位", x1, y);
 					if (prizeState_ == 1) {
 						string	st = JString.ValueOf(guideBook_.ranking_);
-						int	yy = r[WNDRET_BOX_RIGHT] - 10 - 14 - 4 - (st.Length() - 1) * 5;
+						int	yy = r[WNDRET_BOX_RIGHT] - 10 - 14 - 4 - (st.Length - 1) * 5;
 						apdat_.resCom_.DrawSeb(g, yy, y + 4, AppData.RESCOM_SEB_BUILD_EFFECT, AppData.ClampMax(frame_ * 2, apdat_.resCom_.seb[AppData.RESCOM_SEB_BUILD_EFFECT].GetMaxFrame() - 1));
 						apdat_.DrawNumImage(g, AppData.RESCOM_SEB_NUM9, st, r[WNDRET_BOX_RIGHT] - 10 - 14, y, 0, 4);
 					}

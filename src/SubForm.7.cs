@@ -742,7 +742,7 @@ public partial class SubForm : MyFormBase
 			} else {
 				if (apdat_.IsPushSoftLabel(AppData.SOFT_KAIMEI)) {
 					var chip = mapchip_.GetBuilding(true);
-					var namePanel = new panel.MainPanel("施設の名前変更", chip.name_, 10);
+					var namePanel = new dalviren.panel.MainPanel("施設の名前変更", chip.name_, 10);
 					namePanel.Show(canvas_, (name) => {
 						if (name != null && !chip.name_.Equals(name)) {
 							chip.name_ = name;

@@ -17,7 +17,7 @@ using serialize;
 
 namespace main
 {
-	public class AppData : SaveRecorder
+	public partial class AppData : SaveRecorder
 	{
 		public SubForm ExecuteScript(int[] scr, bool popup, string args, int[] argi, int[][] script)
 		{

@@ -1,0 +1,196 @@
+namespace surface
+{
+	using System.Collections.Generic;
+	using bririlin.unity.form;
+	using bririlin.unity.surface;
+	using bririlin.unity.ui;
+
+	//______________________________________________________
+	//		ゲーム画面 (240 x 320, 等倍)
+	//	フォームは描くたびにタッチ領域を AddTouch で登録する。触った点の一番上の領域が、
+	//	TouchEvent として一番上のフォームの OnTouchEvent に、そこで扱われなければ
+	//	その値が SetTouchValue(種類, 値) で渡る (種類 0x10000 はキー)。
+	public class GameView
+	{
+		// キーになるタッチ値 (0x10000 | キー番号)
+		public const int KEYID_LEFT = 0x10000 | 16;
+		public const int KEYID_RIGHT = 0x10000 | 18;
+		public const int KEYID_SELECT = 0x10000 | 20;
+		public const int KEYID_SOFT2 = 0x10000 | 22;
+
+		/** スクロールする一覧の行の値の種類 (選択行) */
+		public const int TOUCH_SCROLL = 0x20000;
+
+		// タッチエフェクトの絵
+		public const int TEX_LEFT_ARW_L = 0;
+		public const int TEX_RIGHT_ARW_L = 1;
+
+		/** 最後に触った点 */
+		public int lastTouchX;
+		public int lastTouchY;
+		/** ノートのリンクを触った時刻 */
+		public long notesEffect_;
+
+		/** このフレームに登録されたタッチ領域 (登録順、後のものが上) */
+		private readonly List<TouchComponent> components_ = new List<TouchComponent>();
+		/** 触っている領域 */
+		private TouchComponent touching_;
+
+		public static GameView GetInstance()
+		{
+			return SurfaceManager.view_;
+		}
+
+		public int GetGameWidth()
+		{
+			return 240;
+		}
+
+		public int GetGameHeight()
+		{
+			return 320;
+		}
+
+		public float GetScaleRatio()
+		{
+			return 1f;
+		}
+
+		/** 横のソフトキー欄は無い */
+		public int GetSideSoftWidth()
+		{
+			return 0;
+		}
+
+		// ---- touch area ---
+
+		/** 画面全体を決定ボタンにする */
+		public static void AddTouch(int id)
+		{
+			GetInstance().components_.Add(new TouchComponent(id, KEYID_SELECT, 0, 0, GetInstance().GetGameWidth(), GetInstance().GetGameHeight(), null));
+		}
+
+		/** 決定ボタン */
+		public static void AddTouch(Graphics g, int id, int x, int y, int width, int height)
+		{
+			AddTouch(g, id, x, y, width, height, KEYID_SELECT, null);
+		}
+
+		public static void AddTouch(Graphics g, int id, int x, int y, int width, int height, int value)
+		{
+			AddTouch(g, id, x, y, width, height, value, null);
+		}
+
+		/** x, y は g の原点から */
+		public static void AddTouch(Graphics g, int id, int x, int y, int width, int height, int value, TouchOption option)
+		{
+			GetInstance().components_.Add(new TouchComponent(id, value, g.GetOriginX() + x, g.GetOriginY() + y, width, height, option));
+		}
+
+		/** スプライト seb の frame を (x, y) に描いたときの範囲 */
+		public static void AddTouch(Graphics g, int id, int x, int y, Seb seb, int frame, int value)
+		{
+			int left = int.MaxValue, top = int.MaxValue, right = int.MinValue, bottom = int.MinValue;
+			foreach (int[] s in seb.GetSprites(frame)) {
+				// {?, 画像番号, 切り出し x, y, w, h, ずらし x, y}
+				left = System.Math.Min(left, s[6]);
+				top = System.Math.Min(top, s[7]);
+				right = System.Math.Max(right, s[6] + s[4]);
+				bottom = System.Math.Max(bottom, s[7] + s[5]);
+			}
+			if (left > right) return;
+			AddTouch(g, id, x + left, y + top, right - left, bottom - top, value, null);
+		}
+
+		public void ClearTouchComponent()
+		{
+			components_.Clear();
+		}
+
+		/** このフレームのタッチ領域 (登録順) */
+		public List<TouchComponent> GetComponents()
+		{
+			return components_;
+		}
+
+		public TouchComponent GetComponent(int id, int value)
+		{
+			foreach (TouchComponent c in components_) {
+				if (c.id == id && c.value == value) return c;
+			}
+			return null;
+		}
+
+		/** 触っている領域が id か */
+		public bool CheckFirstTouch(int id)
+		{
+			return touching_ != null && touching_.id == id;
+		}
+
+		/** エフェクトは描かない */
+		public TouchEffect AddEffect(int id, int x, int y, int tex, TouchComponent c)
+		{
+			return new TouchEffect(id, x, y, tex, c);
+		}
+
+		// ---- touch from the host ---
+
+		/** (x, y) を触って離す: 押す (0)、タップで離す (PUSH_RELEASED)、終わり (1)。どれも扱われなければ値を渡す */
+		public void Tap(int x, int y)
+		{
+			TouchComponent c = Press(x, y);
+			if (c == null) return;
+			TouchEvent e = new TouchEvent(0, c, x, y);
+			bool pass = Send(e);
+			e.type = TouchEvent.PUSH_RELEASED;
+			pass &= Send(e);
+			e.type = 1;
+			pass &= Send(e);
+			touching_ = null;
+			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
+			if (pass && top != null) {
+				top.SetTouchValue(c.value & unchecked((int)0xffff0000), (short)(c.value & 0xffff));
+			}
+		}
+
+		/** (x1, y1) から (x2, y2) へ引く: 押す (0)、動かす (8)、離す (1) */
+		public void Drag(int x1, int y1, int x2, int y2)
+		{
+			TouchComponent c = Press(x1, y1);
+			if (c == null) return;
+			TouchEvent e = new TouchEvent(0, c, x1, y1);
+			Send(e);
+			e.type = 8;
+			e.x = lastTouchX = x2;
+			e.y = lastTouchY = y2;
+			e.dx = x2 - x1;
+			e.dy = y2 - y1;
+			Send(e);
+			e.type = 1;
+			Send(e);
+			touching_ = null;
+		}
+
+		/** 点の一番上の領域を触る */
+		private TouchComponent Press(int x, int y)
+		{
+			lastTouchX = x;
+			lastTouchY = y;
+			for (int i = components_.Count - 1; i >= 0; i--) {
+				TouchComponent c = components_[i];
+				if (c.paintX <= x && x < c.paintX + c.width && c.paintY <= y && y < c.paintY + c.height) {
+					touching_ = c;
+					return c;
+				}
+			}
+			return null;
+		}
+
+		/** 一番上のフォームに渡す。扱われなかったら true */
+		private bool Send(TouchEvent e)
+		{
+			global::form.MyFormBase top = global::form.FormManager.GetInstance().GetTopForm() as global::form.MyFormBase;
+			return top == null || top.OnTouchEvent(e);
+		}
+	}
+}
