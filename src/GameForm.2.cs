@@ -323,8 +323,8 @@ namespace form
                                             int drawDepth2 = chipDepth + 2 - 5 + 15 + 6;
 
                                             Building regiBuilding = mapchip.GetBuilding();
-                                            Human c = (Human)regiBuilding.humans_.FirstElement();
-                                            if (5 <= c.frame_ && c.frame_ <= 29) {
+                                            Human c = regiBuilding.humans_.Size() > 0 ? (Human)regiBuilding.humans_.FirstElement() : null;
+                                            if (c != null && 5 <= c.frame_ && c.frame_ <= 29) {
                                                 apdat_.InsertGameObject(4, iy * 100 + ix,
                                                     drawDepth2 + 5 + 1,
                                                     main.AppData.RESGAME_SEB_KEY, 0, drawTagX + 2, drawTagY - 16 + 1, isNightToDraw);
@@ -336,8 +336,8 @@ namespace form
                                             int drawDepth2 = chipDepth + 14 - 5 + 3;
 
                                             Building regiBuilding = mapchip.GetBuilding();
-                                            Human c = (Human)regiBuilding.humans_.FirstElement();
-                                            if (5 <= c.frame_ && c.frame_ <= 29) {
+                                            Human c = regiBuilding.humans_.Size() > 0 ? (Human)regiBuilding.humans_.FirstElement() : null;
+                                            if (c != null && 5 <= c.frame_ && c.frame_ <= 29) {
                                                 apdat_.InsertGameObject(4, iy * 100 + ix,
                                                     drawDepth2 + 11 + 1,
                                                     main.AppData.RESGAME_SEB_KEY, 0, drawTagX, drawTagY - 9, isNightToDraw);
@@ -757,12 +757,12 @@ namespace form
                             int ix = onMouse.xi_ + i - rect[2] / 2;
                             int iy = onMouse.yi_ + j - rect[3] / 2;
 
-                            MapChip around = apdat_.map_.mapchips_[iy][ix];
-
                             if (iy < apdat_.map_.lotTop_ || apdat_.map_.lotBottom_ - 1 < iy ||
                                 ix < apdat_.map_.lotLeft_ || apdat_.map_.lotRight_ - 1 < ix) {
                                 continue;
                             }
+
+                            MapChip around = apdat_.map_.mapchips_[iy][ix];
 
                             int power = Building.GetMoodEffectPower(i,
                                 j, rect[2], rect[3]);

@@ -680,6 +680,8 @@ namespace form
 								isPriceShort = true;
 							} else {
 								BuildBefore();
+								apdat_.SubMoney(price);
+								apdat_.AddReport(AppData.REPORTTYPE_OUT,AppData.REPORT_BUILD,price);
 								
 								apdat_.map_.update_ = false;
 								Vector roadCells = GetBuildRoadList();

@@ -160,7 +160,7 @@ namespace form
 					guideBook.passageMonth_ ++;
 					if(guideBook.passageMonth_ >= guideBook.publishInterval_)
 					{
-						apdat_.PublishGuideBook(apdat_.GetManualEntryGuideBook());
+						apdat_.PublishGuideBook(i);
 					}
 					else if(guideBook.passageMonth_ == guideBook.publishInterval_ - 1 && !guideBook.Check(GuideBookData.FLAG_SPECIAL))
 					{
@@ -561,7 +561,7 @@ namespace form
 							// 貯まっているものを捨てる月
 							itemData.saleNum_ = 0;
 						}
-						else if(itemData.arrivalMonth_ > max && itemData.saleNum_ == 0)
+						else if(itemData.arrivalMonth_ > interval && itemData.saleNum_ == 0)
 						{
 							int difficulty = itemData.arrivalData_[ItemData.ARRIVAL_DIFFICULTY];
 							int randomValue = 0;

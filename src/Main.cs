@@ -13,7 +13,8 @@ public class Main : UnityEngine.MonoBehaviour
 	public void Start()
 	{
 		new IApplication();
-		AppData apdat = AppData.GetInstance();
+		AppData apdat = AppData.CreateInstance();
+		FormManager.CreateInstance();
 		surface.SurfaceManager.view_ = new surface.GameView();
 		surface.SurfaceManager.gpad_ = new surface.GamePad();
 		apdat.frmTitle_ = new TitleForm();

@@ -111,11 +111,11 @@ namespace form{
 					edPoints_[i]	=	points[i]	*	POINT_MUL[i];
 				}
 				edPoints_[POINT_MONEY]	/=	500;
-				for(int	i	=	0;	i	<	POINT_PAGE[0]	-	2;	i++){
+				for(int	i	=	0;	i	<	POINT_PAGE[0]	-	1;	i++){
 					points[POINT_TOTAL1]	+=	edPoints_[i];
 				}
 				edPoints_[POINT_TOTAL1]	=	points[POINT_TOTAL1];
-				for(int	i	=	0;	i	<	POINT_PAGE[1]	-	2;	i++){
+				for(int	i	=	POINT_TOTAL1;	i	<	POINT_PAGE[1]	-	1;	i++){
 					points[POINT_TOTAL2]	+=	edPoints_[i];
 				}
 				edPoints_[POINT_TOTAL2]	=	points[POINT_TOTAL2];

@@ -142,6 +142,9 @@ public partial class SubForm : MyFormBase
 					return Push(MakeDialog("エントリーしていません"));
 					Push(new SubForm(TYPE_GUIDEBOOK_LIST));
 				} else if (id == MENU_DICTIONARY) {
+					int found = 0;
+					for (int i = 0; i < apdat_.combinationData_.Length; i++) if (apdat_.combinationData_[i].state_ == CombinationData.STATE_FINDED) found++;
+					if (found == 0) return Push(MakeDialog("組み合わせは\n一つも見つかっていません"));
 					Push(new SubForm(TYPE_DICTIONARY));
 				}
 				return apdat_.RemoveAllMenuForms();
@@ -704,7 +707,7 @@ public partial class SubForm : MyFormBase
 					} else if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_DOWN)) {
 						select_ = (select_ + 1) % list2_.Length;
 					}
-					if (canvas_.CheckKeyPulse((int)CheckKey.KEY_CENTER) &&
+					if (canvas_.CheckKeyPulse((int)CheckKey.KEY_CENTER) && list2_[select_] != -1 &&
 					  apdat_.efficacyData_[list2_[select_]].state_ == EfficacyData.STATE_FINDED) {
 						apdat_.ExecuteScript(apdat_.efficacyData_[list2_[select_]].selectScript_, true,
 							null, null, 0);

@@ -557,7 +557,7 @@ namespace form
                             {
                         assistMoney
                             });
-                            apdat_.ExecEvent(AppData.EVENT_GUIDEBOOK_RESULT, guideBook_.name_ + guideBook_.name_);
+                            apdat_.ExecEvent(AppData.EVENT_GUIDEBOOK_RESULT, guideBook_.name_ + "\t" + guideBook_.name_);
                         }
                         if (!guideBook_.Check(GuideBookData.FLAG_SPECIAL))
                         {

@@ -430,7 +430,7 @@ namespace form
                             resTitle_.DrawSeb(g, 145, view_.GetGameHeight() - 90 + menuadd * i + 5 + 9 - (titleFrame_ / 3 % 2) * 2, RESTITLE_SEB_CURSOR);
                             resTitle_.DrawSeb(g, 216, view_.GetGameHeight() - 90 + menuadd * i + 5 + 9 - (titleFrame_ / 3 % 2) * 2, RESTITLE_SEB_CURSOR);
                         }
-                        surface.GameView.AddTouch(g, 0, menux + 30 - 50, view_.GetGameHeight() - 90 + menuadd * i, 100, menuadd, i);
+                        surface.GameView.AddTouch(g, 0, menux + 30 - 50, view_.GetGameHeight() - 90 + menuadd * i, 100, menuadd, 196608 | i);
                     }
                 }
                 if (Config.DEBUG && Config.SHOW_DEBUG && !Config.PTW && !formMan_.IsPause())

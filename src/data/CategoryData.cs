@@ -10,5 +10,8 @@ namespace data
 
 		// フラグ（ItemData.CheckCategory）
 		public const int FLAG_SALE = 1 << 0;	// 商人が売る
+
+		// カテゴリIDごとのフラグ
+		public static readonly int[] FLAGS = { FLAG_SALE, FLAG_SALE };
 	}
 }

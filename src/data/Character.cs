@@ -53,9 +53,26 @@ namespace data
 		public int[] guideVotingRatio_;		// ガイドブックごとの投票率
 		public int[][] specialExecScript_;
 
+		// 表の１行（tables/chara.txt）
 		public Character(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			flag_ = DataRow.Flags(c[1], "CSKG");
+			state_ = DataRow.Int(c[2]);
+			talk_ = DataRow.Int(c[3]);
+			customerZone_ = DataRow.Int(c[4]);
+			gender_ = DataRow.Int(c[5]);
+			age_ = DataRow.Int(c[6]);
+			income_ = DataRow.Int(c[7]);
+			money_ = DataRow.Int(c[8]);
+			firstMoney_ = money_;
+			popularity_ = DataRow.Int(c[9]);
+			claimLevel_ = DataRow.Int(c[10]);
+			visitorEventType_ = DataRow.Int(c[11]);
+			guideVotingRatio_ = DataRow.Ints(c[12]);
+			specialExecScript_ = DataRow.Lines(c[13]);
 		}
 
 		public bool Check(int flag)
@@ -79,10 +96,10 @@ namespace data
 			return Check(FLAG_GROUP);
 		}
 
-		// 評価の上限
+		// 評価の上限（注文が厳しいほど、人気が高いほど、次の人気アップまでの評価が多い）
 		public int GetEstimationMax()
 		{
-			throw new System.NotImplementedException();
+			return 3 + claimLevel_ + popularity_ / 10;
 		}
 	}
 }

@@ -78,9 +78,44 @@ namespace data
 		public int thisMonthProfit_;
 		public int lastMonthProfit_;		// -1 は無し
 
+		// 表の列（tables/chip.txt）
+		public const int COL_HAVE = 6;		// 始めの所持数（ResetData が haveChipModels_ に入れる）
+
 		public ChipModel(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			type_ = DataRow.Int(c[1]);
+			category_ = DataRow.Int(c[2]);
+			sort_ = DataRow.Int(c[3]);
+			flag_ = DataRow.Flags(c[4], "BVSUWRCNDGLTOQ");
+			state_ = DataRow.Int(c[5]);
+			seb_ = DataRow.Int(c[7]);
+			int[] size = DataRow.Ints(c[8]);
+			sizeWidth_ = size[0];
+			sizeHeight_ = size[1];
+			structure_ = c[9] == "-" ? new int[][]{ new int[]{ index } } : DataRow.Lines(c[9]);
+			structureTest_ = structure_;
+			buildGrounds_ = DataRow.Ints(c[10]);
+			data_ = DataRow.Ints(c[11]);
+			int[] use = DataRow.Ints(c[12]);
+			useTime_ = use[0];
+			animationInterval_ = use[1];
+			price_ = DataRow.Int(c[13]);
+			removal_ = DataRow.Int(c[14]);
+			upkeep_ = DataRow.Int(c[15]);
+			earnings_ = DataRow.Int(c[16]);
+			earningsMax_ = DataRow.Int(c[17]);
+			satisfaction_ = DataRow.Int(c[18]);
+			mood_ = DataRow.Int(c[19]);
+			customerZoneAffinity_ = DataRow.Ints(c[20]);
+			efficacies_ = DataRow.Ints(c[21]);
+			placements_ = DataRow.Lines(c[22]);
+			explain_ = c[23];
+			removalTermScript_ = new int[0][];
+			itemUseNum_ = new sbyte[0];
+			lastMonthProfit_ = -1;
 		}
 
 		public bool Check(int flag)

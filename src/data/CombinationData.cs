@@ -18,10 +18,25 @@ namespace data
 		public int[] facilities_;			// 中心の施設ID（いずれか）
 		public int[] aroundFacility_;		// 周囲に必要な施設ID
 		public string explain_;				// 効果
+		public int range_;					// 効果範囲（中心の施設の周りのマス数）
+		public int[][] effects_;			// 中心の施設への {効果コード, 値}（ItemData.useEffect_ と同じコード）
 
+		// 表の１行（tables/combination.txt）
 		public CombinationData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			flag_ = DataRow.Flags(c[0], "M");
+			state_ = DataRow.Int(c[1]);
+			facilities_ = DataRow.Ints(c[2]);
+			aroundFacility_ = DataRow.Ints(c[3]);
+			range_ = DataRow.Int(c[4]);
+			int[] e = DataRow.Ints(c[5]);
+			effects_ = new int[e.Length / 2][];
+			for (int i = 0; i < effects_.Length; i++) {
+				effects_[i] = new int[]{ e[i * 2], e[i * 2 + 1] };
+			}
+			explain_ = c[6];
 		}
 
 		public bool Check(int flag)
@@ -32,13 +47,18 @@ namespace data
 		// 中心の施設名
 		public string GetFacilityName()
 		{
-			throw new System.NotImplementedException();
+			ChipModel[] models = main.AppData.GetInstance().chipModels_;
+			string s = models[facilities_[0]].name_;
+			for (int i = 1; i < facilities_.Length; i++) {
+				s += "／" + models[facilities_[i]].name_;
+			}
+			return s;
 		}
 
 		// 効果範囲の表示
 		public string GetEffectRange()
 		{
-			throw new System.NotImplementedException();
+			return "周囲" + range_ + "マス";
 		}
 	}
 }

@@ -14,9 +14,11 @@ namespace data
 		public int id_;
 		public string age_;			// 年代の表示名
 
+		// 表の１行（tables/zone.txt）
 		public CustomerZone(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			id_ = index;
+			age_ = DataRow.Split(row)[0];
 		}
 	}
 }

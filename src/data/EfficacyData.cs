@@ -17,9 +17,16 @@ namespace data
 		public int[][] findScript_;			// 発見時
 		public int[][] selectScript_;		// 効能ページで選んだ時
 
+		// 表の１行（tables/efficacy.txt）
 		public EfficacyData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			state_ = DataRow.Int(c[1]);
+			findScript_ = DataRow.Lines(c[2]);
+			selectScript_ = DataRow.Lines(c[3]);
+			explain_ = c[4];
 		}
 	}
 }

@@ -11,9 +11,13 @@ namespace data
 		public int[][] termsScript_;		// 発生条件
 		public int[][] execsScript_;		// 実行内容
 
+		// 表の１行（tables/event.txt）
 		public EventData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			termsScript_ = DataRow.Lines(c[0]);
+			execsScript_ = DataRow.Lines(c[1]);
 		}
 	}
 }

@@ -45,10 +45,35 @@ namespace data
 		public Vector buildingVotePoints_;
 		public int[][] trophyScript_;
 		public int[][] hintScript_;
+		public int rankScore_;				// 1位になる点数
+		public int[] prizeMoney_;			// 順位ごとの賞金（1位から）
+		public int[] prizeItems_;			// 1位の副賞 {アイテムID, 数} の並び
 
+		// 表の１行（tables/guidebook.txt）
 		public GuideBookData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			icon_ = DataRow.Int(c[1]);
+			trophyIcon_ = DataRow.Int(c[2]);
+			flag_ = DataRow.Flags(c[3], "S");
+			state_ = DataRow.Int(c[4]);
+			circulation_ = DataRow.Int(c[5]);
+			hotels_ = DataRow.Int(c[6]);
+			publishInterval_ = DataRow.Int(c[7]);
+			rankScore_ = DataRow.Int(c[8]);
+			prizeMoney_ = DataRow.Ints(c[9]);
+			prizeItems_ = DataRow.Ints(c[10]);
+			trophyScript_ = DataRow.Lines(c[11]);
+			hintScript_ = DataRow.Lines(c[12]);
+			explain_ = c[13];
+			score_ = -1;
+			lastScore_ = -1;
+			ranking_ = -1;
+			lastRanking_ = -1;
+			votes_ = new Vector();
+			buildingVotePoints_ = new Vector();
 		}
 
 		public bool Check(int flag)
@@ -62,15 +87,57 @@ namespace data
 			state_ = state;
 		}
 
+		// エントリーする：次の号に向けて票を集め直す
 		public void Entry()
 		{
-			throw new System.NotImplementedException();
+			entry_ = true;
+			passageMonth_ = 0;
+			reEntryCount_++;
+			votes_ = new Vector();
+			buildingVotePoints_ = new Vector();
 		}
 
-		// 発行：賞品 {アイテムID（-1はお金）, 数} の並びを返す
+		// 発行：票を数えて点数と順位を決め、賞品 {アイテムID（-1はお金）, 数} の並びを返す
 		public int[][] Publish()
 		{
-			throw new System.NotImplementedException();
+			lastScore_ = score_;
+			lastRanking_ = ranking_;
+			points_ = 0;
+			for (int i = 0; i < votes_.Size(); i++) {
+				points_ += ((int[])((object[])votes_.ElementAt(i))[VOTE_INTARY])[VOTEINT_POINT];
+			}
+			// 点の高い票から並べる
+			for (int i = 0; i < votes_.Size() - 1; i++) {
+				for (int j = votes_.Size() - 1; j > i; j--) {
+					object[] a = (object[])votes_.ElementAt(j - 1);
+					object[] b = (object[])votes_.ElementAt(j);
+					if (((int[])a[VOTE_INTARY])[VOTEINT_POINT] < ((int[])b[VOTE_INTARY])[VOTEINT_POINT]) {
+						votes_.SetElementAt(b, j - 1);
+						votes_.SetElementAt(a, j);
+					}
+				}
+			}
+			score_ = points_;
+			// 票が無ければ圏外、1位の点数に足りない分だけ順位が下がる
+			if (score_ <= 0) {
+				ranking_ = -1;
+			} else if (score_ >= rankScore_) {
+				ranking_ = 1;
+			} else {
+				ranking_ = 2 + (rankScore_ - score_) * (hotels_ - 2) / rankScore_;
+			}
+			Vector prizes = new Vector();
+			if (ranking_ != -1 && ranking_ <= prizeMoney_.Length) {
+				prizes.AddElement(new int[]{ -1, prizeMoney_[ranking_ - 1] });
+				for (int i = 0; ranking_ == 1 && i < prizeItems_.Length; i += 2) {
+					prizes.AddElement(new int[]{ prizeItems_[i], prizeItems_[i + 1] });
+				}
+			}
+			int[][] list = new int[prizes.Size()][];
+			for (int i = 0; i < list.Length; i++) {
+				list[i] = (int[])prizes.ElementAt(i);
+			}
+			return list;
 		}
 	}
 }

@@ -42,9 +42,29 @@ namespace data
 		public int[][] successScript_;
 		public int[][] failureScript_;
 
+		// 表の１行（tables/invest.txt）
 		public InvestData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			icon_ = DataRow.Int(c[1]);
+			type_ = DataRow.Int(c[2]);
+			state_ = DataRow.Int(c[3]);
+			cost_ = DataRow.Int(c[4]);
+			client_ = DataRow.Int(c[5]);
+			inviteChara_ = DataRow.Int(c[6]);
+			developTimeMax_ = DataRow.Int(c[7]) * 24 * 60 * 60;
+			finishTime_ = -1;
+			int[] re = DataRow.Ints(c[8]);
+			reAppearCountMax_ = re[0];
+			reAppearInterval_ = re[1];
+			findScript_ = DataRow.Lines(c[9]);
+			investScript_ = DataRow.Lines(c[10]);
+			finishScript_ = DataRow.Lines(c[11]);
+			successScript_ = DataRow.Lines(c[12]);
+			failureScript_ = DataRow.Lines(c[13]);
+			explain_ = c[14];
 		}
 	}
 }

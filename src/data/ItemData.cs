@@ -41,10 +41,40 @@ namespace data
 		public int[][] purchaseScript_;		// 購入時
 		public int[][] execsScript_;
 		public int[][][] useEffect_;		// 施設ごとの {効果コード, 値} の並び
+		public int[][] useFacilities_;		// useEffect_ と同じ並びの、使える施設ID
+
+		// 表の列（tables/item.txt）
+		public const int COL_STOCK = 5;		// 始めの所持数（ResetData が stock_ に入れる）
 
 		public ItemData(int index, string row)
 		{
-			throw new System.NotImplementedException();
+			string[] c = DataRow.Split(row);
+			id_ = index;
+			name_ = c[0];
+			icon_ = DataRow.Int(c[1]);
+			category_ = DataRow.Int(c[2]);
+			flag_ = DataRow.Flags(c[3], "AIU");
+			state_ = DataRow.Int(c[4]);
+			price_ = DataRow.Int(c[6]);
+			saleNum_ = DataRow.Int(c[7]);
+			purchaseData_ = DataRow.Ints(c[8]);
+			arrivalData_ = DataRow.Ints(c[9]);
+			purchaseScript_ = DataRow.Lines(c[10]);
+			execsScript_ = DataRow.Lines(c[11]);
+			// 使う所 "施設ID..=効果コード 値 ..;..."
+			string[] slots = c[12] == "-" ? new string[0] : c[12].Split(';');
+			useFacilities_ = new int[slots.Length][];
+			useEffect_ = new int[slots.Length][][];
+			for (int i = 0; i < slots.Length; i++) {
+				string[] a = slots[i].Split('=');
+				useFacilities_[i] = DataRow.Ints(a[0]);
+				int[] e = DataRow.Ints(a[1]);
+				useEffect_[i] = new int[e.Length / 2][];
+				for (int j = 0; j < useEffect_[i].Length; j++) {
+					useEffect_[i][j] = new int[]{ e[j * 2], e[j * 2 + 1] };
+				}
+			}
+			explain_ = c[13];
 		}
 
 		public bool Check(int flag)
@@ -54,19 +84,26 @@ namespace data
 
 		public bool CheckCategory(int flag)
 		{
-			throw new System.NotImplementedException();
+			return (CategoryData.FLAGS[category_] & flag) != 0;
 		}
 
 		// 購入価格
 		public int GetPurchaseCost()
 		{
-			throw new System.NotImplementedException();
+			return price_;
 		}
 
 		// useEffect_ の何番目がその施設用か（無ければ-1）
 		public int SearchFacility(int chipModelId)
 		{
-			throw new System.NotImplementedException();
+			for (int i = 0; i < useFacilities_.Length; i++) {
+				for (int j = 0; j < useFacilities_[i].Length; j++) {
+					if (useFacilities_[i][j] == chipModelId) {
+						return i;
+					}
+				}
+			}
+			return -1;
 		}
 	}
 }

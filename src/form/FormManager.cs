@@ -32,6 +32,13 @@ namespace form
 			return instance_;
 		}
 
+		/** 起動: 空の積み重ねから始める */
+		public static FormManager CreateInstance()
+		{
+			instance_ = new FormManager();
+			return instance_;
+		}
+
 		/** 一番上に積む */
 		public bool Push(FormBase f)
 		{
@@ -153,14 +160,16 @@ namespace form
 			}
 		}
 
-		/** 1フレームの描画: Init 済みのフォームを下から。タッチ領域は描くたびに登録し直す */
+		/** 1フレームの描画: Init 済みのフォームを下から。タッチ領域は描くたびに登録し直す (触れるのは一番上のものだけ) */
 		public void DrawFrame(Graphics g)
 		{
 			g.Reset();
 			surface.GameView.GetInstance().ClearTouchComponent();
 			FormBase[] forms = forms_.ToArray();
 			for (int i = 0; i < forms.Length; i++) {
-				if (inited_.Contains(forms[i])) forms[i].Draw(g);
+				if (!inited_.Contains(forms[i])) continue;
+				if (i == forms.Length - 1) surface.GameView.GetInstance().BeginTopForm();
+				forms[i].Draw(g);
 			}
 		}
 

@@ -46,6 +46,7 @@ namespace main
 		// レコードストア
 		public const string RS_SYSTEM = "system";
 		public const string RS_RESOURCE = "resource";
+		public const int RSSYS_SYSTEM = 0;			// システムのセーブ
 		public const int RSSYS_AUTO1 = 1;			// + スロット (2 つ)
 		public const int RSSYS_SAVE1 = 3;			// + スロット (2 つ)
 		public const int RSRES_TITLE = 1;
@@ -189,6 +190,11 @@ namespace main
 		public const int CHIP_DASHI_ROOM = 39;
 		public const int CHIP_GULUN_ROOM = 40;
 		public const int CHIP_TIANZHU_ROOM = 41;
+		// マップの地面 (建設メニュー以外の行)
+		public const int CHIP_ROAD = 42;			// 道 (引いて敷く)
+		public const int CHIP_SIDEWALK = 43;		// 敷地の外の歩道 (お客の出入り口)
+		public const int CHIP_FENCE = 44;			// 敷地の上と左の塀
+		public const int CHIP_LOBBY = 45;			// 玄関 (TYPE_ENTRANCE、受付の構造体)
 
 		// キャラクター (characters_ の添字、お客は 5 から)
 		public const int CHARA_MINAKO = 0;
@@ -480,6 +486,7 @@ namespace main
 		public const int RESSOUND_SND_SAD = 6;
 		public const int RESSOUND_SND_LHAPPY1 = 7;
 		public const int RESSOUND_SND_LHAPPY2 = 8;
+		public const int RESSOUND_SND_BGM = 9;		// ゲーム中の曲 (+季節 0-3、夜は +4)
 
 		// 画像のフレーム番号
 		public const int CURSOR_NORMAL = 0;

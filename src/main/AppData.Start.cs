@@ -2,6 +2,7 @@ using bririlin.unity.form;
 using bririlin.unity.ui;
 using data;
 using form;
+using java.lang;
 
 namespace main
 {
@@ -35,6 +36,26 @@ namespace main
 			if (instance_ == null)
 				instance_ = new AppData ();
 			return instance_;
+		}
+
+		/** 起動: 新しいデータを作り、システムのセーブを読む */
+		public static AppData CreateInstance ()
+		{
+			instance_ = new AppData ();
+			instance_.LoadSystem ();
+			return instance_;
+		}
+
+		// リソース (絵と音は無いので、どれも白紙) とデータ一覧
+		private AppData ()
+		{
+			resCom_ = new ResourceManager ("com.inf");
+			resGame_ = new ResourceManager ("game.inf");
+			resBody_ = new ResourceManager ("body.inf");
+			resChip_ = new ResourceManager ("chip.inf");
+			resGuide_ = new ResourceManager ("guide.inf");
+			resSound_ = new ResourceManager ("sound.inf");
+			ResetData ();
 		}
 
 		public static int Clamp (int value, int min, int max)
@@ -87,44 +108,84 @@ namespace main
 			return IsPushSoftLabel (label, 0);
 		}
 
+		/** label の付いたソフトキー (または key) がこのフレームに押されたか */
 		public bool IsPushSoftLabel (int label, int key)
 		{
-			throw new System.NotImplementedException ();
+			Canvas canvas = Canvas.GetInstance ();
+			string text = softLabels_ [label];
+			if (canvas.CheckKeyPulse (Canvas.SOFTKEY1) && text == canvas.GetSoftLabelL ())
+				return true;
+			if (canvas.CheckKeyPulse (Canvas.SOFTKEY2) && text == canvas.GetSoftLabelR ())
+				return true;
+			return key != 0 && canvas.CheckKeyPulse (key);
 		}
 
+		/** メニューをすべて閉じる (メニューから積んだ画面は残る) */
 		public bool RemoveAllMenuForms ()
 		{
-			throw new System.NotImplementedException ();
+			global::form.FormManager formMan = global::form.FormManager.GetInstance ();
+			for (int i = formMan.GetFormsNum () - 1; i >= 0; i--) {
+				SubForm f = formMan.GetForm (i) as SubForm;
+				if (f != null && f.IsMenu ())
+					formMan.Pop (f);
+			}
+			return true;
 		}
 
 		public void PlayBgm (int id)
 		{
-			throw new System.NotImplementedException ();
+			Main.jingle_ = null;
+			SoundPlayer.GetInstance ().Play (resSound_.sound [id]);
 		}
 
 		public void PlaySe (int id)
 		{
-			throw new System.NotImplementedException ();
+			SoundPlayer.GetInstance ().Play (resSound_.sound [id]);
 		}
 
+		/** ジングル (鳴り終わると BGM に戻る) */
 		public void PlayJingle (int id)
 		{
-			throw new System.NotImplementedException ();
+			Main.jingle_ = resSound_.sound [id];
+			SoundPlayer.GetInstance ().Play (resSound_.sound [id]);
 		}
 
+		/** 画面の中央 (上下は adjust ずらす) に、題の帯の付いた窓を描く */
 		public void DrawWindow (Graphics g, int width, int height, int adjust, string title)
 		{
-			throw new System.NotImplementedException ();
+			int left = 120 - width / 2;
+			int top = 120 - height / 2 + adjust;
+			g.SetColor (Graphics.GetColorOfRGB (255, 248, 232));
+			g.FillRect (left, top, width, height);
+			g.SetColor (Graphics.GetColorOfRGB (77, 62, 56));
+			g.DrawRect (left, top, width, height);
+			g.FillRect (left, top, width, MyFormBase.TITLE_HEIGHT);
+			g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
+			g.DrawString (title, 120, top + 2, Graphics.HCENTER);
 		}
 
 		public void DrawBox (Graphics g, int left, int top, int right, int bottom)
 		{
-			throw new System.NotImplementedException ();
+			g.SetColor (Graphics.GetColorOfRGB (255, 255, 255));
+			g.FillRect (left, top, right - left, bottom - top);
+			g.SetColor (Graphics.GetColorOfRGB (178, 160, 140));
+			g.DrawRect (left, top, right - left, bottom - top);
 		}
 
+		/** ボタンの文字を描き、選べる時は指を添える。戻り値はタッチの範囲 {x, y, 幅, 高さ} */
 		public int[] DrawCommand (Graphics g, string str, int x, int y, int anchor, bool active, int margin, bool cursor, SubForm form, int frame)
 		{
-			throw new System.NotImplementedException ();
+			Font font = g.GetFont (null);
+			int width = font.StringWidth (str);
+			int left = x;
+			if ((anchor & Graphics.HCENTER) != 0)
+				left -= width / 2;
+			else if ((anchor & Graphics.RIGHT) != 0)
+				left -= width;
+			g.DrawString (str, left, y);
+			if (cursor && active && IsTopForm (form))
+				resCom_.DrawSeb (g, left - 18 - frame % 20 / 10, y, RESCOM_SEB_FINGER_R);
+			return new int[] { left - margin, y - margin, width + margin * 2, font.GetHeight () + margin * 2 };
 		}
 
 		public void DrawHuman (Graphics g, int x, int y, int motion, int frame, int type, Character chara)
@@ -132,29 +193,37 @@ namespace main
 			DrawHuman (g, x, y, motion, frame, type, chara, 0);
 		}
 
+		/** 人の体 (motion の絵の frame 枚目) */
 		public void DrawHuman (Graphics g, int x, int y, int motion, int frame, int type, Character chara, int flag)
 		{
-			throw new System.NotImplementedException ();
+			resBody_.DrawSeb (g, x, y, motion, frame);
 		}
 
+		/** 登場人物の立ち絵 (talk は人物の絵の番号、-1 は無し) */
 		public void DrawResident (Graphics g, int x, int y, int seb, int frame, int talk)
 		{
-			throw new System.NotImplementedException ();
+			if (talk < 0)
+				return;
+			g.DrawPicture ("resident" + talk + ":" + seb + ":" + frame, x, y);
 		}
 
+		/** 吹き出し (type 番目) */
 		public void DrawFukidashi (Graphics g, int x, int y, int type, int frame, int flag)
 		{
-			throw new System.NotImplementedException ();
+			resGame_.DrawSeb (g, x, y, RESGAME_SEB_FUKIDASHI, type);
 		}
 
+		/** 拡大率は 1000 分率 */
 		public void DrawSeb (Graphics g, int x, int y, Seb seb, ResourceArray<Image> img, int frame, int scaleX, int scaleY)
 		{
-			throw new System.NotImplementedException ();
+			seb.DrawFrame (g, x, y, img, frame);
 		}
 
+		/** 幅 width までを描く */
 		public void DrawSeb (Graphics g, int x, int y, Seb seb, ResourceArray<Image> img, int frame, int scaleX, int scaleY, int width)
 		{
-			throw new System.NotImplementedException ();
+			if (width > 0)
+				seb.DrawFrame (g, x, y, img, frame);
 		}
 
 		public void DrawSebScale (Graphics g, int x, int y, Seb seb, int frame, int width)
@@ -162,44 +231,53 @@ namespace main
 			DrawSebScale (g, x, y, seb, frame, width, -1);
 		}
 
+		/** 幅 width (高さ height、-1 は縦横比のまま) に伸ばして描く */
 		public void DrawSebScale (Graphics g, int x, int y, Seb seb, int frame, int width, int height)
 		{
-			throw new System.NotImplementedException ();
+			seb.DrawFrame (g, x, y, resCom_.img, frame);
 		}
 
+		/** 幅 width まで横に並べて描く */
 		public void DrawSebRepeat (Graphics g, int x, int y, Seb seb, int frame, int width)
 		{
-			throw new System.NotImplementedException ();
+			int step = seb.GetSprite (frame, 0) [4];
+			for (int dx = 0; dx < width; dx += step)
+				seb.DrawFrame (g, x + dx, y, resCom_.img, frame);
 		}
 
 		public void DrawNumImage (Graphics g, int seb, long value, int x, int y)
 		{
-			throw new System.NotImplementedException ();
+			DrawNumImage (g, seb, JString.ValueOf (value), x, y);
 		}
 
 		public void DrawNumImage (Graphics g, int seb, string num, int x, int y)
 		{
-			throw new System.NotImplementedException ();
+			DrawNumImage (g, seb, num, x, y, 0);
 		}
 
 		public void DrawNumImage (Graphics g, int seb, string num, int x, int y, int space)
 		{
-			throw new System.NotImplementedException ();
+			DrawNumImage (g, seb, num, x, y, space, Graphics.TOP | Graphics.LEFT);
 		}
 
+		/** 数字の絵 (seb) で num を描く。数字の絵が無いので、文字で置く */
 		public void DrawNumImage (Graphics g, int seb, string num, int x, int y, int space, int anchor)
 		{
-			throw new System.NotImplementedException ();
+			g.DrawString (num, x, y, anchor);
 		}
 
 		public void DrawNumImage (Graphics g, int seb, string head, int value, string tail, int x, int y, int space, int anchor)
 		{
-			throw new System.NotImplementedException ();
+			DrawNumImage (g, seb, head + value + tail, x, y, space, anchor);
 		}
 
+		/** 角の丸い四角を塗り、枠を描く */
 		public void DrawFillArcRect (Graphics g, int x, int y, int width, int height, int round, int fillR, int fillG, int fillB, int lineR, int lineG, int lineB)
 		{
-			throw new System.NotImplementedException ();
+			g.SetColor (fillR, fillG, fillB);
+			g.FillRect (x, y, width, height);
+			g.SetColor (lineR, lineG, lineB);
+			g.DrawRect (x, y, width, height);
 		}
 	}
 }

@@ -595,7 +595,7 @@ namespace main
 						}
 					}
 					if (pos < terms.Length)
-						b = terms [pos++] <= u;
+						num = u;
 					else
 						b = 1 <= u;
 				}
@@ -694,7 +694,7 @@ namespace main
 				break;
 			case 35:
 				{
-					b = (((int)Random (ZLOW)) < num);
+					b = (((int)Random (ZLOW)) < terms [pos++]);
 				}
 				break;
 			case 36:

@@ -9,5 +9,22 @@ namespace main
 		public long[] lngs;
 		public string[] strs;
 		public byte[][] bins;
+
+		public SaveRecord ()
+		{
+		}
+
+		/** 各配列を数だけ作る (文字列は ""、バイト列は空) */
+		public SaveRecord (int intNum, int lngNum, int strNum, int binNum)
+		{
+			ints = new int[intNum];
+			lngs = new long[lngNum];
+			strs = new string[strNum];
+			bins = new byte[binNum][];
+			for (int i = 0; i < strNum; i++)
+				strs [i] = "";
+			for (int i = 0; i < binNum; i++)
+				bins [i] = new byte[0];
+		}
 	}
 }

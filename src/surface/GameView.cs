@@ -9,7 +9,8 @@ namespace surface
 	//		ゲーム画面 (240 x 320, 等倍)
 	//	フォームは描くたびにタッチ領域を AddTouch で登録する。触った点の一番上の領域が、
 	//	TouchEvent として一番上のフォームの OnTouchEvent に、そこで扱われなければ
-	//	その値が SetTouchValue(種類, 値) で渡る (種類 0x10000 はキー)。
+	//	その値が SetTouchValue(種類, 値) で渡る (種類 0x10000 はキー)。GetTouchValue(種類) がもう
+	//	その値なら (選ばれている行をもう一度触ったら) 決定キーになる。下のフォームの領域には届かない。
 	public class GameView
 	{
 		// キーになるタッチ値 (0x10000 | キー番号)
@@ -35,6 +36,8 @@ namespace surface
 		private readonly List<TouchComponent> components_ = new List<TouchComponent>();
 		/** 触っている領域 */
 		private TouchComponent touching_;
+		/** 一番上のフォームが登録した最初の領域 (タップはそこから後の領域にだけ届く) */
+		private int topFirst_;
 
 		public static GameView GetInstance()
 		{
@@ -105,12 +108,27 @@ namespace surface
 		public void ClearTouchComponent()
 		{
 			components_.Clear();
+			topFirst_ = 0;
 		}
 
-		/** このフレームのタッチ領域 (登録順) */
+		/** ここから後に登録される領域は一番上のフォームのもの */
+		public void BeginTopForm()
+		{
+			topFirst_ = components_.Count;
+		}
+
+		/** このフレームに触れる領域 (一番上のフォームのもの、登録順) */
 		public List<TouchComponent> GetComponents()
 		{
-			return components_;
+			return components_.GetRange(topFirst_, components_.Count - topFirst_);
+		}
+
+		/** 一番上のフォームで選ばれている値の領域か (キーの領域は違う) */
+		public bool IsSelected(TouchComponent c)
+		{
+			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
+			int type = c.value & unchecked((int)0xffff0000);
+			return type != 0x10000 && top != null && top.GetTouchValue(type, 0) == (short)(c.value & 0xffff);
 		}
 
 		public TouchComponent GetComponent(int id, int value)
@@ -135,7 +153,8 @@ namespace surface
 
 		// ---- touch from the host ---
 
-		/** (x, y) を触って離す: 押す (0)、タップで離す (PUSH_RELEASED)、終わり (1)。どれも扱われなければ値を渡す */
+		/** (x, y) を触って離す: 押す (0)、タップで離す (PUSH_RELEASED)、終わり (1)。どれも扱われなければ値を渡す
+		 *  (選ばれている値なら決定キーを押す) */
 		public void Tap(int x, int y)
 		{
 			TouchComponent c = Press(x, y);
@@ -149,7 +168,12 @@ namespace surface
 			touching_ = null;
 			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
 			if (pass && top != null) {
-				top.SetTouchValue(c.value & unchecked((int)0xffff0000), (short)(c.value & 0xffff));
+				// 選ばれている値 (行) をもう一度触ると決定キー、ほかは値を選ぶ
+				if (IsSelected(c)) {
+					Canvas.GetInstance().KeyClick(Canvas.MASK_ENTER);
+				} else {
+					top.SetTouchValue(c.value & unchecked((int)0xffff0000), (short)(c.value & 0xffff));
+				}
 			}
 		}
 
@@ -176,7 +200,7 @@ namespace surface
 		{
 			lastTouchX = x;
 			lastTouchY = y;
-			for (int i = components_.Count - 1; i >= 0; i--) {
+			for (int i = components_.Count - 1; i >= topFirst_; i--) {
 				TouchComponent c = components_[i];
 				if (c.paintX <= x && x < c.paintX + c.width && c.paintY <= y && y < c.paintY + c.height) {
 					touching_ = c;

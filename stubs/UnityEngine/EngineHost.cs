@@ -9,9 +9,11 @@ namespace UnityEngine
 		private readonly global::Main main_;
 		private bool running_ = true;
 
-		/** Main を作り、Start() を一度呼ぶ */
+		/** Main を作り、Start() を一度呼ぶ (前のキーと入力パネルは残さない) */
 		public EngineHost()
 		{
+			Canvas.GetInstance().ClearKeyBuffer();
+			dalviren.panel.MainPanel.Close();
 			main_ = new global::Main();
 			main_.Start();
 		}
@@ -84,12 +86,12 @@ namespace UnityEngine
 			return true;
 		}
 
-		/** 最後のフレームの文字列 (上から、左から)、ソフトキーラベルとタッチ領域 */
+		/** 最後のフレームの文字列 (上から、左から)、ソフトキーラベルと触れるタッチ領域 (* は選ばれている値: 触ると決定) */
 		public string Screen()
 		{
 			var texts = new System.Collections.Generic.List<Graphics.Drawn>();
 			foreach (Graphics.Drawn d in Canvas.GetInstance().GetGraphics().GetDrawn()) {
-				if (d.text != null) texts.Add(d);
+				if (!string.IsNullOrEmpty(d.text)) texts.Add(d);
 			}
 			texts.Sort((a, b) => a.y != b.y ? a.y.CompareTo(b.y) : a.x.CompareTo(b.x));
 			var sb = new System.Text.StringBuilder();
@@ -98,9 +100,10 @@ namespace UnityEngine
 			}
 			Canvas canvas = Canvas.GetInstance();
 			sb.Append("[soft1] ").Append(canvas.GetSoftLabelL()).Append("  [soft2] ").Append(canvas.GetSoftLabelR()).Append('\n');
-			foreach (bririlin.unity.surface.TouchComponent c in global::surface.SurfaceManager.view_.GetComponents()) {
+			global::surface.GameView view = global::surface.SurfaceManager.view_;
+			foreach (bririlin.unity.surface.TouchComponent c in view.GetComponents()) {
 				sb.Append("[touch] ").Append(c.paintX).Append(',').Append(c.paintY).Append(' ').Append(c.width).Append('x').Append(c.height)
-					.Append(" id=").Append(c.id).Append(" value=0x").Append(c.value.ToString("x")).Append('\n');
+					.Append(" id=").Append(c.id).Append(" value=0x").Append(c.value.ToString("x")).Append(view.IsSelected(c) ? " *" : "").Append('\n');
 			}
 			string panel = dalviren.panel.MainPanel.GetWaitingTitle();
 			if (panel != null) sb.Append("[panel] ").Append(panel).Append('\n');

@@ -1,4 +1,4 @@
-// Stand-in for the framework's renderer: draws no pixels, records what each frame draws (strings with their position, image and sprite names) for the host.
+// Stand-in for the framework's renderer: draws no pixels, records what each frame draws (strings with their position, image and sprite names) for the host; strings outside the clip are not recorded.
 namespace bririlin.unity.ui
 {
 	public class Graphics
@@ -23,6 +23,8 @@ namespace bririlin.unity.ui
 		private int color_;
 		private int originX_;
 		private int originY_;
+		/** 描ける範囲 (画面の座標、幅 -1 は制限なし) */
+		private int clipX_, clipY_, clipW_ = -1, clipH_;
 
 		public static int GetColorOfRGB(int r, int g, int b)
 		{
@@ -35,6 +37,7 @@ namespace bririlin.unity.ui
 			drawn_.Clear();
 			originX_ = 0;
 			originY_ = 0;
+			clipW_ = -1;
 		}
 
 		/** このフレームに描いたもの (描いた順) */
@@ -100,7 +103,11 @@ namespace bririlin.unity.ui
 				x -= width;
 			}
 			if (format != null) y += format.GetOffsetY();
-			drawn_.Add(new Drawn { x = x + originX_, y = y + originY_, color = color_, text = text });
+			x += originX_;
+			y += originY_;
+			// 範囲の外の行は見えない
+			if (clipW_ >= 0 && (y < clipY_ || y >= clipY_ + clipH_ || x + width <= clipX_ || x >= clipX_ + clipW_)) return;
+			drawn_.Add(new Drawn { x = x, y = y, color = color_, text = text });
 		}
 
 		/** 色タグ (<co=rrggbb>…</co>) 付きの文字列 */
@@ -155,8 +162,20 @@ namespace bririlin.unity.ui
 		public void DrawRect(int x, int y, int w, int h) { }
 		public void DrawLine(int x1, int y1, int x2, int y2) { }
 		public void DrawLine(int x1, int y1, int x2, int y2, int width) { }
-		public void SetClip(int x, int y, int w, int h) { }
-		public void ClearClip() { }
+		/** x, y は原点から */
+		public void SetClip(int x, int y, int w, int h)
+		{
+			clipX_ = x + originX_;
+			clipY_ = y + originY_;
+			clipW_ = w;
+			clipH_ = h;
+		}
+
+		public void ClearClip()
+		{
+			clipW_ = -1;
+		}
+
 		public void SetRenderMode() { }
 		public void SetRenderMode(int mode, int alpha) { }
 		public void SetRenderMode(int mode, int alpha, int value) { }

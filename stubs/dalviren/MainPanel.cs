@@ -39,6 +39,12 @@ namespace dalviren.panel
 			return waiting_ == null ? null : waiting_.title_;
 		}
 
+		/** 待っているパネルを答えずに閉じる */
+		public static void Close()
+		{
+			waiting_ = null;
+		}
+
 		/** 待っているパネルに答える (null は取り消し)。パネルが無ければ false */
 		public static bool Answer(string text)
 		{

@@ -1,0 +1,170 @@
+// Tests of SubForm._draw: each screen kind it draws, opened the way the program opens it, as seen on the host's screen.
+using System.Text.RegularExpressions;
+using form;
+using main;
+using surface;
+using Xunit;
+
+public class DrawTests : GameTest
+{
+	/** 画面に値 value のタッチ領域があるか */
+	static bool HasTouch(string screen, int value)
+	{
+		return Regex.IsMatch(screen, " value=0x" + value.ToString("x") + "( \\*)?\n");
+	}
+
+	/** 選ばれている (*) タッチ領域があるか */
+	static bool IsSelected(string screen, int value)
+	{
+		return screen.Contains(" value=0x" + value.ToString("x") + " *\n");
+	}
+
+	/** 値 value のタッチ領域 (一番上のもの) の中央を触る */
+	void TapValue(int value)
+	{
+		Match hit = null;
+		foreach (Match m in Regex.Matches(Screen(), @"\[touch\] (-?\d+),(-?\d+) (\d+)x(\d+) id=\d+ value=0x([0-9a-f]+)")) {
+			if (System.Convert.ToInt32(m.Groups[5].Value, 16) == value) hit = m;
+		}
+		Assert.NotNull(hit);
+		int x = int.Parse(hit.Groups[1].Value) + int.Parse(hit.Groups[3].Value) / 2;
+		int y = int.Parse(hit.Groups[2].Value) + int.Parse(hit.Groups[4].Value) / 2;
+		Run("tap " + x + " " + y);
+	}
+
+	/** 画面の文字列 (位置を除く) に text で始まる行があれば、その行 */
+	static string Line(string screen, string text)
+	{
+		Match m = Regex.Match(screen, @"^-?\d+,-?\d+ (" + Regex.Escape(text) + ".*)$", RegexOptions.Multiline);
+		return m.Success ? m.Groups[1].Value : null;
+	}
+
+	static SubForm Top()
+	{
+		return FormManager.GetInstance().GetTopForm() as SubForm;
+	}
+
+	/** プログラムが積むのと同じようにフォームを積んで、描かれるまで進める */
+	void Open(SubForm f)
+	{
+		FormManager.GetInstance().Push(f);
+		Run("frames 2");
+	}
+
+	/** タイトルから新しいゲームを始める */
+	void StartGame()
+	{
+		Run("frames 3", "key select", "key select", "frames 5");
+		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void DialogShowsTextAndButtonsAndAnswersTaps()
+	{
+		// タイトルの「終了」: はい/いいえ の確認
+		Run("frames 3", "key soft2", "frames 1");
+		string s = Screen();
+		Assert.NotNull(Line(s, "ゲームを終了します"));
+		Assert.NotNull(Line(s, "はい"));
+		Assert.NotNull(Line(s, "いいえ"));
+		// ボタンを触ると選び、選んだボタンをもう一度触ると決まる
+		Assert.True(IsSelected(s, 0x20000) && HasTouch(s, 0x20001));
+		TapValue(0x20001);
+		Assert.True(IsSelected(Screen(), 0x20001));
+		TapValue(0x20001);
+		Assert.Null(Line(Screen(), "ゲームを終了します"));
+		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void TitleSaveMenuOffersContinueNewAndDelete()
+	{
+		Run("frames 2");
+		AppData ad = AppData.GetInstance();
+		int slot = ad.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
+		ad.sysSave_.ints[AppData.SYSSAVEI_SAVE1_DATE + slot] = 10203;
+		ad.sysSave_.strs[AppData.SYSSAVES_SAVE1_NAME + slot] = "試験旅館";
+		ad.sysSave_.strs[AppData.SYSSAVES_SAVE1_MONEY + slot] = "1000";
+		Run("key select", "frames 1", "key select", "frames 2");
+		string s = Screen();
+		Assert.NotNull(Line(s, "続きから"));
+		Assert.NotNull(Line(s, "最初から"));
+		Assert.NotNull(Line(s, "削除する"));
+		Assert.True(HasTouch(s, 0x20000) && HasTouch(s, 0x20001) && HasTouch(s, 0x20002));
+		// 行を触って選び、もう一度触ると確認が出る
+		TapValue(0x20002);
+		TapValue(0x20002);
+		Run("frames 1");
+		Assert.NotNull(Line(Screen(), "今のセーブデータは"));
+	}
+
+	[Fact]
+	public void TalkShowsSpeakerAndPagedText()
+	{
+		Run("frames 3");
+		AppData ad = AppData.GetInstance();
+		Open(SubForm.MakeTalkForm(AppData.CHARA_MINAKO, "一頁目のお話です\t二頁目のお話です", null));
+		Run("frames 10");
+		string s = Screen();
+		Assert.NotNull(Line(s, ad.characters_[AppData.CHARA_MINAKO].name_));
+		Assert.NotNull(Line(s, "一頁目のお話です"));
+		Assert.True(HasTouch(s, GameView.KEYID_SELECT));
+		Run("key select", "frames 10");
+		Assert.NotNull(Line(Screen(), "二頁目のお話です"));
+		Run("key select", "frames 1");
+		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void EventShowsCardsOneAfterAnother()
+	{
+		Run("frames 3");
+		Open(SubForm.MakeEvent("0&良い知らせです\t1&悪い知らせです", ""));
+		// 本文が流れ出るまでは送れない
+		Assert.False(HasTouch(Screen(), GameView.KEYID_SELECT));
+		Run("frames 20");
+		string s = Screen();
+		Assert.NotNull(Line(s, "幸運"));
+		Assert.NotNull(Line(s, "良い知らせです"));
+		TapValue(GameView.KEYID_SELECT);
+		Run("frames 20");
+		Assert.NotNull(Line(Screen(), "不幸"));
+		Assert.NotNull(Line(Screen(), "悪い知らせです"));
+		Run("key select", "frames 1");
+		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void NewsShowsOnePageAtATime()
+	{
+		Run("frames 3");
+		Open(SubForm.MakeNews(0, ""));
+		string s = Screen();
+		Match title = Regex.Match(s, @"ゆけむり通信 1/(\d+)");
+		Assert.True(title.Success);
+		int pages = int.Parse(title.Groups[1].Value);
+		Assert.True(pages > 1);
+		TapValue(GameView.KEYID_RIGHT);
+		string s2 = Screen();
+		Assert.Contains("ゆけむり通信 2/" + pages, s2);
+		// 次のページには前のページの行が出ない
+		foreach (Match m in Regex.Matches(s2, @"^\d+,47 (.+)$", RegexOptions.Multiline)) {
+			Assert.DoesNotContain(" " + m.Groups[1].Value + "\n", s);
+		}
+		for (int i = 1; i < pages; i++) Run("key select");
+		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void ManualPagesTurnWithTheArrows()
+	{
+		Run("frames 3");
+		AppData ad = AppData.GetInstance();
+		Open(new SubForm(SubForm.TYPE_MANUAL));
+		string s = Screen();
+		Assert.Contains("遊び方 1/" + ad.manualTexts_.Length, s);
+		TapValue(GameView.KEYID_LEFT);
+		Assert.Contains("遊び方 " + ad.manualTexts_.Length + "/", Screen());
+		Assert.NotEqual(s, Screen());
+	}
+}
