@@ -245,6 +245,7 @@ public class RankForm : MyFormBase
     }
 
     public override void SetTouchValue(int type, int value) {
+        base.SetTouchValue(type, value);
     }
     
     public override int GetHashCode() {

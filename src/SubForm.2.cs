@@ -37,6 +37,7 @@ namespace form{
 				AddMenu(MENU_INFO,	1);
 				AddMenu(MENU_SYSTEM,	1);
 				AddMenu(MENU_EFFORT,	1);
+				AddMenu(MENU_VIDEO,	1);
 				formTime++;
 				if(formTime	==	2)
 				if(apdat_.save_.ints[AppData.SAVEI_EFFORT_YINDAO]	==	0)

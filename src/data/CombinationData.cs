@@ -31,11 +31,7 @@ namespace data
 			facilities_ = DataRow.Ints(c[2]);
 			aroundFacility_ = DataRow.Ints(c[3]);
 			range_ = DataRow.Int(c[4]);
-			int[] e = DataRow.Ints(c[5]);
-			effects_ = new int[e.Length / 2][];
-			for (int i = 0; i < effects_.Length; i++) {
-				effects_[i] = new int[]{ e[i * 2], e[i * 2 + 1] };
-			}
+			effects_ = DataRow.Pairs(c[5]);
 			explain_ = c[6];
 		}
 
@@ -44,13 +40,16 @@ namespace data
 			return (flag_ & flag) != 0;
 		}
 
-		// 中心の施設名
+		// 中心の施設名（向きちがいなど同じ名前は一度だけ）
 		public string GetFacilityName()
 		{
 			ChipModel[] models = main.AppData.GetInstance().chipModels_;
 			string s = models[facilities_[0]].name_;
 			for (int i = 1; i < facilities_.Length; i++) {
-				s += "／" + models[facilities_[i]].name_;
+				string name = models[facilities_[i]].name_;
+				if (System.Array.IndexOf(s.Split('／'), name) < 0) {
+					s += "／" + name;
+				}
 			}
 			return s;
 		}

@@ -45,6 +45,29 @@ namespace data
 			return r;
 		}
 
+		// {効果コード, 値} の組の並び
+		public static int[][] Pairs(string s)
+		{
+			int[] e = Ints(s);
+			int[][] r = new int[e.Length / 2][];
+			for (int i = 0; i < r.Length; i++) {
+				r[i] = new int[]{ e[i * 2], e[i * 2 + 1] };
+			}
+			return r;
+		}
+
+		// 発見の列 "時機/条件の行/.."（"-" は自分では見つからない：時機 -1）。条件の行を返す
+		public static int[][] Find(string s, out int timing)
+		{
+			int[][] a = Lines(s);
+			timing = a.Length > 0 ? a[0][0] : -1;
+			int[][] terms = new int[a.Length > 0 ? a.Length - 1 : 0][];
+			for (int i = 0; i < terms.Length; i++) {
+				terms[i] = a[i + 1];
+			}
+			return terms;
+		}
+
 		// フラグの文字（letters の n 文字目が 1 << n）
 		public static int Flags(string s, string letters)
 		{

@@ -41,6 +41,8 @@ namespace data
 		public int[][] finishScript_;
 		public int[][] successScript_;
 		public int[][] failureScript_;
+		public int updateTiming_;			// 依頼が来る時機 UPDATE_*（-1 はスクリプトだけ）
+		public int[][] termsScript_;		// その条件
 
 		// 表の１行（tables/invest.txt）
 		public InvestData(int index, string row)
@@ -64,7 +66,8 @@ namespace data
 			finishScript_ = DataRow.Lines(c[11]);
 			successScript_ = DataRow.Lines(c[12]);
 			failureScript_ = DataRow.Lines(c[13]);
-			explain_ = c[14];
+			termsScript_ = DataRow.Find(c[14], out updateTiming_);
+			explain_ = c[15];
 		}
 	}
 }

@@ -42,6 +42,8 @@ namespace data
 		public int[][] execsScript_;
 		public int[][][] useEffect_;		// 施設ごとの {効果コード, 値} の並び
 		public int[][] useFacilities_;		// useEffect_ と同じ並びの、使える施設ID
+		public int findTiming_;				// 商人が見つける時機 AppData.TIMING_*（-1 はスクリプトだけ）
+		public int[][] findTermsScript_;	// その条件
 
 		// 表の列（tables/item.txt）
 		public const int COL_STOCK = 5;		// 始めの所持数（ResetData が stock_ に入れる）
@@ -61,20 +63,17 @@ namespace data
 			arrivalData_ = DataRow.Ints(c[9]);
 			purchaseScript_ = DataRow.Lines(c[10]);
 			execsScript_ = DataRow.Lines(c[11]);
+			findTermsScript_ = DataRow.Find(c[12], out findTiming_);
 			// 使う所 "施設ID..=効果コード 値 ..;..."
-			string[] slots = c[12] == "-" ? new string[0] : c[12].Split(';');
+			string[] slots = c[13] == "-" ? new string[0] : c[13].Split(';');
 			useFacilities_ = new int[slots.Length][];
 			useEffect_ = new int[slots.Length][][];
 			for (int i = 0; i < slots.Length; i++) {
 				string[] a = slots[i].Split('=');
 				useFacilities_[i] = DataRow.Ints(a[0]);
-				int[] e = DataRow.Ints(a[1]);
-				useEffect_[i] = new int[e.Length / 2][];
-				for (int j = 0; j < useEffect_[i].Length; j++) {
-					useEffect_[i][j] = new int[]{ e[j * 2], e[j * 2 + 1] };
-				}
+				useEffect_[i] = DataRow.Pairs(a[1]);
 			}
-			explain_ = c[13];
+			explain_ = c[14];
 		}
 
 		public bool Check(int flag)

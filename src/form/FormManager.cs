@@ -180,8 +180,8 @@ namespace form
 			if (top == null || top == lastTop_) return;
 			lastTop_ = top;
 			if (!inited_.Contains(top)) {
-				inited_.Add(top);
 				top.Init();
+				inited_.Add(top);
 			}
 			else {
 				top.ApplySoftLabel();

@@ -70,9 +70,6 @@ namespace game
 		public const int MOOD_CHARGE = 5;
 		public const int MOOD_SATISFACTION = 10;
 
-		public Building() {
-		}
-
 		public Building(int modelId, int xi, int yi, bool load) {
 			AppData apdat = AppData.GetInstance();
 			modelId_ = modelId;

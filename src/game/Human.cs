@@ -111,7 +111,8 @@ namespace game
 		private Vector commands_ = new Vector();
 		private Vector visited_ = new Vector();			// 今日使った建物
 		private int wait_;
-		private int charge_;							// 利用中の施設に払った額
+		private int charge_;
+		private int visitorEvent_;						// 来館時の出来事 (1 << Character.VISITOREVENT_*、使うと消える)							// 利用中の施設に払った額
 		private float lastX_;
 		private float lastY_;
 		private float moveX_;
@@ -126,6 +127,7 @@ namespace game
 			type_ = type;
 			characterIndex_ = charaId;
 			money_ = GetCharacter().money_;
+			if(GetCharacter().visitorEventType_ != -1) visitorEvent_ = 1 << GetCharacter().visitorEventType_;
 			interests_ = new int[Character.interestsFacilitys_.Length];
 			paintInfo_ = new int[][] { new int[AppData.GOBJP_Y + 1] };
 			Vector humans = AppData.GetInstance().humans_;
@@ -238,8 +240,9 @@ namespace game
 					}
 				} else if(lodgingDays_ >= lodgingDaysMax_ && IsMorning(now)) {
 					if(reserve_ == home_) {
-						// 連泊
+						// 連泊 (宿泊希望はこれで叶った)
 						reserve_ = null;
+						visitorEvent_ &= ~(1 << Character.VISITOREVENT_LODGING);
 						lodgingDaysMax_++;
 						lodgingEffectFrame_ = 1;
 						apdat.AddLodgingLog(characterIndex_, AppData.LOGTYPE_CONTINUE, lodgingDaysMax_);
@@ -268,8 +271,7 @@ namespace game
 		}
 
 		public bool VisitorEventCheck(int events) {
-			int type = GetCharacter().visitorEventType_;
-			return type != -1 && BitUtil.Check(events, 1 << type);
+			return BitUtil.Check(visitorEvent_, events);
 		}
 
 		// 建物 (xi, yi) の列に並ぶ（index -1 は最後尾）

@@ -22,7 +22,7 @@ namespace game
 			new int[] { 0, 1 },				// 1:縦の歩道
 		};
 
-		// マスの数と歩道の位置（歩道は敷地の下と右に接する）
+		// マスの数と歩道の位置（歩道は敷地の下と右の外）
 		public const int WIDTH_NUM = 31;
 		public const int HEIGHT_NUM = 31;
 		public const int SIDEWALK_X = 28;
@@ -32,12 +32,8 @@ namespace game
 		public const int LOT_TOP = 18;
 		// カメラが敷地の外に出られるマス数
 		public const int VIEW_MARGIN = 3;
-		// 景色と組み合わせの届くマス数
+		// 庭の景色の届くマス数
 		public const int MOOD_MARGIN = 2;
-		public const int COMBINATION_MARGIN = 2;
-		// 組み合わせ１つ毎のボーナス
-		public const int COMBINATION_SATISFACTION = 5;
-		public const int COMBINATION_CHARGE = 100;
 
 		public MapChip[][] mapchips_;
 		public Vector buildings_ = new Vector();			// Building
@@ -60,7 +56,7 @@ namespace game
 		// falseの間は再計算しない（複数のチップをまとめて変えるとき）
 		public bool update_ = true;
 
-		// 地面だけの土地：敷地、上と左の塀、下と右の歩道
+		// 地面だけの土地：敷地、上と左は外側・下と右は内側の塀、その外の歩道
 		public Map() {
 			AppData apdat = AppData.GetInstance();
 			mapchips_ = new MapChip[HEIGHT_NUM][];
@@ -71,7 +67,8 @@ namespace game
 					int id = AppData.CHIP_GROUND;
 					if(xi == SIDEWALK_X || yi == SIDEWALK_Y) {
 						id = AppData.CHIP_SIDEWALK;
-					} else if((yi == LOT_TOP - 1 && LOT_LEFT - 1 <= xi && xi < SIDEWALK_X) || (xi == LOT_LEFT - 1 && LOT_TOP - 1 <= yi && yi < SIDEWALK_Y)) {
+					} else if(LOT_LEFT - 1 <= xi && xi < SIDEWALK_X && LOT_TOP - 1 <= yi && yi < SIDEWALK_Y
+							&& (yi == LOT_TOP - 1 || yi == SIDEWALK_Y - 1 || xi == LOT_LEFT - 1 || xi == SIDEWALK_X - 1)) {
 						id = AppData.CHIP_FENCE;
 					}
 					mapchips_[yi][xi].SetModelId(id, 0);
@@ -214,12 +211,12 @@ namespace game
 			UpdateRoomPopularity(true);
 		}
 
-		// 景色：自分のモデルの景色と、範囲に入っている庭の景色（外周は半分）
+		// 景色：自分のモデルの景色、範囲に入っている庭の景色（外周は半分）と組み合わせの効果
 		public void UpdateMood(bool all) {
 			AppData apdat = AppData.GetInstance();
 			for(int i=0; i<buildings_.Size(); i++) {
 				Building building = (Building)buildings_.ElementAt(i);
-				int mood = building.GetModel(true).GetMood();
+				int mood = building.GetModel(true).GetMood() + GetCombinationEffect(building, 2000);
 				for(int j=0; j<buildings_.Size(); j++) {
 					Building garden = (Building)buildings_.ElementAt(j);
 					ChipModel model = garden.GetModel(true);
@@ -249,15 +246,39 @@ namespace game
 			return model.GetMood();
 		}
 
-		// 温泉の効能はモデルの効能（アイテムで上がる）
+		// 温泉の効能：モデルの効能と、成り立っている組み合わせの効能の効果
 		public void UpdateSpringEfficacy(bool all) {
+			CombinationData[] datas = AppData.GetInstance().combinationData_;
 			for(int i=0; i<buildings_.Size(); i++) {
 				Building building = (Building)buildings_.ElementAt(i);
 				ChipModel model = building.GetModel(true);
 				for(int e=0; e<building.efficacies_.Length; e++) {
-					building.efficacies_[e] = model.type_ == ChipModel.TYPE_BATH ? AppData.Clamp(model.efficacies_[e], 0, EfficacyData.RANK_MAX) : 0;
+					int rank = model.efficacies_[e];
+					for(int c=0; c<datas.Length; c++) {
+						if(!building.IsConstructing() && CheckCombination(building, datas[c])) rank += GetEffect(datas[c], 1000 + e);
+					}
+					building.efficacies_[e] = model.type_ == ChipModel.TYPE_BATH ? AppData.Clamp(rank, 0, EfficacyData.RANK_MAX) : 0;
 				}
 			}
+		}
+
+		// 組み合わせの効果コード code の値の合計（ItemData.useEffect_ と同じコード）
+		static int GetEffect(CombinationData data, int code) {
+			int value = 0;
+			for(int i=0; i<data.effects_.Length; i++) {
+				if(data.effects_[i][0] == code) value += data.effects_[i][1];
+			}
+			return value;
+		}
+
+		// building で成り立っている組み合わせの効果コード code の値の合計
+		int GetCombinationEffect(Building building, int code) {
+			CombinationData[] datas = AppData.GetInstance().combinationData_;
+			int value = 0;
+			for(int c=0; c<datas.Length; c++) {
+				if(building.combinations_[c] > 0) value += GetEffect(datas[c], code);
+			}
+			return value;
 		}
 
 		// 施設の周りに必要な施設が揃っている組み合わせ
@@ -266,19 +287,17 @@ namespace game
 			for(int c=0; c<combinations_.Length; c++) combinations_[c] = 0;
 			for(int i=0; i<buildings_.Size(); i++) {
 				Building building = (Building)buildings_.ElementAt(i);
-				int num = 0;
 				for(int c=0; c<datas.Length; c++) {
 					building.combinations_[c] = !building.IsConstructing() && CheckCombination(building, datas[c]) ? 1 : 0;
 					if(building.combinations_[c] == 0) continue;
-					num++;
 					combinations_[c]++;
 					if(datas[c].state_ == CombinationData.STATE_UNFINDED) {
 						datas[c].state_ = CombinationData.STATE_FINDED;
 						datas[c].new_ = true;
 					}
 				}
-				building.bonusSatisfaction_ = COMBINATION_SATISFACTION * num;
-				building.bonusCharge_ = COMBINATION_CHARGE * num;
+				building.bonusSatisfaction_ = GetCombinationEffect(building, -2);
+				building.bonusCharge_ = GetCombinationEffect(building, -1);
 			}
 		}
 
@@ -295,7 +314,7 @@ namespace game
 			}
 			// 範囲に入っている出来上がった建物のモデル
 			Vector around = new Vector();
-			int[] rect = Building.GetAroundRect(building.GetModel(true), building.xi_, building.yi_, COMBINATION_MARGIN);
+			int[] rect = Building.GetAroundRect(building.GetModel(true), building.xi_, building.yi_, data.range_);
 			for(int yi=rect[1]; yi<rect[1]+rect[3]; yi++) {
 				for(int xi=rect[0]; xi<rect[0]+rect[2]; xi++) {
 					if(!CheckDataRange(xi, yi)) continue;
@@ -320,15 +339,13 @@ namespace game
 			return hasCenter && needs.Size() == 0;
 		}
 
-		// 組み合わせ１つ毎に全ての客層にハート１つ（モデルと合わせて最大まで）
+		// 相性のボーナス：成り立っている組み合わせの客層の効果（モデルと合わせて最大まで）
 		public void UpdateAffinity(bool all) {
 			for(int i=0; i<buildings_.Size(); i++) {
 				Building building = (Building)buildings_.ElementAt(i);
 				ChipModel model = building.GetModel(true);
-				int num = 0;
-				for(int c=0; c<building.combinations_.Length; c++) num += building.combinations_[c];
 				for(int z=0; z<building.customerZoneAffinity_.Length; z++) {
-					building.customerZoneAffinity_[z] = AppData.Clamp(num * ChipModel.AFFINITY_UNIT, 0, ChipModel.AFFINITY_MAX - model.customerZoneAffinity_[z]);
+					building.customerZoneAffinity_[z] = AppData.Clamp(GetCombinationEffect(building, z), 0, ChipModel.AFFINITY_MAX - model.customerZoneAffinity_[z]);
 				}
 			}
 		}

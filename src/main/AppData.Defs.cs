@@ -140,10 +140,13 @@ namespace main
 		public const int SYSSAVES_HIGHSCORE_NAME = 8;	// + ページ (2 つ)
 
 		// sysSave_.bins
-		public const int SYSSAVEB_CHARAS = 0;
+		public const int SYSSAVEB_CHARAS = SYSSAVEB_POPULARITY;	// 同じ値: クリア時の人気 (> 0 は人気の出たお客)
 		public const int SYSSAVEB_POPULARITY = 1;
 		public const int SYSSAVEB_EFFICACIES_MALE = 2;
 		public const int SYSSAVEB_EFFICACIES_FEMALE = 3;
+
+		// sysSave_.lngs
+		public const int SYSSAVEL_HIGHSCORE = 0;		// + ページ (2 つ: クリアポイント、資金)
 
 		//------------------------------------------------------
 		// チップモデル (chipModels_ の添字)
@@ -193,8 +196,8 @@ namespace main
 		// マップの地面 (建設メニュー以外の行)
 		public const int CHIP_ROAD = 42;			// 道 (引いて敷く)
 		public const int CHIP_SIDEWALK = 43;		// 敷地の外の歩道 (お客の出入り口)
-		public const int CHIP_FENCE = 44;			// 敷地の上と左の塀
-		public const int CHIP_LOBBY = 45;			// 玄関 (TYPE_ENTRANCE、受付の構造体)
+		public const int CHIP_FENCE = 44;			// 敷地を囲む塀
+		public const int CHIP_GATE = 45;			// 門 (塀に建てる、歩ける)
 
 		// キャラクター (characters_ の添字、お客は 5 から)
 		public const int CHARA_MINAKO = 0;

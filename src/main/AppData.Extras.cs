@@ -17,29 +17,37 @@ namespace main
 		public static int effortRewardBuildStringNum;
 		public static int effortRewardStringNum;
 
+		// ハイスコア (sysSave_.lngs [SYSSAVEL_HIGHSCORE + ページ]、名前は sysSave_.strs [SYSSAVES_HIGHSCORE_NAME + ページ])
 		public long GetHighScore ()
 		{
-			throw new System.NotImplementedException ();
+			return sysSave_.lngs [SYSSAVEL_HIGHSCORE];
 		}
 
+		/** クリアポイントの記録 (エンディングで記録を超えた時)。その時の資金も記録を超えていれば旅館の名前と残す */
 		public void SetHighScore (long score)
 		{
-			throw new System.NotImplementedException ();
+			sysSave_.lngs [SYSSAVEL_HIGHSCORE] = score;
+			if (GetMoneyHighScore () < save_.lngs [SAVEL_MONEY]) {
+				sysSave_.lngs [SYSSAVEL_HIGHSCORE + 1] = save_.lngs [SAVEL_MONEY];
+				sysSave_.strs [SYSSAVES_HIGHSCORE_NAME + 1] = save_.strs [SAVES_NAME];
+			}
 		}
 
+		/** ENDING_YEAR 年までの最高資金 */
 		public long GetMoneyHighScore ()
 		{
-			throw new System.NotImplementedException ();
+			return sysSave_.lngs [SYSSAVEL_HIGHSCORE + 1];
 		}
 
+		// ネットランキングは無いので、端末の記録がそのままネットの記録
 		public long GetNetHighScore ()
 		{
-			throw new System.NotImplementedException ();
+			return GetHighScore ();
 		}
 
 		public long GettMoneyNetHighScore ()
 		{
-			throw new System.NotImplementedException ();
+			return GetMoneyHighScore ();
 		}
 
 		public static string CommaSeparate (long value)

@@ -17,20 +17,20 @@ namespace main
 		// Zソートの描画物 {深さ, 種類, ID, seb, フレーム, x, y, 灰色, 入れた順}
 		List<float[]> zSortObjects_ = new List<float[]> ();
 
-		// 新しいゲームのマップ：土地と、玄関・客室・温泉・道
+		// 新しいゲームのマップ：土地と、門・廊下・玄関・客室・温泉
 		public void NewMap ()
 		{
 			map_ = new game.Map ();
-			int y = game.Map.SIDEWALK_Y - 1;
-			for (int x = game.Map.LOT_LEFT; x < game.Map.SIDEWALK_X; x++)
-				map_.Build (CHIP_ROAD, x, y, true);
-			for (int yi = y - 5; yi < y; yi++)
-				map_.Build (CHIP_ROAD, game.Map.SIDEWALK_X - 1, yi, true);
-			map_.Build (CHIP_LOBBY, game.Map.SIDEWALK_X - 4, y - 1, true);
+			int x = game.Map.SIDEWALK_X - 4, y = game.Map.SIDEWALK_Y - 2;
+			map_.mapchips_ [y + 1] [x].underStack_.InsertElementAt (new short[] { CHIP_FENCE, 0 }, 0);
+			map_.Build (CHIP_GATE, x, y + 1, true);
+			for (int xi = game.Map.LOT_LEFT; xi < game.Map.SIDEWALK_X - 1; xi++)
+				map_.Build (CHIP_ROAD, xi, y, true);
+			map_.Build (CHIP_LOBBY_OUTCOUNTER, x + 1, y - 1, true);
+			map_.Build (CHIP_BATH_MALE, x - 1, y - 1, true);
+			map_.Build (CHIP_BATH_FEMALE, x - 2, y - 1, true);
 			map_.Build (CHIP_ROOM00, game.Map.LOT_LEFT + 1, y - 1, true);
 			map_.Build (CHIP_ROOM00, game.Map.LOT_LEFT + 3, y - 1, true);
-			map_.Build (CHIP_BATH_MALE, game.Map.SIDEWALK_X - 2, y - 3, true);
-			map_.Build (CHIP_BATH_FEMALE, game.Map.SIDEWALK_X - 2, y - 5, true);
 			map_.UpdateEntranceLinkFlush ();
 		}
 
@@ -120,7 +120,12 @@ namespace main
 				} else if (type == 5) {
 					resCom_.seb [seb].DrawFrame (g, x, y, resCom_.img, frame);
 				} else if (type == 6) {
+					// お客 humans_[id] の満足度のバー
+					Human h = (Human)humans_.ElementAt (id);
+					int max = ClampMin (h.GetCharacter ().GetEstimationMax (), 1);
+					int[] r = GetBRectSeb (resCom_.seb [RESCOM_SEB_BAR_BG], x, y, 4);
 					resCom_.seb [RESCOM_SEB_BAR_BG].DrawFrame (g, x, y, resCom_.img, 4);
+					DrawSebScale (g, r [0], r [1], resCom_.seb [RESCOM_SEB_BARW], 0, r [2] * Clamp (h.satisfaction_, 0, max) / max);
 				} else if (type == 9) {
 					resCom_.seb [RESCOM_SEB_NUM13].DrawFrame (g, x, y, resCom_.img, ClampMax (seb, 9));
 				} else {

@@ -63,15 +63,13 @@ namespace main
 				if (lower.IndexOf (ngWords_ [i]) >= 0)
 					return false;
 			}
-			//PENDING ResetData ();
+			ResetData ();
 			save_ = new SaveRecord (SAVEI_EFFORT_YINDAO + 1, SAVEL_MONEY + 1, SAVES_BEST_MOOD + 1, 0);
 			save_.strs [SAVES_NAME] = name;
 			save_.lngs [SAVEL_MONEY] = NEWGAME_MONEY;
 			save_.ints [SAVEI_MONTH] = NEWGAME_MONTH;
 			save_.ints [SAVEI_WEEK] = NEWGAME_WEEK;
 			save_.ints [SAVEI_TIME] = NEWGAME_TIME;
-			haveChipModels_ = new int[chipModels_.Length];
-			stock_ = new int[itemData_.Length];
 			humans_ = new Vector ();
 			customerTask_ = new Vector ();
 			customerSlot_ = new int[]{ -1, -1, -1 };
@@ -107,13 +105,13 @@ namespace main
 		public void LoadGame (int slot, bool auto)
 		{
 			byte[] data = RecordStore.ReadRecord (RS_SYSTEM, (auto ? RSSYS_AUTO1 : RSSYS_SAVE1) + slot);
-			//PENDING ResetData ();
+			ResetData ();
 			System.Array[] rows = GetDataLists ();
 			BeginRead (data, rows);
 			ReadInt ();		// APPLI_VERSION
 			for (int i = 0; i < rows.Length; i++) {
 				for (int j = 0, n = ReadInt (); j < n; j++)
-					ReadFields (j < rows [i].Length ? rows [i].GetValue (j) : new object ());
+					ReadFields (rows [i].GetValue (j));
 			}
 			for (int n = ReadInt (); n > 0; n--) {
 				System.Reflection.FieldInfo f = FindField (GetType (), ReadName ());
@@ -177,7 +175,7 @@ namespace main
 		{
 			byte[] data = RecordStore.ReadRecord (RS_SYSTEM, RSSYS_SYSTEM);
 			if (data == null || data.Length == 0) {
-				sysSave_ = new SaveRecord (SYSSAVEI_SAVE1_DATE + 2, 0, SYSSAVES_HIGHSCORE_NAME + 2, SYSSAVEB_EFFICACIES_FEMALE + 1);
+				sysSave_ = new SaveRecord (SYSSAVEI_SAVE1_DATE + 2, SYSSAVEL_HIGHSCORE + 2, SYSSAVES_HIGHSCORE_NAME + 2, SYSSAVEB_EFFICACIES_FEMALE + 1);
 				System.Array.Copy (defSysSaveI_, sysSave_.ints, defSysSaveI_.Length);
 				System.Array.Copy (defSysSaveS_, sysSave_.strs, defSysSaveS_.Length);
 				return;

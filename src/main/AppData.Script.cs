@@ -1,4 +1,5 @@
 using bririlin.unity.ui;
+using bririlin.unity.util;
 using data;
 using form;
 using game;
@@ -224,14 +225,38 @@ namespace main
 			ExecuteScript (efficacy.findScript_, popup, null, null, 0);
 		}
 
+		// 商人の品物を探す: 時機 timing の品物のうち、条件を満たす最初の一つが見つかる
 		public bool UpdateFindItems (int timing, bool popup, bool find)
 		{
-			throw new System.NotImplementedException ();
+			if (!BitUtil.Check (save_.ints [SAVEI_FLAG], FLAG_MERCHANT))
+				return false;
+			for (int i = 0; i < itemData_.Length; i++) {
+				ItemData item = itemData_ [i];
+				if (item == null || item.state_ != ItemData.STATE_UNFINDED || item.findTiming_ != timing)
+					continue;
+				if (!CheckTermScript (item.findTermsScript_))
+					continue;
+				if (find)
+					SetFindItem (i, popup);
+				return true;
+			}
+			return false;
 		}
 
+		// 投資の依頼を探す: 時機 timing の依頼のうち、条件を満たす最初の一つが来る。来た数を返す
 		public int UpdateFindInvest (bool popup, bool find, int timing)
 		{
-			throw new System.NotImplementedException ();
+			for (int i = 0; i < investData_.Length; i++) {
+				InvestData invest = investData_ [i];
+				if (invest.state_ != InvestData.STATE_UNFINDED || invest.updateTiming_ != timing)
+					continue;
+				if (!CheckTermScript (invest.termsScript_))
+					continue;
+				if (find)
+					SetFindInvest (i, popup);
+				return 1;
+			}
+			return 0;
 		}
 
 		// 投資する: 支払って開発を始める

@@ -1,8 +1,6 @@
 using data;
 using game;
-using java.lang;
 using java.util;
-using bririlin.unity.ui;
 
 namespace main
 {
@@ -147,7 +145,7 @@ namespace main
 				per = 100;
 			Building[] rooms = map_.GetTypeMapChips (ChipModel.TYPE_GUEST_ROOM);
 			for (int r = 0; r < rooms.Length; r++) {
-				if (rooms [r].IsConstructing () || rooms [r].reserveCustomer_ != null || Random (100) >= per)
+				if (rooms [r].IsConstructing () || rooms [r].reserveCustomer_ != null || rooms [r].inviteInvestId_ != -1 || Random (100) >= per)
 					continue;
 				int pick = Random (total);
 				for (int i = 0; i < weights.Length; i++) {

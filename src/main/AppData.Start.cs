@@ -113,9 +113,9 @@ namespace main
 		{
 			Canvas canvas = Canvas.GetInstance ();
 			string text = softLabels_ [label];
-			if (canvas.CheckKeyPulse (Canvas.SOFTKEY1) && text == canvas.GetSoftLabelL ())
+			if (canvas.CheckKeyPulse (Canvas.SOFTKEY1) && text == canvas.GetPushedSoftLabel (0))
 				return true;
-			if (canvas.CheckKeyPulse (Canvas.SOFTKEY2) && text == canvas.GetSoftLabelR ())
+			if (canvas.CheckKeyPulse (Canvas.SOFTKEY2) && text == canvas.GetPushedSoftLabel (1))
 				return true;
 			return key != 0 && canvas.CheckKeyPulse (key);
 		}

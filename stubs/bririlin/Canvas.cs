@@ -27,6 +27,8 @@ namespace bririlin.unity.ui
 		private int state_;
 
 		private readonly string[] softLabel_ = new string[4];
+		/** このフレームのキーが押されたときに出ていたラベル */
+		private readonly string[] pushedLabel_ = new string[2];
 		private readonly Graphics graphics_ = new Graphics();
 		private readonly bririlin.unity.surface.SurfaceManager surfaceManager_ = new bririlin.unity.surface.SurfaceManager();
 
@@ -66,6 +68,8 @@ namespace bririlin.unity.ui
 		{
 			state_ = buffer_;
 			buffer_ = 0;
+			pushedLabel_[0] = softLabel_[0];
+			pushedLabel_[1] = softLabel_[1];
 		}
 
 		public void ClearKeyBuffer()
@@ -109,6 +113,12 @@ namespace bririlin.unity.ui
 		public string GetSoftLabelL()
 		{
 			return softLabel_[0];
+		}
+
+		/** ソフトキー (0 左, 1 右) が押されたときのラベル: 同じフレームでラベルが変わっても押した方 */
+		public string GetPushedSoftLabel(int i)
+		{
+			return pushedLabel_[i];
 		}
 
 		public string GetSoftLabelR()

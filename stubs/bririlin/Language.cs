@@ -3,8 +3,10 @@ namespace bririlin.unity.util
 {
 	public static class Language
 	{
+		/** 空のキーは引数そのもの ("<0>") */
 		public static string TranslateText(string text, bool useTable)
 		{
+			if (text.Length == 0) return "<0>";
 			return text;
 		}
 

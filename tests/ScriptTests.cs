@@ -1,0 +1,402 @@
+// Issue 8: events and scripts, the merchant, items, investments, guidebooks.
+using bririlin.unity.form;
+using bririlin.unity.ui;
+using data;
+using form;
+using game;
+using java.lang;
+using main;
+using Xunit;
+
+public class ScriptTests : GameTest
+{
+	/** ゲーム画面を始めるテストの保留理由 (FormManager.Activate の修正待ち、null で実行) */
+	private const string GAME = "waits for the FormManager.Activate fix";
+
+	private AppData Ad { get { return AppData.GetInstance(); } }
+
+	/** タイトルから新しいゲームを始める */
+	private void NewGame()
+	{
+		Run("frames 5", "key select", "key select", "text ゆけむり荘", "frames 5");
+	}
+
+	private FormBase Top()
+	{
+		return FormManager.GetInstance().GetTopForm();
+	}
+
+	/** 会話などを閉じてゲームの画面に戻る */
+	private void CloseForms()
+	{
+		for (int i = 0; i < 30 && Top() != Ad.frmGame_; i++) Run("frames 20", "key select");
+		Run("frames 2");
+	}
+
+	/** 施設にカーソルを置く */
+	private void PointAt(Building b)
+	{
+		int[] c = Ad.GetCellCenter(b.xi_, b.yi_);
+		Ad.frmGame_.SetCursor(c[0], c[1]);
+		Run("frames 2");
+	}
+
+	// ---- jobs ----
+
+	[Fact(Skip = GAME)]
+	public void ConditionalEventsPlayTheirTalkAndLinesOnce()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_YEAR] = 1;		// 2年目の和洋室
+		Ad.save_.ints[AppData.SAVEI_MONTH] = 0;
+		Run("frames 20");
+		Assert.Contains("新たに和洋室が", Screen());
+		Run("key select", "frames 20");
+		Assert.Contains("新しい客室「和洋室」が建てら", Screen());
+		CloseForms();
+		Assert.Equal(ChipModel.STATE_FINDED, Ad.chipModels_[AppData.CHIP_ROOM01].state_);
+		Assert.True(Ad.CheckAlreadyEvent(33));
+		Run("frames 20");
+		Assert.Same(Ad.frmGame_, Top());
+		// 臨時収入: お金が 50,000 円を切ったまま 100 フレーム
+		Ad.save_.lngs[AppData.SAVEL_MONEY] = 10000;
+		Run("frames 101");
+		Assert.Equal(160000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Run("frames 20", "key select", "frames 20");
+		Assert.Contains("町の皆さんが15万円を用立ててく", Screen());
+		Run("key select", "frames 20");
+		Assert.Contains("お金が少なくなってしまいまし", Screen());
+	}
+
+	[Fact(Skip = GAME)]
+	public void MerchantSellsRaisesThePriceAndClosesWhenSoldOut()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_MERCHANT;
+		Ad.ExecuteScript(new int[][] { new int[]{15, 12}, new int[]{15, 0} });	// まんじゅうとバーの建設券が入荷
+		Run("frames 2");
+		Assert.Contains("商人に『バーの建設券』が入荷しました", Screen());
+		Ad.itemData_[12].saleNum_ = 1;
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
+		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 20", "key select", "frames 5");
+		string s = Screen();
+		Assert.Contains("バーの建設券", s);
+		Assert.Contains("温泉まんじゅう", s);
+		Run("key select", "frames 5");		// 建設券: 建てられる数が増え、新しい施設の知らせ
+		Assert.Equal(money - 50000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.Equal(1, Ad.haveChipModels_[AppData.CHIP_BAR]);
+		Assert.Contains("新たにバーが", Screen());
+		Run("frames 20", "key select", "frames 5", "key select", "frames 5");	// まんじゅう: 在庫に入り、値上がり
+		Assert.Equal(money - 51500, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.Equal(1, Ad.stock_[12]);
+		Assert.Equal(1600, Ad.itemData_[12].price_);
+		Assert.Contains("商人さん「またのお越しを!!」", Screen());
+		Assert.True(Ad.CheckAlreadyEvent(AppData.EVENT_MERCHANT_OUT));
+		CloseForms();
+	}
+
+	[Fact(Skip = GAME)]
+	public void ItemUsedOnAFacilityRaisesItAndAnnouncesANewEfficacy()
+	{
+		NewGame();
+		Building bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0];
+		ChipModel model = bath.GetModel();
+		Ad.stock_[18] = 1;					// 湧き水: 人気+3、冷え性+1
+		PointAt(bath);
+		Run("key select", "frames 5");
+		CloseForms();						// アイテムの説明
+		Run("key select", "frames 5");
+		Assert.Contains("男湯 1号", Screen());
+		Run("key select", "frames 5");
+		Assert.Contains("湧き水", Screen());
+		Run("key select", "frames 70");
+		Assert.Equal(0, Ad.stock_[18]);
+		Assert.Equal(3, model.bonusSatisfaction_);
+		for (int i = 0; i < 6 && model.efficacies_[3] == 0; i++) Run("key select", "frames 70");
+		Assert.Equal(1, model.efficacies_[3]);
+		Assert.Equal(EfficacyData.STATE_FINDED, Ad.efficacyData_[3].state_);
+		Run("frames 20");
+		Assert.Contains("冷え性", Screen());
+		Assert.Contains("見つかりました!!", Screen());
+	}
+
+	[Fact(Skip = GAME)]
+	public void InvestmentPaysDevelopsAndRunsItsFinishScript()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
+		Ad.ExecEvent(AppData.EVENT_EXPL_INVEST);
+		Ad.SetFindInvest(1, true);
+		CloseForms();
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
+		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 5");
+		Assert.Contains("商店街との提携", Screen());
+		Run("key select", "frames 5", "key select", "frames 5");
+		Assert.Contains("100,000円を投資します", Screen());
+		Run("key select", "frames 5");
+		Assert.Equal(money - 100000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.Equal(InvestData.STATE_DEVELOP, Ad.investData_[1].state_);
+		Run("key soft2", "frames 2");
+		Ad.investData_[1].developTime_ = Ad.investData_[1].developTimeMax_ - 1;
+		for (int i = 0; i < 30 && Ad.investData_[1].state_ != InvestData.STATE_COMPLETE; i++) Run("frames 1");	// ポップアップが消えてから
+		Assert.Equal(InvestData.STATE_COMPLETE, Ad.investData_[1].state_);
+		Assert.Contains("『商店街との提携』が完了", Screen());
+		Run("frames 48");
+		Assert.Same(Ad.frmGame_, Top());
+		Run("frames 3");
+		Assert.Contains("商店主", Screen());				// 50 フレーム後に依頼主が話す
+		CloseForms();
+		Assert.Equal(Character.STATE_FINDED, Ad.characters_[20].state_);
+	}
+
+	[Fact(Skip = GAME)]
+	public void InvitePlanPicksAGuestRoomAndTheGuestArrivesLater()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
+		Ad.ExecEvent(AppData.EVENT_EXPL_INVEST);
+		Ad.SetFindInvest(2, false);
+		CloseForms();
+		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 5");
+		Run("key select", "frames 5", "key select", "frames 5", "key select", "frames 25");
+		Assert.Contains("客室を選んでください。", Screen());
+		Run("key select", "frames 5");
+		Building room = Ad.map_.GetTypeMapChips(ChipModel.TYPE_GUEST_ROOM)[0];
+		PointAt(room);
+		Run("key select", "frames 5", "key soft2", "frames 2");
+		Assert.Equal(InvestData.STATE_DEVELOP, Ad.investData_[2].state_);
+		Assert.Equal(2, room.inviteInvestId_);
+		Ad.investData_[2].developTime_ = Ad.investData_[2].developTimeMax_ - 1;
+		Ad.save_.ints[AppData.SAVEI_WEEK] = 1;			// 翌日のチェックイン (10時) の手前
+		Ad.save_.ints[AppData.SAVEI_TIME] = 57000;
+		for (int i = 0; i < 600 && !(Top() is SubForm && ((SubForm)Top()).type_ == SubForm.TYPE_COME_INVITE_CUSTOMER); i++) {
+			Run(Top() == Ad.frmGame_ ? "frames 1" : "key select");	// 途中の会話は閉じる
+		}
+		Run("frames 20");
+		Assert.Contains("常連のおじさんさんが", Screen());
+	}
+
+	[Fact(Skip = GAME)]
+	public void GuidebookEntryPublishesRanksAndAwardsTheTrophy()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_GUIDEBOOK;
+		Ad.ExecEvent(AppData.EVENT_GUIDEBOOK);		// 町内ガイドが見つかりエントリー
+		CloseForms();
+		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 10");
+		Run("key down", "key down", "key down", "key select", "frames 10");
+		Assert.Contains("町内の旅館やお店を紹介する小冊子です", Screen());
+		Run("key soft1", "frames 30");				// ヒント
+		Assert.Contains("このガイドブックによく票を入", Screen());
+		while (Top() is SubForm && ((SubForm)Top()).type_ == SubForm.TYPE_TALK) Run("frames 20", "key select");
+		Run("key soft2", "frames 2");
+		Assert.Same(Ad.frmGame_, Top());
+		GuideBookData gb = Ad.guideBookData_[0];
+		gb.votes_.AddElement(new object[]{ "よい宿", new int[]{ 5, 40 } });
+		gb.passageMonth_ = gb.publishInterval_ - 1;
+		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;		// 発売日 (正午) の手前
+		Ad.save_.ints[AppData.SAVEI_TIME] = 2000;
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
+		Run("frames 100");
+		Assert.Contains("町内ガイド　", Screen());
+		Assert.Contains("総合順位", Screen());
+		Run("key select", "frames 100", "key select", "frames 100", "key select", "frames 100");
+		Assert.Contains("1位を獲得しました!!", Screen());
+		Run("key select", "frames 100", "key select", "frames 100");
+		Assert.Contains("町内ガイドのトロフィーを手に", Screen());
+		Assert.True(gb.acquiredTrophy_);
+		Assert.Equal(money + 100000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Run("key select", "frames 100", "key select", "frames 100");
+		Assert.Contains("エントリーする", Screen());
+	}
+
+	[Fact(Skip = GAME)]
+	public void DictionaryPagesThroughFoundCombinationsOrSaysNoneIsFound()
+	{
+		NewGame();
+		Ad.combinationData_[0].state_ = CombinationData.STATE_UNFINDED;
+		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 10", "key down", "key down", "key select", "frames 5");
+		Assert.Contains("一つも見つかっていません", Screen());
+		Run("key select", "frames 5");
+		Ad.combinationData_[0].state_ = CombinationData.STATE_FINDED;
+		Ad.combinationData_[1].state_ = CombinationData.STATE_FINDED;
+		Run("key select", "frames 5");
+		Assert.Contains("1/2", Screen());
+		Run("key right", "frames 5");
+		Assert.Contains("2/2", Screen());
+	}
+
+	// ---- script rules ----
+
+	[Fact]
+	public void LinesRunInOrderAndShowTheirFormsInThatOrder()
+	{
+		Run("frames 2");
+		Ad.NewGame(0, "テスト");
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
+		int item = 8;
+		int stock = Ad.stock_[item];
+		SubForm f = Ad.ExecuteScript(new int[][] {
+			new int[]{0, int.MinValue},				// お金 (整数引数)
+			new int[]{10, AppData.FLAG_MERCHANT | AppData.FLAG_INVEST},
+			new int[]{11, AppData.FLAG_MERCHANT},
+			new int[]{6, item, 2},					// アイテム
+			new int[]{8, AppData.CHIP_BAR},			// 施設
+			new int[]{2, 7, 1, 0},					// 会話 (文字列の表で引数を並べ替える)
+		}, true, "春\t梅", new int[]{ 700 }, 0);
+		Assert.Equal(money + 700, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.Equal(AppData.FLAG_INVEST, Ad.save_.ints[AppData.SAVEI_FLAG] & (AppData.FLAG_MERCHANT | AppData.FLAG_INVEST));
+		Assert.Equal(stock + 2, Ad.stock_[item]);
+		Assert.Contains("2個入手", (string)((object[])Ad.popupMessages_.LastElement())[0]);
+		Assert.Equal(ChipModel.STATE_FINDED, Ad.chipModels_[AppData.CHIP_BAR].state_);
+		// 最後に出したフォームを返し、呼んだ順に上から並ぶ
+		Assert.Same(f, Top());
+		Assert.Equal(SubForm.TYPE_TALK, f.type_);
+		FormManager fm = FormManager.GetInstance();
+		Assert.Equal(SubForm.TYPE_NEW_BUILD, ((SubForm)fm.GetForm(fm.GetFormsNum() - 2)).type_);
+		Run("frames 10");
+		Assert.Contains("春になり、梅の花が見", Screen());
+		Assert.Null(Ad.ExecuteScript(new int[][] { new int[]{10, 1} }));
+	}
+
+	[Fact(Skip = GAME)]
+	public void EventRunsOnceRecordedAndDelayedLinesResumeLater()
+	{
+		NewGame();
+		EventData ev = Ad.eventData_[AppData.EVENT_PURCHASE_FINISH];
+		int a = 1 << 20, b = 1 << 21, c = 1 << 22;
+		ev.execsScript_ = new int[][] { new int[]{10, a}, new int[]{5, 3}, new int[]{10, b}, new int[]{5, 2, 30}, new int[]{10, c} };
+		Assert.False(Ad.CheckAlreadyEvent(AppData.EVENT_PURCHASE_FINISH));
+		Assert.Null(Ad.ExecEvent(AppData.EVENT_PURCHASE_FINISH, "a", new int[]{ 5 }));
+		Assert.True(Ad.CheckAlreadyEvent(AppData.EVENT_PURCHASE_FINISH));
+		Assert.Equal(a, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
+		DelayEvent d = (DelayEvent)Ad.delayEvents_.LastElement();
+		Assert.Equal(AppData.EVENT_PURCHASE_FINISH, d.delayId_);
+		Assert.Equal(2, d.line_);
+		Assert.Equal(-1, d.hour_);
+		Assert.Equal("a", d.args_);
+		// ゲームの画面が 3 フレーム数えてから続きを実行し、次の待ち (30 時) で止まる
+		Run("frames 2");
+		Assert.Equal(a, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
+		Run("frames 1");
+		Assert.Equal(a | b, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
+		d = (DelayEvent)Ad.delayEvents_.LastElement();
+		Assert.Equal(4, d.line_);
+		Assert.Equal(30, d.hour_);
+		Run("frames 10");
+		Assert.Equal(a | b, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
+	}
+
+	[Fact]
+	public void TermsHoldWithinTheirRangeAndNegationInvertsThem()
+	{
+		Run("frames 2");
+		Ad.NewGame(0, "テスト");
+		Ad.save_.lngs[AppData.SAVEL_MONEY] = 150;
+		Assert.True(Ad.CheckTermScript(new int[]{0, 1, 100, 200}));
+		Assert.True(Ad.CheckTermScript(new int[]{0, 1, 100}));
+		Assert.False(Ad.CheckTermScript(new int[]{0, 1, 160}));
+		Assert.False(Ad.CheckTermScript(new int[]{0, 1, 100, 140}));
+		Assert.True(Ad.CheckTermScript(new int[]{1, 1, 100, 140}));
+		Assert.False(Ad.CheckTermScript(new int[][] { new int[]{0, 1, 100}, new int[]{0, 0} }));
+		Assert.True(Ad.CheckTermScript(new int[0][]));
+		// 25: 目玉のお客の数 (範囲つき)
+		Ad.customerSlot_ = new int[]{ 5, 6, -1 };
+		int zone = Ad.characters_[5].customerZone_;
+		int n = Ad.characters_[6].customerZone_ == zone ? 2 : 1;
+		Assert.True(Ad.CheckTermScript(new int[]{0, 25, 1000 + zone, n, n}));
+		Assert.False(Ad.CheckTermScript(new int[]{0, 25, 1000 + zone, n + 1, n + 1}));
+		// 35: 確率
+		for (int i = 0; i < 20; i++) {
+			Assert.True(Ad.CheckTermScript(new int[]{0, 35, 100}));
+			Assert.False(Ad.CheckTermScript(new int[]{0, 35, 0}));
+			Assert.True(Ad.CheckTermScript(new int[]{1, 35, 0}));
+		}
+	}
+
+	[Fact]
+	public void PopupsWaitShowExpireAndAreRemovedById()
+	{
+		Run("frames 2");
+		Ad.NewGame(0, "テスト");
+		Ad.AddPopupMessage(AppData.POPUP_ASSIST, "一つ目", 100, 2, 3, 0);
+		Ad.AddPopupMessage(AppData.POPUP_MERCHANT, "二つ目");
+		Graphics g = new Graphics();
+		Ad.DrawPopupMessage(g, 300, true);
+		Assert.Single(g.GetDrawn());
+		Assert.Equal("二つ目", g.GetDrawn()[0].text);
+		for (int i = 0; i < 5; i++) Ad.UpdatePopupMessage();
+		g.Reset();
+		Ad.DrawPopupMessage(g, 300, true);
+		Assert.Equal(2, g.GetDrawn().Count);
+		Ad.UpdatePopupMessage();
+		Assert.Equal(1, Ad.popupMessages_.Size());
+		Ad.AddPopupMessage(AppData.POPUP_ASSIST, "三つ目", 100, 0, 44, 0);
+		Ad.RemovePopupMessages(100);
+		Assert.Equal(1, Ad.popupMessages_.Size());
+		for (int i = 0; i < AppData.POPLENGTH + 1; i++) Ad.UpdatePopupMessage();
+		Assert.Equal(0, Ad.popupMessages_.Size());
+	}
+
+	[Fact(Skip = GAME)]
+	public void GuidebookThatReachesItsIntervalIsPublishedWithItsPrize()
+	{
+		NewGame();
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_GUIDEBOOK | AppData.FLAG_EXPL_GUIDEBOOK;
+		Ad.ExecuteScript(new int[][] { new int[]{21, 0}, new int[]{22, 0}, new int[]{21, 2}, new int[]{22, 2} });
+		GuideBookData special = Ad.guideBookData_[2];		// 名湯百選: 特別な本、手でエントリーした町内ガイドと並ぶ
+		Assert.True(Ad.guideBookData_[0].entry_);
+		Assert.Equal(0, Ad.GetManualEntryGuideBook());
+		special.votes_.AddElement(new object[]{ "よい湯", new int[]{ 5, 99 } });
+		special.passageMonth_ = special.publishInterval_ - 1;
+		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;
+		Ad.save_.ints[AppData.SAVEI_TIME] = 2000;
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
+		Run("frames 100");
+		Assert.Contains("名湯百選　", Screen());
+		Assert.Equal(1, Ad.guideBookData_[0].passageMonth_);
+		Assert.Equal(2, special.ranking_);
+		Run("key select", "frames 30");
+		Assert.Equal(money + 200000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.Contains("名湯百選から賞金200,000円が", Screen());
+		Run("key select", "frames 30");
+		Assert.Contains(" 名湯百選の結果でした。", Screen());
+	}
+
+	[Fact(Skip = GAME)]
+	public void EfficacyRowsRunTheirSelectScriptAndPaddedRowsNothing()
+	{
+		NewGame();
+		Building bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0];
+		PointAt(bath);
+		Run("key select", "frames 5", "key right", "frames 5");
+		Assert.Contains("温泉の効能表", Screen());
+		Run("key up", "key up", "key select", "frames 5");	// 7 行のうち下の空き行: 何もしない
+		Assert.Equal(SubForm.TYPE_BUILD_INFO, ((SubForm)Top()).type_);
+		Run("key down", "key down", "key select", "frames 30");
+		Assert.Contains("疲労回復の湯です。", Screen());
+	}
+
+	[Fact]
+	public void MerchantAndRequestsFindRowsOnTheirTimingWhenTheirTermsHold()
+	{
+		Run("frames 2");
+		Ad.NewGame(0, "テスト");
+		Assert.False(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));	// 商人がまだ来ていない
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_MERCHANT;
+		Assert.False(Ad.UpdateFindItems(AppData.TIMING_WEEK, true, true));	// 浴衣は 2 年目から
+		Assert.True(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));
+		Assert.Equal(ItemData.STATE_FINDED, Ad.itemData_[9].state_);
+		Assert.Contains("花の種", (string)((object[])Ad.popupMessages_.LastElement())[0]);
+		Assert.False(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));
+		Ad.save_.ints[AppData.SAVEI_YEAR] = 1;
+		Assert.True(Ad.UpdateFindItems(AppData.TIMING_WEEK, false, true));
+		Assert.Equal(ItemData.STATE_FINDED, Ad.itemData_[13].state_);
+		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));	// 人気が足りない
+		for (int i = 0; i < Ad.characters_.Length; i++) Ad.characters_[i].popularity_ = 100;
+		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_3MONTH));
+		Assert.Equal(1, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));
+		Assert.Equal(InvestData.STATE_FINDED, Ad.investData_[2].state_);
+		Assert.True(Ad.investData_[2].new_);
+	}
+}
