@@ -54,8 +54,22 @@ public class DrawTests : GameTest
 	/** タイトルから新しいゲームを始める */
 	void StartGame()
 	{
-		Run("frames 3", "key select", "key select", "frames 5");
+		Run("frames 3", "key select", "key select", "text ゆけむり荘", "frames 10");
 		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	/** ゲーム画面のメニュー (soft2) を開く */
+	void OpenMainMenu()
+	{
+		StartGame();
+		Run("key soft2", "frames 3");
+	}
+
+	/** 出ている会話を読み終える */
+	void SkipTalks()
+	{
+		while (Top() != null && Top().type_ == SubForm.TYPE_TALK) Run("frames 30", "key select");
+		Run("frames 3");
 	}
 
 	[Fact]
@@ -166,5 +180,125 @@ public class DrawTests : GameTest
 		TapValue(GameView.KEYID_LEFT);
 		Assert.Contains("遊び方 " + ad.manualTexts_.Length + "/", Screen());
 		Assert.NotEqual(s, Screen());
+	}
+
+	[Fact]
+	public void MainMenuOpensTheInfoAndSystemSubmenus()
+	{
+		OpenMainMenu();
+		string s = Screen();
+		foreach (string row in new[] { "建築", "客層", "情報", "ｼｽﾃﾑ" }) Assert.NotNull(Line(s, row));
+		Assert.True(IsSelected(s, 0x20000) && HasTouch(s, 0x20003));
+		TapValue(0x20002);
+		TapValue(0x20002);
+		Run("frames 3");
+		s = Screen();
+		Assert.Equal(SubForm.TYPE_INFO_MENU, Top().type_);
+		foreach (string row in new[] { "施設一覧", "旅館情報", "相性辞典" }) Assert.NotNull(Line(s, row));
+		Run("key soft2", "key down", "key select", "frames 3");
+		Assert.Equal(SubForm.TYPE_SYSTEM_MENU, Top().type_);
+		foreach (string row in new[] { "セーブ", "設定変更", "遊び方", "ハイスコア", "ｹﾞｰﾑ終了" }) Assert.NotNull(Line(Screen(), row));
+	}
+
+	[Fact]
+	public void SortMenuOpensOverTheFacilityList()
+	{
+		OpenMainMenu();
+		Run("key down", "key down", "key select", "frames 3", "key select", "frames 3", "key select", "frames 3");
+		Assert.Equal(SubForm.TYPE_FACILITY_LIST, Top().type_);
+		Run("key soft1", "frames 3");
+		string s = Screen();
+		Assert.Equal(SubForm.TYPE_SORT_MENU, Top().type_);
+		foreach (string row in new[] { "人気", "景色", "料金", "利用", "利益" }) Assert.NotNull(Line(s, row));
+		Assert.True(HasTouch(s, 0x20004));
+	}
+
+	[Fact]
+	public void ConfigShowsSixRowsAndChangesAValueByTouch()
+	{
+		OpenMainMenu();
+		Run("key down", "key down", "key down", "key select", "frames 3", "key down", "key select", "frames 3");
+		AppData ad = AppData.GetInstance();
+		string s = Screen();
+		foreach (string row in new[] { "画面", "ｽﾋﾟｰﾄﾞ", "BGM", "効果音", "通貨単位", "画面回転" }) Assert.NotNull(Line(s, row));
+		int bgm = ad.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL];
+		Assert.True(bgm < 5);
+		// 値の右半分は一つ上の値。スピードは開放されるまで変えられない
+		TapValue(0x80000 | (bgm + 1));
+		Assert.Equal(bgm + 1, ad.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL]);
+		Assert.DoesNotMatch(@"value=0x7000", Screen());
+	}
+
+	[Fact]
+	public void SaveShowsProgressThenTheResult()
+	{
+		StartGame();
+		Run("key soft1", "frames 1");
+		Assert.Equal(SubForm.TYPE_SAVE, Top().type_);
+		string s = Screen();
+		Assert.NotNull(Line(s, "ゲームセーブ中"));
+		Assert.False(HasTouch(s, 0x20000));
+		Run("frames 1");
+		Assert.NotNull(Line(Screen(), "ゲームセーブ完了"));
+		TapValue(0x20000);
+		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+	}
+
+	[Fact]
+	public void ClearPointTotalsAgreeWithTheRowsShown()
+	{
+		StartGame();
+		AppData ad = AppData.GetInstance();
+		ad.save_.lngs[AppData.SAVEL_MONEY] = 1000000;
+		ad.save_.ints[AppData.SAVEI_TOTAL_LODGING_CUSTOMERS] = 50;
+		ad.save_.ints[AppData.SAVEI_BEST_EFFICACY] = 2;
+		ad.save_.ints[AppData.SAVEI_BEST_MOOD] = 10;
+		Open(new SubForm(SubForm.TYPE_CLEARPOINT));
+		long carried = 0;
+		for (int page = 0; page < 2; page++) {
+			Run("frames 60");
+			string s = Screen();
+			long sum = carried;
+			foreach (Match m in Regex.Matches(s, @"^\d+,\d+ ([\d,]+)P$", RegexOptions.Multiline)) sum += long.Parse(m.Groups[1].Value.Replace(",", ""));
+			Match total = Regex.Match(s, page == 0 ? @"小計 ([\d,]+)P" : @"合計 ([\d,]+)P");
+			Assert.True(total.Success);
+			carried = long.Parse(total.Groups[1].Value.Replace(",", ""));
+			Assert.Equal(sum, carried);
+			if (page == 0) {
+				Assert.NotNull(Line(s, "来客      50人"));
+				Assert.Contains("500P", s);
+			}
+			Run("key select");
+		}
+		Assert.NotEqual(SubForm.TYPE_CLEARPOINT, Top() == null ? -1 : Top().type_);
+	}
+
+	[Fact]
+	public void BuildPaletteHasTabsPricesAndTheDemolishEntry()
+	{
+		OpenMainMenu();
+		Run("key select", "frames 3");
+		SkipTalks();
+		AppData ad = AppData.GetInstance();
+		string s = Screen();
+		Assert.Equal(SubForm.TYPE_BUILD, Top().type_);
+		foreach (string tab in new[] { "環境", "工房", "観光" }) Assert.NotNull(Line(s, tab));
+		Assert.True(HasTouch(s, 0x50001) && HasTouch(s, 0x50002) && HasTouch(s, GameView.KEYID_LEFT) && HasTouch(s, GameView.KEYID_RIGHT));
+		Assert.NotNull(Line(s, "撤去"));
+		// 観光のタブ: その種類の見つかった施設と値段
+		TapValue(0x50002);
+		s = Screen();
+		Assert.Null(Line(s, "撤去"));
+		foreach (data.ChipModel m in ad.chipModels_) {
+			if (m == null || m.state_ != data.ChipModel.STATE_FINDED || m.category_ != 2 || m.buildGrounds_.Length == 0) continue;
+			Assert.NotNull(Line(s, m.name_));
+			Assert.NotNull(Line(s, MyFormBase.YEN("円", m.price_)));
+		}
+		// 環境に戻って撤去を選ぶと、撤去モードのゲーム画面になる
+		TapValue(GameView.KEYID_RIGHT);
+		TapValue(0x20001);
+		TapValue(0x20001);
+		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
+		Assert.Equal(GameForm.STATE_DESTRUCT, ad.frmGame_.state_);
 	}
 }

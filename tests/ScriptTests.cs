@@ -4,7 +4,6 @@ using bririlin.unity.ui;
 using data;
 using form;
 using game;
-using java.lang;
 using main;
 using Xunit;
 
@@ -61,7 +60,7 @@ public class ScriptTests : GameTest
 		// 臨時収入: お金が 50,000 円を切ったまま 100 フレーム
 		Ad.save_.lngs[AppData.SAVEL_MONEY] = 10000;
 		Run("frames 101");
-		Assert.Equal(160000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
+		Assert.InRange(Ad.save_.lngs[AppData.SAVEL_MONEY], 160000, 170000);	// 客の支払いが混じってもよい
 		Run("frames 20", "key select", "frames 20");
 		Assert.Contains("町の皆さんが15万円を用立ててく", Screen());
 		Run("key select", "frames 20");
@@ -77,8 +76,8 @@ public class ScriptTests : GameTest
 		Run("frames 2");
 		Assert.Contains("商人に『バーの建設券』が入荷しました", Screen());
 		Ad.itemData_[12].saleNum_ = 1;
-		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 20", "key select", "frames 5");
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];	// ゲームは止まっている
 		string s = Screen();
 		Assert.Contains("バーの建設券", s);
 		Assert.Contains("温泉まんじゅう", s);
@@ -92,7 +91,8 @@ public class ScriptTests : GameTest
 		Assert.Equal(1600, Ad.itemData_[12].price_);
 		Assert.Contains("商人さん「またのお越しを!!」", Screen());
 		Assert.True(Ad.CheckAlreadyEvent(AppData.EVENT_MERCHANT_OUT));
-		CloseForms();
+		Run("frames 20", "key select");				// 売り切れで一覧も閉じている
+		Assert.Same(Ad.frmGame_, Top());
 	}
 
 	[Fact(Skip = GAME)]
@@ -128,9 +128,9 @@ public class ScriptTests : GameTest
 		Ad.ExecEvent(AppData.EVENT_EXPL_INVEST);
 		Ad.SetFindInvest(1, true);
 		CloseForms();
-		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 5");
 		Assert.Contains("商店街との提携", Screen());
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Run("key select", "frames 5", "key select", "frames 5");
 		Assert.Contains("100,000円を投資します", Screen());
 		Run("key select", "frames 5");
@@ -196,9 +196,9 @@ public class ScriptTests : GameTest
 		gb.passageMonth_ = gb.publishInterval_ - 1;
 		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;		// 発売日 (正午) の手前
 		Ad.save_.ints[AppData.SAVEI_TIME] = 2000;
-		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Run("frames 100");
 		Assert.Contains("町内ガイド　", Screen());
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Assert.Contains("総合順位", Screen());
 		Run("key select", "frames 100", "key select", "frames 100", "key select", "frames 100");
 		Assert.Contains("1位を獲得しました!!", Screen());
@@ -351,9 +351,9 @@ public class ScriptTests : GameTest
 		special.passageMonth_ = special.publishInterval_ - 1;
 		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;
 		Ad.save_.ints[AppData.SAVEI_TIME] = 2000;
-		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Run("frames 100");
 		Assert.Contains("名湯百選　", Screen());
+		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
 		Assert.Equal(1, Ad.guideBookData_[0].passageMonth_);
 		Assert.Equal(2, special.ranking_);
 		Run("key select", "frames 30");
@@ -398,5 +398,18 @@ public class ScriptTests : GameTest
 		Assert.Equal(1, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));
 		Assert.Equal(InvestData.STATE_FINDED, Ad.investData_[2].state_);
 		Assert.True(Ad.investData_[2].new_);
+	}
+
+	[Fact(Skip = GAME)]
+	public void FacilityTermsLookAtTheBuildingsInTurn()
+	{
+		NewGame();
+		ChipModel bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0].GetModel();
+		Ad.eventData_[33].termsScript_ = new int[][] { new int[]{0, 27, 18, 1} };	// 湧き水を使った施設がある
+		Run("frames 30");
+		Assert.False(Ad.CheckAlreadyEvent(33));
+		bath.itemUseNum_[18] = 1;
+		Run("frames 30");
+		Assert.True(Ad.CheckAlreadyEvent(33));
 	}
 }

@@ -17,11 +17,9 @@ namespace main
 		// popupMessages_ の要素 object[]{文字列, int[POPI_*]}
 		public const int POPI_TYPE = 0;
 		public const int POPI_ID = 1;
-		public const int POPI_DELAY = 2;
-		public const int POPI_LENGTH = 3;
-		public const int POPI_FLAG = 4;
-		public const int POPI_FRAME = 5;
-		public const int POPI_END = 6;
+		public const int POPI_LENGTH = 2;
+		public const int POPI_FRAME = 3;		// 表示したフレーム数 (待ちの間は負)
+		public const int POPI_END = 4;
 		public const int POPUP_HEIGHT = 18;
 
 		public Vector delayEvents_ = new Vector ();
@@ -115,9 +113,7 @@ namespace main
 			int[] p = new int[POPI_END];
 			p [POPI_TYPE] = type;
 			p [POPI_ID] = id;
-			p [POPI_DELAY] = delay;
 			p [POPI_LENGTH] = length;
-			p [POPI_FLAG] = flag;
 			p [POPI_FRAME] = -delay;
 			popupMessages_.AddElement (new object[]{ text, p });
 		}

@@ -128,8 +128,8 @@ namespace surface
 		{
 			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
 			int type = c.value & unchecked((int)0xffff0000);
-			// 追加機能のボタン (TOUCH_VIDEO_END_VALUE) は選択行ではない
-			return type != 0x10000 && c.id != global::form.MyFormBase.TOUCH_VIDEO_END_VALUE && top != null && top.GetTouchValue(type, 0) == (short)(c.value & 0xffff);
+			// 行の選択 (0x20000 リスト・ダイアログ、0x30000 タイトルメニュー) だけが決定になる
+			return (type == 0x20000 || type == 0x30000) && top != null && top.GetTouchValue(type, 0) == (short)(c.value & 0xffff);
 		}
 
 		public TouchComponent GetComponent(int id, int value)
