@@ -224,11 +224,18 @@ public class MapTests : GameTest
 		StartGame();
 		int top = M.lotTop_, left = M.lotLeft_;
 		Assert.False(Game.IsBuildPossible(AppData.CHIP_ROOM00, left - 2, top - 3));
-		Ap.ExecuteScript(new int[][] { new int[] { 16, 2, 3 } });
-		Run("frames 300");
+		Ap.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_MERCHANT;
+		Ap.ExecuteScript(new int[][] { new int[] { 15, 26 } });	// 商人に土地の権利書 (16 3 3) が入荷
+		Run("frames 2", "key soft2", "frames 10", "key down", "key down", "key select", "frames 20", "key select", "frames 5");
+		Assert.Contains("土地の権利書", Screen());
+		Run("key select", "frames 5");
+		for (int i = 0; i < 40 && (Game.state_ != GameForm.STATE_MAIN || Top() != null); i++) {
+			Run("frames 20");
+			SkipTalks();
+		}
 		Assert.Equal(GameForm.STATE_MAIN, Game.state_);
 		Assert.Equal(top - 3, M.lotTop_);
-		Assert.Equal(left - 2, M.lotLeft_);
+		Assert.Equal(left - 3, M.lotLeft_);
 		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[M.lotTop_ - 1][left + 3].GetModelId());
 		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[top + 3][M.lotLeft_ - 1].GetModelId());
 		Assert.Equal(AppData.CHIP_GROUND, M.mapchips_[top - 1][left + 3].GetModelId());

@@ -47,6 +47,7 @@ public class SaveTests : GameTest
 		Assert.Null(App().frmGame_);
 		Run("key select", "key select", "text 湯けむり荘", "frames 2");
 		Assert.IsType<GameForm>(Top());
+		Assert.Contains(AppData.CommaSeparate(AppData.NEWGAME_MONEY) + "円", Screen());
 		SaveRecord save = App().save_;
 		Assert.Equal("湯けむり荘", save.strs[AppData.SAVES_NAME]);
 		Assert.Equal(AppData.NEWGAME_MONEY, save.lngs[AppData.SAVEL_MONEY]);

@@ -9,9 +9,6 @@ using Xunit;
 
 public class ScriptTests : GameTest
 {
-	/** ゲーム画面を始めるテストの保留理由 (FormManager.Activate の修正待ち、null で実行) */
-	private const string GAME = "waits for the FormManager.Activate fix";
-
 	private AppData Ad { get { return AppData.GetInstance(); } }
 
 	/** タイトルから新しいゲームを始める */
@@ -42,7 +39,7 @@ public class ScriptTests : GameTest
 
 	// ---- jobs ----
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void ConditionalEventsPlayTheirTalkAndLinesOnce()
 	{
 		NewGame();
@@ -67,7 +64,7 @@ public class ScriptTests : GameTest
 		Assert.Contains("お金が少なくなってしまいまし", Screen());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void MerchantSellsRaisesThePriceAndClosesWhenSoldOut()
 	{
 		NewGame();
@@ -95,7 +92,7 @@ public class ScriptTests : GameTest
 		Assert.Same(Ad.frmGame_, Top());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void ItemUsedOnAFacilityRaisesItAndAnnouncesANewEfficacy()
 	{
 		NewGame();
@@ -120,7 +117,7 @@ public class ScriptTests : GameTest
 		Assert.Contains("見つかりました!!", Screen());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void InvestmentPaysDevelopsAndRunsItsFinishScript()
 	{
 		NewGame();
@@ -149,7 +146,7 @@ public class ScriptTests : GameTest
 		Assert.Equal(Character.STATE_FINDED, Ad.characters_[20].state_);
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void InvitePlanPicksAGuestRoomAndTheGuestArrivesLater()
 	{
 		NewGame();
@@ -176,7 +173,7 @@ public class ScriptTests : GameTest
 		Assert.Contains("常連のおじさんさんが", Screen());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void GuidebookEntryPublishesRanksAndAwardsTheTrophy()
 	{
 		NewGame();
@@ -210,7 +207,7 @@ public class ScriptTests : GameTest
 		Assert.Contains("エントリーする", Screen());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void DictionaryPagesThroughFoundCombinationsOrSaysNoneIsFound()
 	{
 		NewGame();
@@ -259,7 +256,7 @@ public class ScriptTests : GameTest
 		Assert.Null(Ad.ExecuteScript(new int[][] { new int[]{10, 1} }));
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void EventRunsOnceRecordedAndDelayedLinesResumeLater()
 	{
 		NewGame();
@@ -338,7 +335,7 @@ public class ScriptTests : GameTest
 		Assert.Equal(0, Ad.popupMessages_.Size());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void GuidebookThatReachesItsIntervalIsPublishedWithItsPrize()
 	{
 		NewGame();
@@ -363,7 +360,7 @@ public class ScriptTests : GameTest
 		Assert.Contains(" 名湯百選の結果でした。", Screen());
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void EfficacyRowsRunTheirSelectScriptAndPaddedRowsNothing()
 	{
 		NewGame();
@@ -400,7 +397,7 @@ public class ScriptTests : GameTest
 		Assert.True(Ad.investData_[2].new_);
 	}
 
-	[Fact(Skip = GAME)]
+	[Fact]
 	public void FacilityTermsLookAtTheBuildingsInTurn()
 	{
 		NewGame();

@@ -252,12 +252,13 @@ namespace game
 			for(int i=0; i<buildings_.Size(); i++) {
 				Building building = (Building)buildings_.ElementAt(i);
 				ChipModel model = building.GetModel(true);
+				int[] ranks = (int[])model.efficacies_.Clone();
+				for(int c=0; c<datas.Length; c++) {
+					if(building.IsConstructing() || !CheckCombination(building, datas[c])) continue;
+					for(int e=0; e<ranks.Length; e++) ranks[e] += GetEffect(datas[c], 1000 + e);
+				}
 				for(int e=0; e<building.efficacies_.Length; e++) {
-					int rank = model.efficacies_[e];
-					for(int c=0; c<datas.Length; c++) {
-						if(!building.IsConstructing() && CheckCombination(building, datas[c])) rank += GetEffect(datas[c], 1000 + e);
-					}
-					building.efficacies_[e] = model.type_ == ChipModel.TYPE_BATH ? AppData.Clamp(rank, 0, EfficacyData.RANK_MAX) : 0;
+					building.efficacies_[e] = model.type_ == ChipModel.TYPE_BATH ? AppData.Clamp(ranks[e], 0, EfficacyData.RANK_MAX) : 0;
 				}
 			}
 		}
