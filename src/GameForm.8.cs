@@ -87,7 +87,7 @@ namespace form {
 				}
 				else if(state_ == STATE_BUILD || state_ == STATE_BUILD_ROAD || state_ == STATE_DESTRUCT) {
 					touchBuildDrag_ = false;
-					int[] touchLocation = this.GetCellLocation(cursorX, cursorY);
+					int[] touchLocation = (int[])this.GetCellLocation(cursorX, cursorY).Clone();
 					int[] lastLocation = this.GetBuildRoadLastLocation();
 					// A drag moves the build cursor only when it starts on the current end cell or
 					// inside that cell's widened hit box; otherwise it pans.
@@ -105,7 +105,7 @@ namespace form {
 				}
 				else if(state_ == STATE_GUIDE_ROOM) {
 					touchBuildDrag_ = false;
-					int[] guideLocation = this.GetCellLocation(cursorX, cursorY);
+					int[] guideLocation = (int[])this.GetCellLocation(cursorX, cursorY).Clone();
 					int[] curCellLocation = this.GetCurCellLocation();
 					if(guideLocation[0] == curCellLocation[0] && guideLocation[1] == curCellLocation[1] ||
 					   this.CheckTouchCell(curCellLocation[0], curCellLocation[1], cursorX, cursorY)) {

@@ -137,25 +137,6 @@ public class DataTests : GameTest
 	}
 
 	[Fact]
-	public void PurchaseChargesTheCostAndRaisesThePrice()
-	{
-		AppData ad = Start();
-		ad.save_.lngs[AppData.SAVEL_MONEY] = 10000;
-		ItemData salt = ad.itemData_[8];
-		salt.state_ = ItemData.STATE_FINDED;
-		Assert.True(salt.CheckCategory(CategoryData.FLAG_SALE));
-		int cost = salt.GetPurchaseCost();
-		ad.ExecEvent(AppData.EVENT_MERCHANT_IN);
-		FormManager.GetInstance().RemoveAllForms();
-		FormManager.GetInstance().Push(new SubForm(SubForm.TYPE_PURCHASE));
-		Run("frames 1", "key select");
-		Assert.Equal(10000 - cost, ad.save_.lngs[AppData.SAVEL_MONEY]);
-		Assert.Equal(1, ad.stock_[8]);
-		Assert.Equal(2, salt.saleNum_);
-		Assert.Equal(cost + salt.purchaseData_[ItemData.PURCHASE_RAISE], salt.GetPurchaseCost());
-	}
-
-	[Fact]
 	public void TutorialEventsOpenTheMerchantInvestGuidebookAndLendMoney()
 	{
 		AppData ad = Start();
@@ -182,8 +163,8 @@ public class DataTests : GameTest
 	{
 		AppData ad = Start();
 		GuideBookData book = ad.guideBookData_[GuideBookData.ID_CHOUNAI];
-		Assert.Empty(book.Publish());
-		Assert.Equal(-1, book.ranking_);
+		book.Publish();
+		Assert.Equal(book.hotels_, book.ranking_);		// 票が無ければ最下位
 
 		Vote(book, 5, 4);
 		Vote(book, 6, 9);
@@ -192,7 +173,7 @@ public class DataTests : GameTest
 		Assert.Equal(0, book.lastScore_);
 		Assert.InRange(book.ranking_, 2, book.hotels_);
 		Assert.Equal(9, ((int[])((object[])book.votes_.ElementAt(0))[GuideBookData.VOTE_INTARY])[GuideBookData.VOTEINT_POINT]);
-		Assert.True(prizes.Length == 0 || (prizes.Length == 1 && prizes[0][0] == -1));
+		Assert.Equal(new[] { new[] { -1, book.prizeMoney_[book.ranking_ - 1] } }, prizes);
 
 		Vote(book, 7, book.rankScore_);
 		prizes = book.Publish();

@@ -128,6 +128,9 @@ public class GuestTests : GameTest
 	public void GuestsCheckInUseTheBathSleepAndCheckOut()
 	{
 		StartGame();
+		GuideBookData book = Ap.guideBookData_[GuideBookData.ID_CHOUNAI];
+		book.Entry();
+		Ap.characters_[5].guideVotingRatio_[book.id_] = 100;
 		Human guest = Reserve(5);
 		Building room = guest.reserve_;
 		Assert.NotNull(room);
@@ -148,6 +151,10 @@ public class GuestTests : GameTest
 		RunUntil(() => LogCount(AppData.LOGTYPE_CHECKOUT) == 1, 3000);
 		Assert.True(BitUtil.Check(guest.flag_, Human.FLAG_CHECKOUT));
 		Assert.Equal(0, room.humans_.Size());
+		// 帰るお客はエントリー中のガイドブックに、満足度の点と一番よかった施設で投票する
+		object[] vote = (object[])book.votes_.FirstElement();
+		Assert.Equal(new[] { 5, guest.satisfaction_ }, (int[])vote[GuideBookData.VOTE_INTARY]);
+		Assert.EndsWith("がよかった", (string)vote[GuideBookData.VOTE_VISIT]);
 		RunUntil(() => Ap.humans_.IndexOf(guest) == -1, 2000);
 	}
 
@@ -197,7 +204,7 @@ public class GuestTests : GameTest
 		Assert.Contains(" 宿泊\n", screen);
 		Assert.Contains(SubForm.YEN("円", guest.money_), screen);
 		Run("key right", "frames 2");
-		Assert.Contains(guest.home_.name_, Screen());
+		Assert.Contains(guest.home_.GetModel(true).name_ + " " + guest.home_.name_, Screen());
 		Assert.Contains("利用した施設の履歴です", Screen());
 	}
 

@@ -55,6 +55,13 @@ public class MapTests : GameTest
 		Game.SetCursor(c[0], c[1]);
 	}
 
+	/** マスの真ん中を触る */
+	void TapCell(int xi, int yi)
+	{
+		int[] c = Ap.GetCellCenter(xi, yi);
+		Run("tap " + (c[0] + Game.GetViewOffsetX()) + " " + (c[1] + Game.GetViewOffsetY()));
+	}
+
 	Building At(int xi, int yi)
 	{
 		return M.mapchips_[yi][xi].GetBuilding();
@@ -84,15 +91,16 @@ public class MapTests : GameTest
 		StartGame();
 		Pick("key down", "key right");
 		Assert.Equal(GameForm.STATE_BUILD, Game.state_);
-		Cursor(20, 22);
-		Run("key select");
+		TapCell(20, 22);	// 離れたマスを触るとカーソルが動き、カーソルを触ると建てる
+		Run("frames 8");
+		TapCell(20, 22);
 		Building b = At(20, 22);
 		Assert.Equal(AppData.CHIP_ROOM00, b.GetModelId());
 		Assert.Equal(500000 - 30000, Money);
 		Assert.Equal(30000, Ap.recordReports_[AppData.REPORTTERM_MONTH][AppData.REPORTTYPE_OUT][AppData.REPORT_BUILD]);
 		Assert.True(b.IsConstructing());
 		Assert.Equal(GameForm.STATE_BUILD, Game.state_);
-		Cursor(M.lotLeft_ - 2, 22);
+		Game.SetCursor(M.viewX_, M.viewY_ + M.viewH_);	// カメラの範囲の隅（マップの外）
 		Run("key select", "frames 2");
 		Assert.Equal(SubForm.TYPE_DIALOG, Top().type_);
 		Assert.Contains("そこには建てられません", Screen());
@@ -149,7 +157,6 @@ public class MapTests : GameTest
 	public void DemolitionChargesASingleFacilityAndARunOfCorridor()
 	{
 		StartGame();
-		Ap.chipModels_[AppData.CHIP_ROAD].removal_ = 50;
 		Pick("key right");
 		Assert.Equal(GameForm.STATE_DESTRUCT, Game.state_);
 		Cursor(19, 25);
@@ -239,6 +246,8 @@ public class MapTests : GameTest
 		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[M.lotTop_ - 1][left + 3].GetModelId());
 		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[top + 3][M.lotLeft_ - 1].GetModelId());
 		Assert.Equal(AppData.CHIP_GROUND, M.mapchips_[top - 1][left + 3].GetModelId());
+		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[M.lotTop_][M.lotRight_ - 1].GetModelId());
+		Assert.Equal(AppData.CHIP_FENCE, M.mapchips_[M.lotBottom_ - 1][M.lotLeft_].GetModelId());
 		Assert.True(Game.IsBuildPossible(AppData.CHIP_ROOM00, left - 2, top - 3));
 	}
 

@@ -142,19 +142,12 @@ public class SaveTests : GameTest
 	}
 
 	[Fact]
-	public void SystemSettingsSurviveARestart()
+	public void TheCurrentSlotSurvivesARestart()
 	{
-		// スロット 2 で始め、システム → 設定で BGM を上げ、効果音を下げ、通貨を変えてもどる
+		// スロット 2 で始めると、起動し直したタイトルはスロット 2 を開く (BGM・効果音・通貨が残るのは ExtrasTests の設定のテスト)
 		Run("frames 2", "key select", "key right", "key select", "text 二番の宿", "frames 2");
-		Run("key soft2", "frames 1", "key down", "key down", "key down", "key select", "frames 2", "key down", "key select", "frames 2");
-		Run("key down", "key down", "key right", "key right", "key down", "key left", "key down", "key right", "key soft2", "frames 2");
 		Restart();
-		Run("frames 2");
-		SaveRecord sys = App().sysSave_;
-		Assert.Equal(5, sys.ints[AppData.SYSSAVEI_BGM_LEVEL]);
-		Assert.Equal(2, sys.ints[AppData.SYSSAVEI_SE_LEVEL]);
-		Assert.Equal(1, sys.ints[AppData.SYSSAVEI_CURRENCY]);
-		Run("key select");
+		Run("frames 2", "key select");
 		Assert.Contains("セーブスロット 2/2", Screen());
 	}
 

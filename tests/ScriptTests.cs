@@ -156,7 +156,7 @@ public class ScriptTests : GameTest
 		CloseForms();
 		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 5");
 		Run("key select", "frames 5", "key select", "frames 5", "key select", "frames 25");
-		Assert.Contains("客室を選んでください。", Screen());
+		Assert.Contains("常連客様をお迎えする客室を選", Screen());
 		Run("key select", "frames 5");
 		Building room = Ad.map_.GetTypeMapChips(ChipModel.TYPE_GUEST_ROOM)[0];
 		PointAt(room);
@@ -170,7 +170,7 @@ public class ScriptTests : GameTest
 			Run(Top() == Ad.frmGame_ ? "frames 1" : "key select");	// 途中の会話は閉じる
 		}
 		Run("frames 20");
-		Assert.Contains("常連のおじさんさんが", Screen());
+		Assert.Contains("常連客さんが", Screen());
 	}
 
 	[Fact]
@@ -355,7 +355,7 @@ public class ScriptTests : GameTest
 		Assert.Equal(2, special.ranking_);
 		Run("key select", "frames 30");
 		Assert.Equal(money + 200000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
-		Assert.Contains("名湯百選から賞金200,000円が", Screen());
+		Assert.Contains("名湯百選の賞金は200,000円で", Screen());
 		Run("key select", "frames 30");
 		Assert.Contains(" 名湯百選の結果でした。", Screen());
 	}
@@ -389,8 +389,8 @@ public class ScriptTests : GameTest
 		Ad.save_.ints[AppData.SAVEI_YEAR] = 1;
 		Assert.True(Ad.UpdateFindItems(AppData.TIMING_WEEK, false, true));
 		Assert.Equal(ItemData.STATE_FINDED, Ad.itemData_[13].state_);
-		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));	// 人気が足りない
-		for (int i = 0; i < Ad.characters_.Length; i++) Ad.characters_[i].popularity_ = 100;
+		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));	// 商店街との提携がまだ
+		Ad.investData_[1].state_ = InvestData.STATE_COMPLETE;
 		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_3MONTH));
 		Assert.Equal(1, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));
 		Assert.Equal(InvestData.STATE_FINDED, Ad.investData_[2].state_);

@@ -38,7 +38,7 @@ namespace data
 		public int score_;
 		public int points_;
 		public int lastScore_;				// -1 は無し
-		public int ranking_;				// -1 は圏外
+		public int ranking_;				// -1 は未掲載
 		public int lastRanking_;
 		public bool acquiredTrophy_;
 		public Vector votes_;
@@ -118,16 +118,14 @@ namespace data
 				}
 			}
 			score_ = points_;
-			// 票が無ければ圏外、1位の点数に足りない分だけ順位が下がる
-			if (score_ <= 0) {
-				ranking_ = -1;
-			} else if (score_ >= rankScore_) {
+			// 1位の点数に足りない分だけ順位が下がる（票が無ければ最下位）
+			if (score_ >= rankScore_) {
 				ranking_ = 1;
 			} else {
 				ranking_ = 2 + (rankScore_ - score_) * (hotels_ - 2) / rankScore_;
 			}
 			Vector prizes = new Vector();
-			if (ranking_ != -1 && ranking_ <= prizeMoney_.Length) {
+			if (ranking_ <= prizeMoney_.Length) {
 				prizes.AddElement(new int[]{ -1, prizeMoney_[ranking_ - 1] });
 				for (int i = 0; ranking_ == 1 && i < prizeItems_.Length; i += 2) {
 					prizes.AddElement(new int[]{ prizeItems_[i], prizeItems_[i + 1] });

@@ -523,7 +523,7 @@ namespace game
 			int sati = building.GetTotalSatisfaction();
 			if(building.customerZoneAffinity_ != null) sati += building.customerZoneAffinity_[chara.customerZone_] / ChipModel.AFFINITY_UNIT;
 			AddSatisfaction(sati);
-			string name = building.name_ != null ? building.name_ : building.GetModel().name_;
+			string name = building.isNameChange_ ? building.name_ : building.GetModel(true).name_ + " " + building.name_;
 			actionRecord_.AddElement(new object[] { name, new int[] { charge, sati } });
 			building.visitorRecord_[apdat.save_.ints[AppData.SAVEI_MONTH]].AddElement(new int[] { characterIndex_, sati, charge });
 			building.highestSatisfaction_ = AppData.Max(building.highestSatisfaction_, sati);
@@ -629,6 +629,23 @@ namespace game
 				} else {
 					chara.popularity_--;
 					chara.estimation_ += max;
+				}
+			}
+			// エントリー中のガイドブックに、一番よかった施設の感想と満足度で投票する
+			AppData apdat = AppData.GetInstance();
+			string visit = null;
+			int best = int.MinValue;
+			for(int i=0; i<actionRecord_.Size(); i++) {
+				object[] rec = (object[])actionRecord_.ElementAt(i);
+				if(((int[])rec[ACTREC_INTARY])[ACTRECINT_SATISFACTION] > best) {
+					best = ((int[])rec[ACTREC_INTARY])[ACTRECINT_SATISFACTION];
+					visit = (string)rec[ACTREC_NAME] + "がよかった";
+				}
+			}
+			for(int i=0; i<apdat.guideBookData_.Length; i++) {
+				GuideBookData book = apdat.guideBookData_[i];
+				if(book.entry_ && satisfaction_ > 0 && AppData.Random(100) < chara.guideVotingRatio_[i]) {
+					book.votes_.AddElement(new object[] { visit, new int[] { characterIndex_, satisfaction_ } });
 				}
 			}
 		}

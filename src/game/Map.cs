@@ -154,10 +154,16 @@ namespace game
 			if(update_) UpdateAll();
 		}
 
-		// 敷地を買った後（塀と敷地の境界は GameForm のアニメで動いている）
+		// 敷地を買った後（上と左の塀と敷地の境界は GameForm のアニメで動いている）。下と右の内側の塀を新しい行と列にも伸ばす
 		public void PurchaseLot() {
+			for(int yi=lotTop_; yi<lotBottom_; yi++) CloseFence(lotRight_ - 1, yi);
+			for(int xi=lotLeft_; xi<lotRight_; xi++) CloseFence(xi, lotBottom_ - 1);
 			SetView();
 			UpdateEntranceLink(true);
+		}
+
+		void CloseFence(int xi, int yi) {
+			if(mapchips_[yi][xi].GetModelId() == AppData.CHIP_GROUND) mapchips_[yi][xi].SetModelId(AppData.CHIP_FENCE, 0);
 		}
 
 		void UpdateAll() {

@@ -50,13 +50,13 @@ namespace main
 			return (xi + yi) * game.Map.STEP_Y;
 		}
 
-		// 位置 (x, y) を含むマス {xi, yi}（マップの外は範囲外の値のまま）
+		// 位置 (x, y) を含むマス {xi, yi}（カメラの範囲の隅などマップの外の位置は一番近い端のマス）
 		public int[] GetCellLocation (int x, int y)
 		{
 			int a = (x - game.Map.STEP_X) * game.Map.STEP_Y + y * game.Map.STEP_X;
 			int b = y * game.Map.STEP_X - (x - game.Map.STEP_X) * game.Map.STEP_Y;
 			int unit = game.Map.SIZE_W * game.Map.STEP_Y;
-			return new int[] { FloorDiv (a, unit), FloorDiv (b, unit) };
+			return new int[] { Clamp (FloorDiv (a, unit), 0, map_.GetWidthNum () - 1), Clamp (FloorDiv (b, unit), 0, map_.GetHeightNum () - 1) };
 		}
 
 		static int FloorDiv (int a, int b)

@@ -170,7 +170,8 @@ namespace surface
 			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
 			if (pass && top != null) {
 				// 選ばれている値 (行) をもう一度触ると決定キー、ほかは値を選ぶ
-				if (IsSelected(c)) {
+				// オプション 2: 決定キーの代わりの領域
+				if (IsSelected(c) || (c.option != null && (c.option.flag_ & 2) != 0)) {
 					Canvas.GetInstance().KeyClick(Canvas.MASK_ENTER);
 				} else {
 					top.SetTouchValue(c.value & unchecked((int)0xffff0000), (short)(c.value & 0xffff));
