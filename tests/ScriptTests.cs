@@ -40,6 +40,21 @@ public class ScriptTests : GameTest
 	// ---- jobs ----
 
 	[Fact]
+	public void ACompletedPlanReappearsAfterItsInterval()
+	{
+		NewGame();
+		CloseForms();
+		InvestData plan = Ad.investData_[2];
+		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
+		plan.state_ = InvestData.STATE_COMPLETE;
+		plan.reAppearTime_ = plan.reAppearInterval_ * 24 * 60 * 60 * AppData.ONE_DAY_WEEK / 4;
+		Run("frames 100");
+		CloseForms();
+		Assert.Equal(InvestData.STATE_FINDED, plan.state_);	// 知らせ (メッセージなし) を経て依頼一覧に戻る
+		Assert.Equal(1, plan.reAppearCount_);
+	}
+
+	[Fact]
 	public void ConditionalEventsPlayTheirTalkAndLinesOnce()
 	{
 		NewGame();
@@ -159,8 +174,12 @@ public class ScriptTests : GameTest
 		Assert.Contains("常連客様をお迎えする客室を選", Screen());
 		Run("key select", "frames 5");
 		Building room = Ad.map_.GetTypeMapChips(ChipModel.TYPE_GUEST_ROOM)[0];
-		PointAt(room);
-		Run("key select", "frames 5", "key soft2", "frames 2");
+		int[] c = Ad.GetCellCenter(room.xi_, room.yi_);
+		int x = c[0] + Ad.frmGame_.GetViewOffsetX(), y = c[1] + Ad.frmGame_.GetViewOffsetY();
+		Run("drag 20 60 " + (90 - x) + " " + (180 - y), "frames 30");	// 客室を画面の左上寄りへ (カーソルは真ん中)
+		for (int i = 0; i < 2; i++)		// 客室を触るとカーソルが動き (画面も寄る)、もう一度触ると決まる
+			Run("tap " + (c[0] + Ad.frmGame_.GetViewOffsetX()) + " " + (c[1] + Ad.frmGame_.GetViewOffsetY()), "frames 30");
+		Run("key soft2", "frames 2");
 		Assert.Equal(InvestData.STATE_DEVELOP, Ad.investData_[2].state_);
 		Assert.Equal(2, room.inviteInvestId_);
 		Ad.investData_[2].developTime_ = Ad.investData_[2].developTimeMax_ - 1;

@@ -8,9 +8,10 @@ namespace java.lang
 			return s[index];
 		}
 
+		/** null は長さ 0 (GameForm.6.cs は null のメッセージを渡して GameForm.4.cs で長さを見る) */
 		public static int Length(string s)
 		{
-			return s.Length;
+			return s == null ? 0 : s.Length;
 		}
 
 		/** String.substring(begin, end): end is exclusive */
