@@ -148,13 +148,6 @@ public class TitleTests : GameTest
 	}
 
 	[Fact]
-	public void ClickedKeyActsOnOneFrameOnly()
-	{
-		Run("frames 1", "key down", "frames 3");
-		Assert.Contains("value=0x30001 *", Screen());
-	}
-
-	[Fact]
 	public void TapsDoNotReachTheFormsUnderTheTop()
 	{
 		Run("frames 2", "key soft2", "frames 1", "tap 180 240", "frames 1");

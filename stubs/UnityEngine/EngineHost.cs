@@ -121,6 +121,9 @@ namespace UnityEngine
 			string command = w.Length == 0 ? string.Empty : w[0];
 			if (command == "frames" && w.Length == 2 && numbers) {
 				Frames(n[1]);
+			} else if ((command == "key" || command == "tap" || command == "drag") && dalviren.panel.MainPanel.GetWaitingTitle() != null) {
+				// 文字入力パネルは画面を覆う: 答えるまでキーもタッチも届かない
+				System.Console.WriteLine("the text panel is waiting: text NAME or cancel");
 			} else if (command == "key" && w.Length == 2 && KeyBit(w[1]) != 0) {
 				Key(w[1]);
 			} else if (command == "tap" && w.Length == 3 && numbers) {
