@@ -232,7 +232,7 @@ namespace form
                     {
                         y += 6;
                         g.SetColor(Graphics.GetColorOfRGB(200, 60, 60));
-                        g.DrawString(StringUtil.Replace(LT(POINT_STR[i]), "<0>", AppData.CommaSeparate(edEffectPoints_[i])), right, y, Graphics.RIGHT);
+                        g.DrawString(StringUtil.Replace(LT(POINT_STR[i]), "<0>", Comma(edEffectPoints_[i])), right, y, Graphics.RIGHT);
                     }
                     else
                     {
@@ -240,7 +240,7 @@ namespace form
                         g.DrawString(edItems_[i], x, y);
                         y += (POINT_LINES[i] - 1) * 16;
                         g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
-                        g.DrawString(AppData.CommaSeparate(edEffectPoints_[i]) + "P", right, y, Graphics.RIGHT);
+                        g.DrawString(Comma(edEffectPoints_[i]) + "P", right, y, Graphics.RIGHT);
                     }
                     y += 16;
                 }
@@ -318,7 +318,7 @@ namespace form
                     {
                         data.ChipModel model = apdat_.chipModels_[item[1]];
                         g.SetClip(cx + 1, cy + 1, 46, cellH - 2);
-                        apdat_.DrawChipModel(g, model, cx + 24 - Map.STEP_X, cy + cellH - 4 - Map.SIZE_H, false, AppData.ClampMin(model.frame_, 0));
+                        apdat_.DrawChipModel(g, model, cx + 24 - Map.STEP_X, cy + cellH - 4 - Map.SIZE_H, false);
                         g.ClearClip();
                         if (model.new_)
                         {

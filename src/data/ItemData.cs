@@ -96,10 +96,8 @@ namespace data
 		public int SearchFacility(int chipModelId)
 		{
 			for (int i = 0; i < useFacilities_.Length; i++) {
-				for (int j = 0; j < useFacilities_[i].Length; j++) {
-					if (useFacilities_[i][j] == chipModelId) {
-						return i;
-					}
+				if (main.AppData.SearchInteger(useFacilities_[i], chipModelId) != -1) {
+					return i;
 				}
 			}
 			return -1;

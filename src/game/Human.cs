@@ -111,8 +111,8 @@ namespace game
 		private Vector commands_ = new Vector();
 		private Vector visited_ = new Vector();			// 今日使った建物
 		private int wait_;
-		private int charge_;
-		private int visitorEvent_;						// 来館時の出来事 (1 << Character.VISITOREVENT_*、使うと消える)							// 利用中の施設に払った額
+		private int charge_;							// 利用中の施設に払った額
+		private int visitorEvent_;						// 来館時の出来事 (1 << Character.VISITOREVENT_*、使うと消える)
 		private float lastX_;
 		private float lastY_;
 		private float moveX_;

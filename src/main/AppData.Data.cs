@@ -44,25 +44,20 @@ namespace main
 		// 表からデータを作り直す (起動時、ニューゲームとロードの前)。所持数 stock_ と haveChipModels_ も始めの値にする
 		public void ResetData ()
 		{
-			customerZone_ = MakeRows ("zone", (i, r) => new CustomerZone (i, r));
-			efficacyData_ = MakeRows ("efficacy", (i, r) => new EfficacyData (i, r));
-			guideBookData_ = MakeRows ("guidebook", (i, r) => new GuideBookData (i, r));
-			itemData_ = MakeRows ("item", (i, r) => new ItemData (i, r));
-			chipModels_ = (ChipModel[])AdjustDataList (MakeRows ("chip", (i, r) => new ChipModel (i, r)), DATA_CHIP);
-			investData_ = MakeRows ("invest", (i, r) => new InvestData (i, r));
-			combinationData_ = MakeRows ("combination", (i, r) => new CombinationData (i, r));
-			eventData_ = MakeRows ("event", (i, r) => new EventData (i, r));
+			string[] items = ReadTable ("item");
+			string[] chips = ReadTable ("chip");
+			customerZone_ = MakeRows (ReadTable ("zone"), (i, r) => new CustomerZone (i, r));
+			efficacyData_ = MakeRows (ReadTable ("efficacy"), (i, r) => new EfficacyData (i, r));
+			guideBookData_ = MakeRows (ReadTable ("guidebook"), (i, r) => new GuideBookData (i, r));
+			itemData_ = MakeRows (items, (i, r) => new ItemData (i, r));
+			chipModels_ = (ChipModel[])AdjustDataList (MakeRows (chips, (i, r) => new ChipModel (i, r)), DATA_CHIP);
+			investData_ = MakeRows (ReadTable ("invest"), (i, r) => new InvestData (i, r));
+			combinationData_ = MakeRows (ReadTable ("combination"), (i, r) => new CombinationData (i, r));
+			eventData_ = MakeRows (ReadTable ("event"), (i, r) => new EventData (i, r));
 			characterSource_ = ReadTable ("chara");
-			characters_ = (Character[])AdjustDataList (MakeRows ("chara", (i, r) => new Character (i, r)), DATA_CHARA);
-
-			string[] rows = ReadTable ("item");
-			stock_ = new int[rows.Length];
-			for (int i = 0; i < rows.Length; i++)
-				stock_ [i] = DataRow.Int (DataRow.Split (rows [i]) [ItemData.COL_STOCK]);
-			rows = ReadTable ("chip");
-			haveChipModels_ = new int[rows.Length];
-			for (int i = 0; i < rows.Length; i++)
-				haveChipModels_ [i] = DataRow.Int (DataRow.Split (rows [i]) [ChipModel.COL_HAVE]);
+			characters_ = (Character[])AdjustDataList (MakeRows (characterSource_, (i, r) => new Character (i, r)), DATA_CHARA);
+			stock_ = MakeRows (items, (i, r) => DataRow.Int (DataRow.Split (r) [ItemData.COL_STOCK]));
+			haveChipModels_ = MakeRows (chips, (i, r) => DataRow.Int (DataRow.Split (r) [ChipModel.COL_HAVE]));
 
 			talks_ = ReadTable ("talk");
 			eventMsgs_ = ReadTable ("eventmsg");
@@ -71,9 +66,8 @@ namespace main
 			EventData.stringTable_ = ReadTable ("string");
 		}
 
-		private static T[] MakeRows<T> (string name, System.Func<int, string, T> make)
+		private static T[] MakeRows<T> (string[] rows, System.Func<int, string, T> make)
 		{
-			string[] rows = ReadTable (name);
 			T[] list = new T[rows.Length];
 			for (int i = 0; i < rows.Length; i++)
 				list [i] = make (i, rows [i]);

@@ -52,7 +52,7 @@ namespace main
 
 		public static string CommaSeparate (long value)
 		{
-			return value.ToString ("#,0", System.Globalization.CultureInfo.InvariantCulture);
+			return form.MyFormBase.Comma (value);
 		}
 	}
 }

@@ -113,12 +113,7 @@ namespace main
 				for (int j = 0, n = ReadInt (); j < n; j++)
 					ReadFields (rows [i].GetValue (j));
 			}
-			for (int n = ReadInt (); n > 0; n--) {
-				System.Reflection.FieldInfo f = FindField (GetType (), ReadName ());
-				object v = ReadValue ();
-				if (f != null)
-					f.SetValue (this, v);
-			}
+			ReadFields (this);
 			EndRead ();
 			popupMessages_ = new Vector ();
 			effect_ = new Vector ();

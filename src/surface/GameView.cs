@@ -93,16 +93,8 @@ namespace surface
 		/** スプライト seb の frame を (x, y) に描いたときの範囲 */
 		public static void AddTouch(Graphics g, int id, int x, int y, Seb seb, int frame, int value)
 		{
-			int left = int.MaxValue, top = int.MaxValue, right = int.MinValue, bottom = int.MinValue;
-			foreach (int[] s in seb.GetSprites(frame)) {
-				// {?, 画像番号, 切り出し x, y, w, h, ずらし x, y}
-				left = System.Math.Min(left, s[6]);
-				top = System.Math.Min(top, s[7]);
-				right = System.Math.Max(right, s[6] + s[4]);
-				bottom = System.Math.Max(bottom, s[7] + s[5]);
-			}
-			if (left > right) return;
-			AddTouch(g, id, x + left, y + top, right - left, bottom - top, value, null);
+			int[] r = global::main.AppData.GetInstance().GetBRectSeb(seb, x, y, frame);
+			AddTouch(g, id, r[0], r[1], r[2], r[3], value, null);
 		}
 
 		public void ClearTouchComponent()

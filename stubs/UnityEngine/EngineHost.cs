@@ -28,7 +28,6 @@ namespace UnityEngine
 		public void Frame()
 		{
 			if (!running_) return;
-			Canvas.GetInstance().GetGraphics().Reset();
 			main_.Update();
 			bririlin.unity.graphics.Offscreen.RenderAll();
 			if (global::form.FormManager.GetInstance().GetFormsNum() == 0) running_ = false;
