@@ -183,6 +183,8 @@ public class ScriptTests : GameTest
 		Assert.Equal(InvestData.STATE_DEVELOP, Ad.investData_[2].state_);
 		Assert.Equal(2, room.inviteInvestId_);
 		Ad.investData_[2].developTime_ = Ad.investData_[2].developTimeMax_ - 1;
+		Ad.humans_.RemoveAllElements();					// 部屋を空けておく
+		for (int i = 0; i < Ad.map_.buildings_.Size(); i++) ((Building)Ad.map_.buildings_.ElementAt(i)).reserveCustomer_ = null;
 		Ad.save_.ints[AppData.SAVEI_WEEK] = 1;			// 翌日のチェックイン (10時) の手前
 		Ad.save_.ints[AppData.SAVEI_TIME] = 57000;
 		for (int i = 0; i < 600 && !(Top() is SubForm && ((SubForm)Top()).type_ == SubForm.TYPE_COME_INVITE_CUSTOMER); i++) {
@@ -190,6 +192,24 @@ public class ScriptTests : GameTest
 		}
 		Run("frames 20");
 		Assert.Contains("常連客さんが", Screen());
+		// 満足しないまま帰ると失敗の話が出て、依頼は完了する
+		Ad.characters_[Ad.investData_[2].inviteChara_].claimLevel_ = 1000;
+		bool night = false, failed = false;
+		for (int i = 0; i < 3000 && !failed; i++) {
+			Human guest = null;
+			for (int h = 0; h < Ad.humans_.Size(); h++) if (((Human)Ad.humans_.ElementAt(h)).inviteInvest_ == 2) guest = (Human)Ad.humans_.ElementAt(h);
+			if (!night && guest != null && guest.home_ != null) {
+				int t = (21 * 3600 + 50 * 60) * AppData.ONE_DAY_WEEK;	// 夜の 21 時 50 分
+				Ad.save_.ints[AppData.SAVEI_WEEK] = t / 86400;
+				Ad.save_.ints[AppData.SAVEI_TIME] = t % 86400;
+				night = true;
+			}
+			Run(Top() == Ad.frmGame_ ? "frames 5" : "frames 20");
+			failed = Screen().Contains("常連さんはあまり満足");
+			if (!failed && Top() != Ad.frmGame_) Run("key select");
+		}
+		Assert.True(night && failed);
+		Assert.Equal(InvestData.STATE_COMPLETE, Ad.investData_[2].state_);
 	}
 
 	[Fact]

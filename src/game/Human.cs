@@ -585,13 +585,13 @@ namespace game
 			}
 			apdat.AddLodgingLog(characterIndex_, AppData.LOGTYPE_CHECKOUT, spent);
 			if(inviteInvest_ != -1) {
-				// 招待した客が帰ると依頼の完了
+				// 招待した客が帰ると依頼の完了 (満足して帰れば成功、でなければ失敗)
 				InvestData invest = apdat.investData_[inviteInvest_];
 				invest.state_ = InvestData.STATE_COMPLETE;
 				invest.reAppearTime_ = 0;
 				if(home_.inviteInvestId_ == inviteInvest_) home_.inviteInvestId_ = -1;
 				apdat.save_.ints[AppData.SAVEI_RIDE_TALK_CHARA] = invest.inviteChara_;
-				apdat.ExecuteScript(invest.successScript_, true, null, null, 0);
+				apdat.ExecuteScript(satisfaction_ >= GetCharacter().claimLevel_ ? invest.successScript_ : invest.failureScript_, true, null, null, 0);
 			}
 			flag_ |= FLAG_CHECKOUT;
 			ChangeState(STATE_NORMAL);
