@@ -83,6 +83,11 @@ public class MapTests : GameTest
 		for (int i = 0; i < 20; i++) Run("drag 200 150 20 150", "drag 120 100 120 300");
 		Assert.Equal(-(M.viewX_ + M.viewW_ - Game.GetGameWidth()), Game.GetViewOffsetX());
 		Assert.Equal(GameForm.VIEW_Y - M.viewY_, Game.GetViewOffsetY());
+		// つまむと縮尺が変わり、同じ点を触っても別のマスになる
+		Run("drag 60 100 60 100");
+		int[] cell = Ap.GetCellLocation(Ap.save_.ints[AppData.SAVEI_CURSOR_X], Ap.save_.ints[AppData.SAVEI_CURSOR_Y]);
+		Run("pinch 40", "drag 60 100 60 100");
+		Assert.NotEqual(cell, Ap.GetCellLocation(Ap.save_.ints[AppData.SAVEI_CURSOR_X], Ap.save_.ints[AppData.SAVEI_CURSOR_Y]));
 	}
 
 	[Fact]
@@ -151,6 +156,10 @@ public class MapTests : GameTest
 		for (int x = 19; x <= 22; x++) Assert.Equal(AppData.CHIP_ROAD, M.mapchips_[20][x].GetModelId());
 		Assert.Equal(AppData.CHIP_GROUND, M.mapchips_[21][22].GetModelId());
 		Assert.Equal(500000 - 4 * 500, Money);
+		// カーソルを画面の端まで引いて指を置いたままにすると、画面が動く
+		int ox = Game.GetViewOffsetX(), oy = Game.GetViewOffsetY();
+		Run("drag " + (Ap.save_.ints[AppData.SAVEI_CURSOR_X] + ox) + " " + (Ap.save_.ints[AppData.SAVEI_CURSOR_Y] + oy) + " 120 30 20");
+		Assert.NotEqual(new[] { ox, oy }, new[] { Game.GetViewOffsetX(), Game.GetViewOffsetY() });
 	}
 
 	[Fact]

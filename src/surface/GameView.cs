@@ -36,6 +36,8 @@ namespace surface
 		private readonly List<TouchComponent> components_ = new List<TouchComponent>();
 		/** 触っている領域 */
 		private TouchComponent touching_;
+		/** 引いたまま離していない指 */
+		private TouchEvent held_;
 		/** 一番上のフォームが登録した最初の領域 (タップはそこから後の領域にだけ届く) */
 		private int topFirst_;
 
@@ -171,20 +173,38 @@ namespace surface
 			}
 		}
 
-		/** (x1, y1) から (x2, y2) へ引く: 押す (0)、動かす (8)、離す (1) */
+		/** (x1, y1) から (x2, y2) へ引く: 押す (0)、動かす (8)。指は Release まで (x2, y2) に残る */
 		public void Drag(int x1, int y1, int x2, int y2)
 		{
 			TouchComponent c = Press(x1, y1);
 			if (c == null) return;
-			TouchEvent e = new TouchEvent(0, c, x1, y1);
-			Send(e);
-			e.type = 8;
-			e.x = lastTouchX = x2;
-			e.y = lastTouchY = y2;
-			e.dx = x2 - x1;
-			e.dy = y2 - y1;
-			Send(e);
-			e.type = 1;
+			held_ = new TouchEvent(0, c, x1, y1);
+			Send(held_);
+			held_.type = 8;
+			held_.x = lastTouchX = x2;
+			held_.y = lastTouchY = y2;
+			held_.dx = x2 - x1;
+			held_.dy = y2 - y1;
+			Send(held_);
+		}
+
+		/** 引いている指を離す (1) */
+		public void Release()
+		{
+			if (held_ == null) return;
+			held_.type = 1;
+			Send(held_);
+			held_ = null;
+			touching_ = null;
+		}
+
+		/** 画面の真ん中の領域でつまむ (12): steps 段、正は広げる (拡大)、負は縮める */
+		public void Pinch(int steps)
+		{
+			TouchComponent c = Press(GetGameWidth() / 2, GetGameHeight() / 2);
+			if (c == null) return;
+			TouchEvent e = new TouchEvent(12, c, lastTouchX, lastTouchY);
+			e.pinch = steps;
 			Send(e);
 			touching_ = null;
 		}

@@ -1,5 +1,5 @@
 // Stand-in for the engine: the process entry point. It creates the start class Main, calls Start() once and Update() once a frame,
-// renders the offscreens, and reads typed commands (frames, key, tap, drag, text, cancel, screen, quit) until the form stack is empty.
+// renders the offscreens, and reads typed commands (frames, key, tap, drag, pinch, text, cancel, screen, quit) until the form stack is empty.
 namespace UnityEngine
 {
 	using bririlin.unity.ui;
@@ -70,10 +70,19 @@ namespace UnityEngine
 			Frame();
 		}
 
-		/** (x1, y1) から (x2, y2) へ引いて、1フレーム進める */
-		public void Drag(int x1, int y1, int x2, int y2)
+		/** (x1, y1) から (x2, y2) へ引き、指を hold フレーム置いてから離して、1フレーム進める */
+		public void Drag(int x1, int y1, int x2, int y2, int hold)
 		{
 			global::surface.SurfaceManager.view_.Drag(x1, y1, x2, y2);
+			Frames(hold);
+			global::surface.SurfaceManager.view_.Release();
+			Frame();
+		}
+
+		/** steps 段つまんで (正は拡大)、1フレーム進める */
+		public void Pinch(int steps)
+		{
+			global::surface.SurfaceManager.view_.Pinch(steps);
 			Frame();
 		}
 
@@ -120,15 +129,17 @@ namespace UnityEngine
 			string command = w.Length == 0 ? string.Empty : w[0];
 			if (command == "frames" && w.Length == 2 && numbers) {
 				Frames(n[1]);
-			} else if ((command == "key" || command == "tap" || command == "drag") && dalviren.panel.MainPanel.GetWaitingTitle() != null) {
+			} else if ((command == "key" || command == "tap" || command == "drag" || command == "pinch") && dalviren.panel.MainPanel.GetWaitingTitle() != null) {
 				// 文字入力パネルは画面を覆う: 答えるまでキーもタッチも届かない
 				System.Console.WriteLine("the text panel is waiting: text NAME or cancel");
 			} else if (command == "key" && w.Length == 2 && KeyBit(w[1]) != 0) {
 				Key(w[1]);
 			} else if (command == "tap" && w.Length == 3 && numbers) {
 				Tap(n[1], n[2]);
-			} else if (command == "drag" && w.Length == 5 && numbers) {
-				Drag(n[1], n[2], n[3], n[4]);
+			} else if (command == "drag" && (w.Length == 5 || w.Length == 6) && numbers) {
+				Drag(n[1], n[2], n[3], n[4], w.Length == 6 ? n[5] : 0);
+			} else if (command == "pinch" && w.Length == 2 && numbers) {
+				Pinch(n[1]);
 			} else if (command == "text" || command == "cancel") {
 				if (!Text(command == "text" ? line.Substring(4).Trim() : null)) System.Console.WriteLine("no panel is waiting");
 			} else if (command == "screen") {
@@ -136,7 +147,7 @@ namespace UnityEngine
 			} else if (command == "quit") {
 				running_ = false;
 			} else if (command.Length > 0) {
-				System.Console.WriteLine("commands: frames N, key NAME (left up right down select soft1 soft2 0-9 * #), tap X Y, drag X1 Y1 X2 Y2, text NAME, cancel, screen, quit");
+				System.Console.WriteLine("commands: frames N, key NAME (left up right down select soft1 soft2 0-9 * #), tap X Y, drag X1 Y1 X2 Y2 [F], pinch N, text NAME, cancel, screen, quit");
 			}
 			return running_;
 		}
