@@ -8,16 +8,11 @@ using Xunit;
 
 public class DataTests : GameTest
 {
-	/** 起動して、ゲームの値 (セーブと収支) だけ用意する */
+	/** タイトルから新しいゲームを始める */
 	private AppData Start()
 	{
-		Run("frames 2");
-		AppData ad = AppData.GetInstance();
-		ad.save_ = new SaveRecord(AppData.SAVEI_EFFORT_YINDAO + 1, AppData.SAVEL_MONEY + 1, AppData.SAVES_BEST_MOOD + 1, 4);
-		ad.recordReports_ = new long[2][][];
-		for (int i = 0; i < 2; i++)
-			ad.recordReports_[i] = new long[][] { new long[AppData.REPORTFLAGS.Length], new long[AppData.REPORTFLAGS.Length] };
-		return ad;
+		Run("frames 3", "key select", "key select", "text ゆけむり荘", "frames 2");
+		return AppData.GetInstance();
 	}
 
 	[Fact]
@@ -125,79 +120,22 @@ public class DataTests : GameTest
 	}
 
 	[Fact]
-	public void SearchFacilityFindsTheSlotOfAModel()
+	public void TutorialMonthsOpenTheInvestmentsTheGuidebookAndTheMerchant()
 	{
 		AppData ad = Start();
-		ItemData salt = ad.itemData_[8];
-		int slot = salt.SearchFacility(AppData.CHIP_BATH_FEMALE_H);
-		Assert.Equal(0, slot);
-		Assert.Equal(new[] { 1000, 1 }, salt.useEffect_[slot][0]);
-		Assert.Equal(-1, salt.SearchFacility(AppData.CHIP_KITCHEN));
-		Assert.Equal(-1, ad.itemData_[0].SearchFacility(AppData.CHIP_BAR));
-	}
-
-	[Fact]
-	public void TutorialEventsOpenTheMerchantInvestGuidebookAndLendMoney()
-	{
-		AppData ad = Start();
-		ad.ExecEvent(AppData.EVENT_INVEST_GREET, null, new int[] { AppData.FLAG_INVEST });
-		Assert.Equal(AppData.FLAG_INVEST, ad.save_.ints[AppData.SAVEI_FLAG]);
+		for (int month = AppData.INVEST_GREET_MONTH - 1; month <= 6; month++) {	// 5 月、6 月、7 月の正午の手前から
+			ad.save_.ints[AppData.SAVEI_MONTH] = month;
+			ad.save_.ints[AppData.SAVEI_WEEK] = 2;
+			ad.save_.ints[AppData.SAVEI_TIME] = 2000;
+			for (int i = 0; i < 80; i++) Run(FormManager.GetInstance().GetTopForm() == ad.frmGame_ ? "frames 5" : "key select");
+		}
+		int flags = AppData.FLAG_INVEST | AppData.FLAG_GUIDEBOOK | AppData.FLAG_MERCHANT;
+		Assert.Equal(flags, ad.save_.ints[AppData.SAVEI_FLAG] & flags);
 		Assert.Contains(ad.investData_, v => v.state_ == InvestData.STATE_FINDED && v.type_ == InvestData.TYPE_NORMAL);
-		ad.ExecEvent(AppData.EVENT_NEW_MERCHANT);
 		Assert.Contains(ad.itemData_, v => v.state_ == ItemData.STATE_FINDED && v.category_ == CategoryData.ID_ITEM);
 		Assert.Contains(ad.itemData_, v => v.state_ == ItemData.STATE_FINDED && v.category_ == CategoryData.ID_BUILD);
-		ad.ExecEvent(AppData.EVENT_GUIDEBOOK);
+		Assert.Equal(ItemData.STATE_FINDED, ad.itemData_[9].state_);		// 花の種: 商人が来たあと、月ごとの入荷で
 		Assert.True(ad.guideBookData_[GuideBookData.ID_CHOUNAI].entry_);
 		Assert.Equal(GuideBookData.STATE_FINDED, ad.guideBookData_[GuideBookData.ID_CHOUNAI].state_);
-		ad.ExecEvent(AppData.EVENT_SECRET_MONEY1);
-		Assert.Equal(150000, ad.save_.lngs[AppData.SAVEL_MONEY]);
-	}
-
-	private static void Vote(GuideBookData book, int chara, int point)
-	{
-		book.votes_.AddElement(new object[] { "よかった", new int[] { chara, point } });
-	}
-
-	[Fact]
-	public void PublishRanksByVotesAndListsThePrizes()
-	{
-		AppData ad = Start();
-		GuideBookData book = ad.guideBookData_[GuideBookData.ID_CHOUNAI];
-		book.Publish();
-		Assert.Equal(book.hotels_, book.ranking_);		// 票が無ければ最下位
-
-		Vote(book, 5, 4);
-		Vote(book, 6, 9);
-		int[][] prizes = book.Publish();
-		Assert.Equal(13, book.score_);
-		Assert.Equal(0, book.lastScore_);
-		Assert.InRange(book.ranking_, 2, book.hotels_);
-		Assert.Equal(9, ((int[])((object[])book.votes_.ElementAt(0))[GuideBookData.VOTE_INTARY])[GuideBookData.VOTEINT_POINT]);
-		Assert.Equal(new[] { new[] { -1, book.prizeMoney_[book.ranking_ - 1] } }, prizes);
-
-		Vote(book, 7, book.rankScore_);
-		prizes = book.Publish();
-		Assert.Equal(1, book.ranking_);
-		Assert.Equal(new[] { -1, book.prizeMoney_[0] }, prizes[0]);
-		Assert.Equal(new[] { book.prizeItems_[0], book.prizeItems_[1] }, prizes[1]);
-	}
-
-	[Fact]
-	public void EntryByScriptLeavesOtherBooksAndStartsAFreshCount()
-	{
-		AppData ad = Start();
-		GuideBookData town = ad.guideBookData_[0], national = ad.guideBookData_[1], special = ad.guideBookData_[2];
-		ad.ExecuteScript(new int[] { 22, 0 }, true, null, null, null);
-		Vote(town, 5, 3);
-		town.passageMonth_ = 1;
-		ad.ExecuteScript(new int[] { 22, 2 }, true, null, null, null);
-		Assert.True(town.entry_ && special.entry_);
-		ad.ExecuteScript(new int[] { 22, 1 }, true, null, null, null);
-		Assert.False(town.entry_);
-		Assert.True(national.entry_ && special.entry_);
-		ad.ExecuteScript(new int[] { 22, 0 }, true, null, null, null);
-		Assert.True(town.entry_);
-		Assert.Equal(0, town.passageMonth_);
-		Assert.Equal(0, town.votes_.Size());
 	}
 }

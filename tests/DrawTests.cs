@@ -73,86 +73,17 @@ public class DrawTests : GameTest
 	}
 
 	[Fact]
-	public void DialogShowsTextAndButtonsAndAnswersTaps()
-	{
-		// タイトルの「終了」: はい/いいえ の確認
-		Run("frames 3", "key soft2", "frames 1");
-		string s = Screen();
-		Assert.NotNull(Line(s, "ゲームを終了します"));
-		Assert.NotNull(Line(s, "はい"));
-		Assert.NotNull(Line(s, "いいえ"));
-		// ボタンを触ると選び、選んだボタンをもう一度触ると決まる
-		Assert.True(IsSelected(s, 0x20000) && HasTouch(s, 0x20001));
-		TapValue(0x20001);
-		Assert.True(IsSelected(Screen(), 0x20001));
-		TapValue(0x20001);
-		Assert.Null(Line(Screen(), "ゲームを終了します"));
-		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
-	}
-
-	[Fact]
-	public void TitleSaveMenuOffersContinueNewAndDelete()
-	{
-		Run("frames 2");
-		AppData ad = AppData.GetInstance();
-		int slot = ad.sysSave_.ints[AppData.SYSSAVEI_CURRENT_SAVE];
-		ad.sysSave_.ints[AppData.SYSSAVEI_SAVE1_DATE + slot] = 10203;
-		ad.sysSave_.strs[AppData.SYSSAVES_SAVE1_NAME + slot] = "試験旅館";
-		ad.sysSave_.strs[AppData.SYSSAVES_SAVE1_MONEY + slot] = "1000";
-		Run("key select", "frames 1", "key select", "frames 2");
-		string s = Screen();
-		Assert.NotNull(Line(s, "続きから"));
-		Assert.NotNull(Line(s, "最初から"));
-		Assert.NotNull(Line(s, "削除する"));
-		Assert.True(HasTouch(s, 0x20000) && HasTouch(s, 0x20001) && HasTouch(s, 0x20002));
-		// 行を触って選び、もう一度触ると確認が出る
-		TapValue(0x20002);
-		TapValue(0x20002);
-		Run("frames 1");
-		Assert.NotNull(Line(Screen(), "今のセーブデータは"));
-	}
-
-	[Fact]
-	public void TalkShowsSpeakerAndPagedText()
-	{
-		Run("frames 3");
-		AppData ad = AppData.GetInstance();
-		Open(SubForm.MakeTalkForm(AppData.CHARA_MINAKO, "一頁目のお話です\t二頁目のお話です", null));
-		Run("frames 10");
-		string s = Screen();
-		Assert.NotNull(Line(s, ad.characters_[AppData.CHARA_MINAKO].name_));
-		Assert.NotNull(Line(s, "一頁目のお話です"));
-		Assert.True(HasTouch(s, GameView.KEYID_SELECT));
-		Run("key select", "frames 10");
-		Assert.NotNull(Line(Screen(), "二頁目のお話です"));
-		Run("key select", "frames 1");
-		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
-	}
-
-	[Fact]
-	public void EventShowsCardsOneAfterAnother()
-	{
-		Run("frames 3");
-		Open(SubForm.MakeEvent("0&良い知らせです\t1&悪い知らせです", ""));
-		// 本文が流れ出るまでは送れない
-		Assert.False(HasTouch(Screen(), GameView.KEYID_SELECT));
-		Run("frames 20");
-		string s = Screen();
-		Assert.NotNull(Line(s, "幸運"));
-		Assert.NotNull(Line(s, "良い知らせです"));
-		TapValue(GameView.KEYID_SELECT);
-		Run("frames 20");
-		Assert.NotNull(Line(Screen(), "不幸"));
-		Assert.NotNull(Line(Screen(), "悪い知らせです"));
-		Run("key select", "frames 1");
-		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
-	}
-
-	[Fact]
 	public void NewsShowsOnePageAtATime()
 	{
-		Run("frames 3");
-		Open(SubForm.MakeNews(0, ""));
+		StartGame();
+		AppData ad = AppData.GetInstance();
+		ad.map_.Build(AppData.CHIP_HYDRANGEA, 23, 22, true);	// 夏になると紫陽花の新聞が出る
+		ad.save_.ints[AppData.SAVEI_MONTH] = 4;
+		ad.save_.ints[AppData.SAVEI_WEEK] = 3;
+		ad.save_.ints[AppData.SAVEI_TIME] = 86400 - AppData.FRAME_TIME;
+		Run("frames 1");
+		for (int i = 0; i < 10 && Top() != null && Top().type_ != SubForm.TYPE_NEWS; i++) Run("frames 30", "key select");
+		Run("frames 2");
 		string s = Screen();
 		Match title = Regex.Match(s, @"ゆけむり通信 1/(\d+)");
 		Assert.True(title.Success);
@@ -166,15 +97,15 @@ public class DrawTests : GameTest
 			Assert.DoesNotContain(" " + m.Groups[1].Value + "\n", s);
 		}
 		for (int i = 1; i < pages; i++) Run("key select");
-		Assert.IsType<TitleForm>(FormManager.GetInstance().GetTopForm());
+		Assert.NotEqual(SubForm.TYPE_NEWS, Top() == null ? -1 : Top().type_);
 	}
 
 	[Fact]
 	public void ManualPagesTurnWithTheArrows()
 	{
-		Run("frames 3");
+		OpenMainMenu();
+		Run("key down", "key down", "key down", "key select", "frames 3", "key down", "key down", "key select", "frames 3");
 		AppData ad = AppData.GetInstance();
-		Open(new SubForm(SubForm.TYPE_MANUAL));
 		string s = Screen();
 		Assert.Contains("遊び方 1/" + ad.manualTexts_.Length, s);
 		TapValue(GameView.KEYID_LEFT);

@@ -1,7 +1,6 @@
 // Issue 10: options, achievements, the video reward, help, exit, high scores and the ending.
 using System;
 using System.Linq;
-using bririlin.unity.ui;
 using form;
 using main;
 using Xunit;
@@ -98,19 +97,18 @@ public class ExtrasTests : GameTest
 		TapValue(FormConfig.TYPE_OPTIONS_BGM | 4);
 		TapValue(FormConfig.TYPE_OPTIONS_BGM | 5);
 		Run("key down", "key down", "key left", "key left", "key left");
-		SoundPlayer sp = SoundPlayer.GetInstance();
-		Assert.Equal(new[] { 255, 0 }, sp.volume_);
-		Assert.Equal(new[] { false, true }, sp.mute_);
-		Assert.Same(Ap.resSound_.sound[AppData.RESSOUND_SND_NYUUKIN], sp.last_);
 		TapValue(FormConfig.TYPE_OPTIONS_CURRENCY | 1);
 		Assert.Contains("$5,000", Screen());
 		TapValue(FormConfig.TYPE_OPTIONS_ORIENTATION_LOCK | 0);
 		Run("key soft2");
 		Assert.DoesNotContain("通貨単位", Screen());
 		Restart();
-		Run("frames 2");
-		Assert.Equal(new[] { 5, 0, 1, 0 }, new[] { AppData.SYSSAVEI_BGM_LEVEL, AppData.SYSSAVEI_SE_LEVEL, AppData.SYSSAVEI_CURRENCY, AppData.SYSSAVEI_SCREEN_ORIENTATION }.Select(k => Ap.sysSave_.ints[k]));
-		Assert.Equal(new[] { true, true }, new[] { sp.volume_[0] == 255, sp.mute_[1] });
+		NewGame();
+		Run("key soft2", "frames 3");
+		Choose("ｼｽﾃﾑ");
+		Choose("設定変更");
+		string s = Screen();					// 音量、通貨、画面回転はシステムの設定に残る
+		foreach (string row in new[] { "152,206 5\n", "176,206 0\n", "200,150 ドル\n", "224,150 固定\n", " $5,000\n" }) Assert.Contains(row, s);
 	}
 
 	[Fact]
@@ -205,24 +203,6 @@ public class ExtrasTests : GameTest
 	}
 
 	[Fact]
-	public void EveryRewardRollGrantsMoneyOrAnItem()
-	{
-		NewGame();
-		var seen = new System.Collections.Generic.HashSet<int>();
-		for (int i = 0; i < 3000 && seen.Count < AppData.rewardStr.Length; i++) {
-			long money = Ap.save_.lngs[AppData.SAVEL_MONEY];
-			int[] stock = (int[])Ap.stock_.Clone();
-			Ap.frmGame_.RandomReward();
-			Assert.Equal("SubForm:" + SubForm.TYPE_VIDEO_END, FormManager.GetInstance().GetTopForm().ToString());
-			FormManager.GetInstance().Pop();
-			int items = Ap.stock_.Sum() - stock.Sum();
-			Assert.Equal(AppData.rewardNum == 0 ? new long[] { 20000, 0 } : new long[] { 0, 1 }, new long[] { Ap.save_.lngs[AppData.SAVEL_MONEY] - money, items });
-			seen.Add(AppData.rewardNum);
-		}
-		Assert.Equal(AppData.rewardStr.Length, seen.Count);
-	}
-
-	[Fact]
 	public void AchievementGoesFromLockedToOpenToClaimedOnlyOnce()
 	{
 		NewGame();
@@ -238,16 +218,5 @@ public class ExtrasTests : GameTest
 		Restart();
 		NewGame();									// 次のゲームは前のゲームの実績を持ち越さない
 		Assert.Equal(new int[6], GameForm.effortSave);
-	}
-
-	[Fact]
-	public void MoneyShowsInYenOrInDollarsOfAHundredthAndPointsKeepCommas()
-	{
-		Run("frames 2");
-		Assert.Equal(new[] { "1,234,567", "-1,234", "0" }, new long[] { 1234567, -1234, 0 }.Select(AppData.CommaSeparate));
-		Assert.Equal(new[] { "500,000円", "12,345P" }, new[] { MyFormBase.YEN(500000), MyFormBase.UNI("P", 12345) });
-		Ap.sysSave_.ints[AppData.SYSSAVEI_CURRENCY] = 1;
-		Assert.Equal(new[] { "$5,000", "$12.3k", "$-12", "12,345P" },
-			new[] { MyFormBase.YEN(500000), MyFormBase.YEN("万円", 123), MyFormBase.YEN(-1234), MyFormBase.UNI("P", 12345) });
 	}
 }

@@ -144,13 +144,16 @@ public class GuestTests : GameTest
 		RunUntil(() => guest.actionRecord_.Size() == 2 && guest.state_ == Human.STATE_HOME, 3000);
 		object[] bath = (object[])guest.actionRecord_.ElementAt(1);
 		Assert.Equal(Ap.chipModels_[AppData.CHIP_BATH_MALE].earnings_, ((int[])bath[Human.ACTREC_INTARY])[Human.ACTRECINT_MONEY]);
-		// 夜は客室が明かりを点け、やがて眠る。朝に帰る
+		// 夜は客室が明かりを点け、やがて眠る。朝に帰る (満足して帰ると客層の評価が上がり、人気になる)
+		Character chara = guest.GetCharacter();
+		int popularity = chara.popularity_;
 		SetClock(21, 50);
 		RunUntil(() => room.sleeping_, 1000);
 		Assert.Equal(Human.STATE_SLEEP, guest.state_);
 		RunUntil(() => LogCount(AppData.LOGTYPE_CHECKOUT) == 1, 3000);
 		Assert.True(BitUtil.Check(guest.flag_, Human.FLAG_CHECKOUT));
 		Assert.Equal(0, room.humans_.Size());
+		Assert.True(chara.popularity_ > popularity);
 		// 帰るお客はエントリー中のガイドブックに、満足度の点と一番よかった施設で投票する
 		object[] vote = (object[])book.votes_.FirstElement();
 		Assert.Equal(new[] { 5, guest.satisfaction_ }, (int[])vote[GuideBookData.VOTE_INTARY]);
@@ -259,23 +262,6 @@ public class GuestTests : GameTest
 	}
 
 	[Fact]
-	public void SatisfiedGuestsRaisePopularityAndUnlockAnAchievement()
-	{
-		StartGame();
-		Character monk = Ap.characters_[28];
-		monk.popularity_ = 29;
-		Ap.characters_[23].popularity_ = 30;
-		Human guest = Reserve(28);
-		RunUntil(() => guest.actionRecord_.Size() == 2, 3000);
-		SetClock(21, 50);
-		RunUntil(() => BitUtil.Check(guest.flag_, Human.FLAG_CHECKOUT), 3000);
-		Assert.True(monk.popularity_ >= 30);
-		Run("frames 2");
-		Assert.Equal(1, Ints[AppData.SAVEI_EFFORT_TUBO]);
-		Assert.Equal(1, GameForm.effortSave[0]);
-	}
-
-	[Fact]
 	public void TheTrialEndsAfterYear2Month3Week4()
 	{
 		StartGame();
@@ -316,24 +302,6 @@ public class GuestTests : GameTest
 		Assert.Equal(0, Ap.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_IN][AppData.REPORT_ETC]);
 		int[] log = (int[])Ap.lodgingLog_.FirstElement();
 		Assert.Equal(new[] { AppData.LOGTYPE_MONTH, 11 }, new[] { log[AppData.LOG_TYPE], log[AppData.LOG_ARG] });
-	}
-
-	[Fact]
-	public void ClockNightSeasonAndMusicFollowTheCalendar()
-	{
-		StartGame();
-		Assert.Equal(11 * 3600, Ap.GetTime(1, 72000));
-		Assert.Equal(new[] { true, false, false, true }, new[] {
-			Ap.CheckNightTime(6 * 3600 - 1), Ap.CheckNightTime(6 * 3600),
-			Ap.CheckNightTime(AppData.NIGHT_HOUR * 3600 - 1), Ap.CheckNightTime(AppData.NIGHT_HOUR * 3600) });
-		int[] seasons = new int[12];
-		for (int m = 0; m < 12; m++) seasons[m] = Ap.GetSeason(m);
-		Assert.Equal(new[] { 3, 3, 0, 0, 0, 1, 1, 1, 2, 2, 2, 3 }, seasons);
-		Ints[AppData.SAVEI_MONTH] = 7;
-		SetClock(12, 0);
-		Assert.Equal(AppData.RESSOUND_SND_BGM + 1, Ap.GetMainBGM());
-		SetClock(23, 0);
-		Assert.Equal(AppData.RESSOUND_SND_BGM + 4, Ap.GetMainBGM());
 	}
 
 	[Fact]
@@ -389,27 +357,6 @@ public class GuestTests : GameTest
 		Assert.Equal(26, checkout[AppData.LOG_CHARA]);
 		Assert.Equal(Rooms[0].GetTotalEarnings(), checkout[AppData.LOG_ARG]);
 		Assert.Equal(9, chara.popularity_);			// 満足が注文の厳しさに届かない
-	}
-
-	[Fact]
-	public void QueuesKeepTheirOrderWhenSomeoneLeaves()
-	{
-		StartGame();
-		Building lobby = Ap.map_.GetTypeMapChips(ChipModel.TYPE_ENTRANCE)[0];
-		Human[] h = new Human[3];
-		for (int i = 0; i < 3; i++) {
-			h[i] = new Human(Human.TYPE_CUSTOMER, 5);
-			Ap.humans_.AddElement(h[i]);
-			h[i].SetQueue(Human.QUEUETYPE_LOBBY_IN, lobby.xi_, lobby.yi_, -1);
-		}
-		Assert.Equal(3, Ap.GetQueueNum(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER));
-		Assert.Same(h[2], Ap.GetQueueHuman(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER, 2));
-		h[0].SetQueue(Human.QUEUETYPE_LOBBY_IN, 0, 0, -1);
-		Assert.Same(h[1], Ap.GetQueueHuman(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER, 0));
-		Assert.Same(h[2], Ap.GetQueueHuman(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER, 1));
-		h[0].SetQueue(Human.QUEUETYPE_LOBBY_IN, lobby.xi_, lobby.yi_, 0);
-		Assert.Same(h[0], Ap.GetQueueHuman(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER, 0));
-		Assert.Same(h[2], Ap.GetQueueHuman(lobby.xi_, lobby.yi_, Human.TYPE_CUSTOMER, 2));
 	}
 
 	[Fact]

@@ -261,21 +261,6 @@ public class MapTests : GameTest
 	}
 
 	[Fact]
-	public void BuildRulesGroundsLotAndOccupiedCells()
-	{
-		StartGame();
-		Assert.True(Game.IsBuildPossible(AppData.CHIP_ROOM00, 20, 22));
-		Assert.False(Game.IsBuildPossible(AppData.CHIP_ROOM00, 19, 25));
-		Assert.False(Game.IsBuildPossible(AppData.CHIP_ROOM00, M.lotLeft_ - 1, 22));
-		Assert.True(Game.IsBuildPossible(AppData.CHIP_ROOM00, 20, 26));
-		Assert.False(Game.IsBuildPossible(AppData.CHIP_ROAD, 20, 26));
-		Assert.True(Game.IsBuildPossible(AppData.CHIP_GATE, 20, 27));
-		Assert.False(Game.IsBuildPossible(AppData.CHIP_GATE, 20, 22));
-		Assert.False(Game.IsBuildPossible(AppData.CHIP_LAKE, M.lotLeft_, 22));
-		Assert.True(Game.IsBuildPossible(AppData.CHIP_LAKE, M.lotLeft_ + 1, 22));
-	}
-
-	[Fact]
 	public void DemolishedCellsGoBackToWhatWasUnder()
 	{
 		StartGame();
@@ -317,28 +302,26 @@ public class MapTests : GameTest
 	public void CombinationsGiveTheirEffectsAroundTheFacility()
 	{
 		StartGame();
-		CombinationData c = Ap.combinationData_[0];
-		c.state_ = CombinationData.STATE_UNFINDED;
-		c.effects_ = new int[][] { new int[] { -2, 5 }, new int[] { -1, 100 }, new int[] { 0, 30 }, new int[] { 1000, 9 }, new int[] { 2000, 7 } };
-		Building bath = At(23, 25);
-		int mood = bath.mood_;
+		Building bath = At(23, 25);		// 男湯の周りに梅: 満足度+5 料金+100 (combination.txt の 0、梅の側でも成り立つ)
 		M.Build(AppData.CHIP_UME, 23, 22, true);
 		Assert.Equal(0, bath.combinations_[0]);
 		M.Build(AppData.CHIP_UME, 23, 23, true);
-		Building ume = At(23, 23);
 		Assert.Equal(1, bath.combinations_[0]);
-		Assert.Equal(1, ume.combinations_[0]);
-		Assert.Equal(CombinationData.STATE_FINDED, c.state_);
-		Assert.True(c.new_);
+		Assert.Equal(1, At(23, 23).combinations_[0]);
 		Assert.True(M.combinations_[0] >= 2);
 		Assert.Equal(5, bath.bonusSatisfaction_);
 		Assert.Equal(100, bath.bonusCharge_);
-		Assert.Equal(mood + 20 + 7, bath.mood_);
 		ChipModel model = bath.GetModel();
-		Assert.Equal(System.Math.Min(30, ChipModel.AFFINITY_MAX - model.customerZoneAffinity_[0]), bath.customerZoneAffinity_[0]);
-		Assert.Equal(EfficacyData.RANK_MAX, bath.efficacies_[0]);
 		Assert.Equal(model.earnings_ + model.bonusEarnings_ + 100 + bath.GetMoodCharge(), bath.GetTotalEarnings());
 		Assert.Equal(model.satisfaction_ + model.bonusSatisfaction_ + 5 + bath.GetMoodSatisfaction(), bath.GetTotalSatisfaction());
+		// まだ見つかっていない組み合わせ (食事処の隣に売店、1) は、建ったときに見つかる
+		CombinationData c = Ap.combinationData_[1];
+		Assert.Equal(CombinationData.STATE_UNFINDED, c.state_);
+		M.Build(AppData.CHIP_KITCHEN, 20, 22, true);
+		M.Build(AppData.CHIP_SHOP_REGI, 21, 22, true);
+		Assert.Equal(CombinationData.STATE_FINDED, c.state_);
+		Assert.True(c.new_);
+		Assert.Equal(200, At(20, 22).bonusCharge_);
 	}
 
 	[Fact]

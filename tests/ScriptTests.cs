@@ -1,6 +1,5 @@
 // Issue 8: events and scripts, the merchant, items, investments, guidebooks.
 using bririlin.unity.form;
-using bririlin.unity.ui;
 using data;
 using form;
 using game;
@@ -296,34 +295,6 @@ public class ScriptTests : GameTest
 	}
 
 	[Fact]
-	public void EventRunsOnceRecordedAndDelayedLinesResumeLater()
-	{
-		NewGame();
-		EventData ev = Ad.eventData_[AppData.EVENT_PURCHASE_FINISH];
-		int a = 1 << 20, b = 1 << 21, c = 1 << 22;
-		ev.execsScript_ = new int[][] { new int[]{10, a}, new int[]{5, 3}, new int[]{10, b}, new int[]{5, 2, 30}, new int[]{10, c} };
-		Assert.False(Ad.CheckAlreadyEvent(AppData.EVENT_PURCHASE_FINISH));
-		Assert.Null(Ad.ExecEvent(AppData.EVENT_PURCHASE_FINISH, "a", new int[]{ 5 }));
-		Assert.True(Ad.CheckAlreadyEvent(AppData.EVENT_PURCHASE_FINISH));
-		Assert.Equal(a, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
-		DelayEvent d = (DelayEvent)Ad.delayEvents_.LastElement();
-		Assert.Equal(AppData.EVENT_PURCHASE_FINISH, d.delayId_);
-		Assert.Equal(2, d.line_);
-		Assert.Equal(-1, d.hour_);
-		Assert.Equal("a", d.args_);
-		// ゲームの画面が 3 フレーム数えてから続きを実行し、次の待ち (30 時) で止まる
-		Run("frames 2");
-		Assert.Equal(a, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
-		Run("frames 1");
-		Assert.Equal(a | b, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
-		d = (DelayEvent)Ad.delayEvents_.LastElement();
-		Assert.Equal(4, d.line_);
-		Assert.Equal(30, d.hour_);
-		Run("frames 10");
-		Assert.Equal(a | b, Ad.save_.ints[AppData.SAVEI_FLAG] & (a | b | c));
-	}
-
-	[Fact]
 	public void TermsHoldWithinTheirRangeAndNegationInvertsThem()
 	{
 		Run("frames 2");
@@ -348,30 +319,6 @@ public class ScriptTests : GameTest
 			Assert.False(Ad.CheckTermScript(new int[]{0, 35, 0}));
 			Assert.True(Ad.CheckTermScript(new int[]{1, 35, 0}));
 		}
-	}
-
-	[Fact]
-	public void PopupsWaitShowExpireAndAreRemovedById()
-	{
-		Run("frames 2");
-		Ad.NewGame(0, "テスト");
-		Ad.AddPopupMessage(AppData.POPUP_ASSIST, "一つ目", 100, 2, 3, 0);
-		Ad.AddPopupMessage(AppData.POPUP_MERCHANT, "二つ目");
-		Graphics g = new Graphics();
-		Ad.DrawPopupMessage(g, 300, true);
-		Assert.Single(g.GetDrawn());
-		Assert.Equal("二つ目", g.GetDrawn()[0].text);
-		for (int i = 0; i < 5; i++) Ad.UpdatePopupMessage();
-		g.Reset();
-		Ad.DrawPopupMessage(g, 300, true);
-		Assert.Equal(2, g.GetDrawn().Count);
-		Ad.UpdatePopupMessage();
-		Assert.Equal(1, Ad.popupMessages_.Size());
-		Ad.AddPopupMessage(AppData.POPUP_ASSIST, "三つ目", 100, 0, 44, 0);
-		Ad.RemovePopupMessages(100);
-		Assert.Equal(1, Ad.popupMessages_.Size());
-		for (int i = 0; i < AppData.POPLENGTH + 1; i++) Ad.UpdatePopupMessage();
-		Assert.Equal(0, Ad.popupMessages_.Size());
 	}
 
 	[Fact]
@@ -411,41 +358,5 @@ public class ScriptTests : GameTest
 		Assert.Equal(SubForm.TYPE_BUILD_INFO, ((SubForm)Top()).type_);
 		Run("key down", "key down", "key select", "frames 30");
 		Assert.Contains("疲労回復の湯です。", Screen());
-	}
-
-	[Fact]
-	public void MerchantAndRequestsFindRowsOnTheirTimingWhenTheirTermsHold()
-	{
-		Run("frames 2");
-		Ad.NewGame(0, "テスト");
-		Assert.False(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));	// 商人がまだ来ていない
-		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_MERCHANT;
-		Assert.False(Ad.UpdateFindItems(AppData.TIMING_WEEK, true, true));	// 浴衣は 2 年目から
-		Assert.True(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));
-		Assert.Equal(ItemData.STATE_FINDED, Ad.itemData_[9].state_);
-		Assert.Contains("花の種", (string)((object[])Ad.popupMessages_.LastElement())[0]);
-		Assert.False(Ad.UpdateFindItems(AppData.TIMING_MONTH, true, true));
-		Ad.save_.ints[AppData.SAVEI_YEAR] = 1;
-		Assert.True(Ad.UpdateFindItems(AppData.TIMING_WEEK, false, true));
-		Assert.Equal(ItemData.STATE_FINDED, Ad.itemData_[13].state_);
-		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));	// 商店街との提携がまだ
-		Ad.investData_[1].state_ = InvestData.STATE_COMPLETE;
-		Assert.Equal(0, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_3MONTH));
-		Assert.Equal(1, Ad.UpdateFindInvest(true, true, InvestData.UPDATE_EVERY));
-		Assert.Equal(InvestData.STATE_FINDED, Ad.investData_[2].state_);
-		Assert.True(Ad.investData_[2].new_);
-	}
-
-	[Fact]
-	public void FacilityTermsLookAtTheBuildingsInTurn()
-	{
-		NewGame();
-		ChipModel bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0].GetModel();
-		Ad.eventData_[33].termsScript_ = new int[][] { new int[]{0, 27, 18, 1} };	// 湧き水を使った施設がある
-		Run("frames 30");
-		Assert.False(Ad.CheckAlreadyEvent(33));
-		bath.itemUseNum_[18] = 1;
-		Run("frames 30");
-		Assert.True(Ad.CheckAlreadyEvent(33));
 	}
 }

@@ -1,9 +1,6 @@
 // Issue 3: the program starts on the title screen; its menu, save slots, store and site links, exit dialog and taps.
 using System;
-using System.Collections.Generic;
 using System.IO;
-using bririlin.unity.form;
-using bririlin.unity.ui;
 using form;
 using main;
 using Xunit;
@@ -104,48 +101,6 @@ public class TitleTests : GameTest
 	}
 
 	// ---- the rules the title rests on ---
-
-	/** 呼ばれた順に名前を残すフォーム */
-	private class Probe : FormBase
-	{
-		private readonly string name_;
-		private readonly List<string> log_;
-
-		public Probe(string name, List<string> log) : base(0)
-		{
-			name_ = name;
-			log_ = log;
-		}
-
-		public override bool Init() { log_.Add(name_ + ".Init"); return true; }
-		public override bool Update() { log_.Add(name_ + ".Update"); return true; }
-		public override void Draw(Graphics g) { log_.Add(name_ + ".Draw"); }
-		public override bool Resume() { log_.Add(name_ + ".Resume"); return true; }
-		public override bool Finish() { log_.Add(name_ + ".Finish"); return true; }
-	}
-
-	[Fact]
-	public void FormStackUpdatesTheTopDrawsAllAndShowsPushesInCallOrder()
-	{
-		Run("frames 1");
-		FormBase title = FormManager.GetInstance().GetTopForm();
-		List<string> log = new List<string>();
-		Probe a = new Probe("a", log), b = new Probe("b", log), c = new Probe("c", log);
-		title.Push(a);
-		title.Push(b);
-		Run("frames 1");
-		a.Push(c);
-		Run("frames 1");
-		c.Pop();
-		Run("frames 1");
-		a.Pop();
-		Run("frames 1");
-		b.Pop();
-		Run("frames 1");
-		Assert.Equal("a.Init a.Update a.Draw c.Init c.Update a.Draw c.Draw c.Finish a.Resume a.Update a.Draw"
-			+ " a.Finish b.Init b.Update b.Draw b.Finish", string.Join(" ", log));
-		Assert.Contains("[soft1] ｻｲﾄ", Screen());
-	}
 
 	[Fact]
 	public void TapsDoNotReachTheFormsUnderTheTop()

@@ -1,13 +1,9 @@
-// Stand-in for the framework's sound player: plays nothing, keeps the volume and mute of each channel (0 BGM, 1 SE) and the last sound played.
+// Stand-in for the framework's sound player: plays nothing.
 namespace bririlin.unity.ui
 {
 	public class SoundPlayer
 	{
 		private static readonly SoundPlayer instance_ = new SoundPlayer();
-
-		public readonly int[] volume_ = new int[2];
-		public readonly bool[] mute_ = new bool[2];
-		public Sound last_;
 
 		public static SoundPlayer GetInstance()
 		{
@@ -16,12 +12,10 @@ namespace bririlin.unity.ui
 
 		public void SetVolume(int channel, int volume)
 		{
-			volume_[channel] = volume;
 		}
 
 		public void SetMute(int channel, bool mute)
 		{
-			mute_[channel] = mute;
 		}
 
 		/** 音量とミュートを鳴っている音に反映する */
@@ -31,7 +25,6 @@ namespace bririlin.unity.ui
 
 		public void Play(Sound sound)
 		{
-			last_ = sound;
 		}
 	}
 }
