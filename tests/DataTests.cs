@@ -11,7 +11,7 @@ public class DataTests : GameTest
 	/** タイトルから新しいゲームを始める */
 	private AppData Start()
 	{
-		Run("frames 3", "key select", "key select", "text ゆけむり荘", "frames 2");
+		NewGame(2);
 		return AppData.GetInstance();
 	}
 

@@ -54,7 +54,7 @@ public class DrawTests : GameTest
 	/** タイトルから新しいゲームを始める */
 	void StartGame()
 	{
-		Run("frames 3", "key select", "key select", "text ゆけむり荘", "frames 10");
+		NewGame(10);
 		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 	}
 

@@ -25,6 +25,12 @@ public abstract class GameTest : IDisposable
 		host_ = new EngineHost();
 	}
 
+	/** タイトルから空きスロットに新しいゲームを始め、frames フレーム進める */
+	protected void NewGame(int frames, string name = "ゆけむり荘")
+	{
+		Run("frames 5", "key select", "key select", "text " + name, "frames " + frames);
+	}
+
 	/** 入力行を順に実行する */
 	protected void Run(params string[] lines)
 	{

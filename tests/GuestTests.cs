@@ -22,7 +22,7 @@ public class GuestTests : GameTest
 	/** タイトルから新しいゲームを始め、宿を空にする (お客は各テストが呼ぶ) */
 	void StartGame()
 	{
-		Run("frames 3", "key select", "key select", "text ゆけむり荘", "frames 2");
+		NewGame(2);
 		CloseTalks();
 		Ap.humans_.RemoveAllElements();
 		Ap.customerTask_.RemoveAllElements();

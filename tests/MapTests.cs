@@ -20,7 +20,7 @@ public class MapTests : GameTest
 	/** タイトルから新しいゲームを始める */
 	void StartGame()
 	{
-		Run("frames 5", "key select", "key select", "text テスト荘", "frames 3");
+		NewGame(3, "テスト荘");
 		Assert.IsType<GameForm>(FormManager.GetInstance().GetTopForm());
 	}
 

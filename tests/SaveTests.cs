@@ -21,12 +21,6 @@ public class SaveTests : GameTest
 		return FormManager.GetInstance().GetTopForm();
 	}
 
-	/** タイトルから空きスロットに新しいゲームを始める */
-	private void NewGame(string name)
-	{
-		Run("frames 2", "key select", "key select", "text " + name, "frames 2");
-	}
-
 	/** ゲームでセーブのソフトキーを押す (完了の表示が出たまま) */
 	private string SaveBySoftKey()
 	{
@@ -59,7 +53,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void SaveShowsTheSlotOnTheTitle()
 	{
-		NewGame("湯けむり荘");
+		NewGame(2, "湯けむり荘");
 		App().save_.lngs[AppData.SAVEL_MONEY] = 123456;
 		Assert.Contains("ゲームセーブ完了", SaveBySoftKey());
 		Restart();
@@ -74,7 +68,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void ContinueResumesTheSavedGameWithItsWholeState()
 	{
-		NewGame("湯けむり荘");
+		NewGame(2, "湯けむり荘");
 		Run("frames 300");
 		// この時に空の一覧にも中身を入れておく (来店予定、遅延イベント、実行済みイベント、ポップアップのスクリプト)
 		AppData app = App();
@@ -102,7 +96,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void TheDayTurningSavesToTheAutoRow()
 	{
-		NewGame("湯けむり荘");
+		NewGame(2, "湯けむり荘");
 		SaveRecord save = App().save_;
 		save.ints[AppData.SAVEI_WEEK] = 3;
 		save.ints[AppData.SAVEI_TIME] = 86400 - 600;
@@ -119,7 +113,7 @@ public class SaveTests : GameTest
 	[Fact]
 	public void OverwriteAndDeleteEmptyTheSlotForGood()
 	{
-		NewGame("一の宿");
+		NewGame(2, "一の宿");
 		SaveBySoftKey();
 		Restart();
 		// 最初から (確認して) 新しいゲーム: 前のセーブは消える

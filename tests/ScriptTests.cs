@@ -10,12 +10,6 @@ public class ScriptTests : GameTest
 {
 	private AppData Ad { get { return AppData.GetInstance(); } }
 
-	/** タイトルから新しいゲームを始める */
-	private void NewGame()
-	{
-		Run("frames 5", "key select", "key select", "text ゆけむり荘", "frames 5");
-	}
-
 	private FormBase Top()
 	{
 		return FormManager.GetInstance().GetTopForm();
@@ -41,7 +35,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void ACompletedPlanReappearsAfterItsInterval()
 	{
-		NewGame();
+		NewGame(5);
 		CloseForms();
 		InvestData plan = Ad.investData_[2];
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
@@ -56,7 +50,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void ConditionalEventsPlayTheirTalkAndLinesOnce()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_YEAR] = 1;		// 2年目の和洋室
 		Ad.save_.ints[AppData.SAVEI_MONTH] = 0;
 		Run("frames 20");
@@ -81,7 +75,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void MerchantSellsRaisesThePriceAndClosesWhenSoldOut()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_MERCHANT;
 		Ad.ExecuteScript(new int[][] { new int[]{15, 12}, new int[]{15, 0} });	// まんじゅうとバーの建設券が入荷
 		Run("frames 2");
@@ -109,7 +103,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void ItemUsedOnAFacilityRaisesItAndAnnouncesANewEfficacy()
 	{
-		NewGame();
+		NewGame(5);
 		Building bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0];
 		ChipModel model = bath.GetModel();
 		Ad.stock_[18] = 1;					// 湧き水: 人気+3、冷え性+1
@@ -134,7 +128,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void InvestmentPaysDevelopsAndRunsItsFinishScript()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
 		Ad.ExecEvent(AppData.EVENT_EXPL_INVEST);
 		Ad.SetFindInvest(1, true);
@@ -163,7 +157,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void InvitePlanPicksAGuestRoomAndTheGuestArrivesLater()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_INVEST;
 		Ad.ExecEvent(AppData.EVENT_EXPL_INVEST);
 		Ad.SetFindInvest(2, false);
@@ -214,7 +208,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void GuidebookEntryPublishesRanksAndAwardsTheTrophy()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_GUIDEBOOK;
 		Ad.ExecEvent(AppData.EVENT_GUIDEBOOK);		// 町内ガイドが見つかりエントリー
 		CloseForms();
@@ -248,7 +242,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void DictionaryPagesThroughFoundCombinationsOrSaysNoneIsFound()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.combinationData_[0].state_ = CombinationData.STATE_UNFINDED;
 		Run("key soft2", "frames 10", "key down", "key down", "key select", "frames 10", "key down", "key down", "key select", "frames 5");
 		Assert.Contains("一つも見つかっていません", Screen());
@@ -324,7 +318,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void GuidebookThatReachesItsIntervalIsPublishedWithItsPrize()
 	{
-		NewGame();
+		NewGame(5);
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_GUIDEBOOK | AppData.FLAG_EXPL_GUIDEBOOK;
 		Ad.ExecuteScript(new int[][] { new int[]{21, 0}, new int[]{22, 0}, new int[]{21, 2}, new int[]{22, 2} });
 		GuideBookData special = Ad.guideBookData_[2];		// 名湯百選: 特別な本、手でエントリーした町内ガイドと並ぶ
@@ -349,7 +343,7 @@ public class ScriptTests : GameTest
 	[Fact]
 	public void EfficacyRowsRunTheirSelectScriptAndPaddedRowsNothing()
 	{
-		NewGame();
+		NewGame(5);
 		Building bath = Ad.map_.GetTypeMapChips(ChipModel.TYPE_BATH)[0];
 		PointAt(bath);
 		Run("key select", "frames 5", "key right", "frames 5");
