@@ -187,21 +187,33 @@ public class ScriptTests : GameTest
 		Assert.Contains("常連客さんが", Screen());
 		// 満足しないまま帰ると失敗の話が出て、依頼は完了する
 		Ad.characters_[Ad.investData_[2].inviteChara_].claimLevel_ = 1000;
-		bool night = false, failed = false;
-		for (int i = 0; i < 3000 && !failed; i++) {
-			Human guest = null;
-			for (int h = 0; h < Ad.humans_.Size(); h++) if (((Human)Ad.humans_.ElementAt(h)).inviteInvest_ == 2) guest = (Human)Ad.humans_.ElementAt(h);
-			if (!night && guest != null && guest.home_ != null) {
-				int t = (21 * 3600 + 50 * 60) * AppData.ONE_DAY_WEEK;	// 夜の 21 時 50 分
-				Ad.save_.ints[AppData.SAVEI_WEEK] = t / 86400;
-				Ad.save_.ints[AppData.SAVEI_TIME] = t % 86400;
-				night = true;
+		bool Leaves(System.Func<Human, bool> stays, int hour, int minute) {	// 客が部屋か受付を済ませたら時計を帰る手前へ
+			bool moved = false, failed = false;
+			for (int i = 0; i < 3000 && !failed; i++) {
+				Human guest = null;
+				for (int h = 0; h < Ad.humans_.Size(); h++) if (((Human)Ad.humans_.ElementAt(h)).inviteInvest_ == 2) guest = (Human)Ad.humans_.ElementAt(h);
+				if (!moved && guest != null && stays(guest)) {
+					int t = (hour * 3600 + minute * 60) * AppData.ONE_DAY_WEEK;
+					Ad.save_.ints[AppData.SAVEI_WEEK] = t / 86400;
+					Ad.save_.ints[AppData.SAVEI_TIME] = t % 86400;
+					moved = true;
+				}
+				Run(Top() == Ad.frmGame_ ? "frames 5" : "frames 20");
+				failed = Screen().Contains("常連さんはあまり満足");
+				if (!failed && Top() != Ad.frmGame_) Run("key select");
 			}
-			Run(Top() == Ad.frmGame_ ? "frames 5" : "frames 20");
-			failed = Screen().Contains("常連さんはあまり満足");
-			if (!failed && Top() != Ad.frmGame_) Run("key select");
+			return moved && failed;
 		}
-		Assert.True(night && failed);
+		Assert.True(Leaves(g => g.home_ != null, 21, 50));		// 泊まって翌朝チェックアウト
+		Assert.Equal(InvestData.STATE_COMPLETE, Ad.investData_[2].state_);
+		// 客室が全部ふさがっていると日帰り客になり、夕方に帰る時に依頼が完了する
+		while (Top() != Ad.frmGame_) Run("key select", "frames 20");
+		Ad.investData_[2].state_ = InvestData.STATE_DEVELOP;
+		room.inviteInvestId_ = 2;
+		foreach (Building b in Ad.map_.GetTypeMapChips(ChipModel.TYPE_GUEST_ROOM)) b.reserveCustomer_ = new Human();
+		Ad.save_.ints[AppData.SAVEI_WEEK] = 1;
+		Ad.save_.ints[AppData.SAVEI_TIME] = 57000;
+		Assert.True(Leaves(g => (g.flag_ & Human.FLAG_RECEIVED_KEY) != 0 && g.lodgingDaysMax_ == 0, 17, 50));
 		Assert.Equal(InvestData.STATE_COMPLETE, Ad.investData_[2].state_);
 	}
 

@@ -584,15 +584,6 @@ namespace game
 				spent += ((int[])((object[])actionRecord_.ElementAt(i))[ACTREC_INTARY])[ACTRECINT_MONEY];
 			}
 			apdat.AddLodgingLog(characterIndex_, AppData.LOGTYPE_CHECKOUT, spent);
-			if(inviteInvest_ != -1) {
-				// 招待した客が帰ると依頼の完了 (満足して帰れば成功、でなければ失敗)
-				InvestData invest = apdat.investData_[inviteInvest_];
-				invest.state_ = InvestData.STATE_COMPLETE;
-				invest.reAppearTime_ = 0;
-				if(home_.inviteInvestId_ == inviteInvest_) home_.inviteInvestId_ = -1;
-				apdat.save_.ints[AppData.SAVEI_RIDE_TALK_CHARA] = invest.inviteChara_;
-				apdat.ExecuteScript(satisfaction_ >= GetCharacter().claimLevel_ ? invest.successScript_ : invest.failureScript_, true, null, null, 0);
-			}
 			flag_ |= FLAG_CHECKOUT;
 			ChangeState(STATE_NORMAL);
 			Leave();
@@ -600,7 +591,17 @@ namespace game
 
 		// 帰る：客層の評価を付けて出口へ
 		private void Leave() {
+			AppData apdat = AppData.GetInstance();
 			bool first = !BitUtil.Check(flag_, FLAG_EXIT);
+			if(first && inviteInvest_ != -1) {
+				// 招待した客が帰ると依頼の完了 (満足して帰れば成功、でなければ失敗)
+				InvestData invest = apdat.investData_[inviteInvest_];
+				invest.state_ = InvestData.STATE_COMPLETE;
+				invest.reAppearTime_ = 0;
+				if(home_ != null && home_.inviteInvestId_ == inviteInvest_) home_.inviteInvestId_ = -1;
+				apdat.save_.ints[AppData.SAVEI_RIDE_TALK_CHARA] = invest.inviteChara_;
+				apdat.ExecuteScript(satisfaction_ >= GetCharacter().claimLevel_ ? invest.successScript_ : invest.failureScript_, true, null, null, 0);
+			}
 			LeaveQueue();
 			flag_ |= FLAG_EXIT;
 			target_ = null;
@@ -632,7 +633,6 @@ namespace game
 				}
 			}
 			// エントリー中のガイドブックに、一番よかった施設の感想と満足度で投票する
-			AppData apdat = AppData.GetInstance();
 			string visit = null;
 			int best = int.MinValue;
 			for(int i=0; i<actionRecord_.Size(); i++) {
