@@ -207,7 +207,7 @@ public class ScriptTests : GameTest
 		Assert.True(Leaves(g => g.home_ != null, 21, 50));		// 泊まって翌朝チェックアウト
 		Assert.Equal(InvestData.STATE_COMPLETE, Ad.investData_[2].state_);
 		// 客室が全部ふさがっていると日帰り客になり、夕方に帰る時に依頼が完了する
-		while (Top() != Ad.frmGame_) Run("key select", "frames 20");
+		CloseForms();
 		Ad.investData_[2].state_ = InvestData.STATE_DEVELOP;
 		room.inviteInvestId_ = 2;
 		foreach (Building b in Ad.map_.GetTypeMapChips(ChipModel.TYPE_GUEST_ROOM)) b.reserveCustomer_ = new Human();
