@@ -93,7 +93,7 @@ public partial class GameForm : MyFormBase
 				}
 				else if (type == SCR_SPECIAL)
 				{
-					if (sc[1] == 0)
+					if (sc.Length > 1 && sc[1] == 0)
 					{
 						GuideRoomMode(apdat_.investData_[sc[2]]);
 					}

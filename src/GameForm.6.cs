@@ -390,8 +390,7 @@ namespace form
 
 				while(movingCount > 0 && highPayingHumans.Size() > 0)
 				{
-					int size = highPayingHumans.Size();
-					int index = AppData.Random(size);
+					int index = 0;
 
 					Human human2 = (Human)highPayingHumans.ElementAt(index);
 					human2.home_.reserveCustomer_ = human2;

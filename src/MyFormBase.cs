@@ -409,8 +409,8 @@ public partial class MyFormBase : FormBase
     private void ClickEffortReward(int value){
 		Pop();
 		apdat_.save_.ints[40+value]=2;
-		apdat_.SaveGame();
 		GetEffortBuildReward(value);
+		apdat_.SaveGame();
     }
 	
 

@@ -167,7 +167,7 @@ public class RankForm : MyFormBase
             frame2_ = (frame2_ + 1) % resEvent_.seb[RESEVENT_SEB_MINIHAPPY].GetMaxFrame();
            
             string name = apdat_.sysSave_.strs[AppData.SYSSAVES_HIGHSCORE_NAME + page_];
-            if (!name.Equals(AppData.defSysSaveS_[AppData.SYSSAVES_HIGHSCORE_NAME + page_])) {
+            if (chara_ != -1 && !name.Equals(AppData.defSysSaveS_[AppData.SYSSAVES_HIGHSCORE_NAME + page_])) {
                 int frameSize = apdat_.resBody_.seb[AppData.RESBODY_WALK_D].GetMaxFrame();
                 if (chara_ == 53) {
                     y = 74;

@@ -229,7 +229,7 @@ namespace form{
 				}
 				ary2_	=	new	Vector();
 				ary2_.AddElement(new	int[0]);
-				if(mapchip_	!=	null	&&	building.Check(ChipModel.FLAG_VISIT)	&&	building.Check(ChipModel.FLAG_BUILD_ENABLE)){
+				if(building	!=	null	&&	building.Check(ChipModel.FLAG_VISIT)	&&	building.Check(ChipModel.FLAG_BUILD_ENABLE)){
 					Vector	combinationVec	=	new	Vector();
 					int	height	=	0;
 					for(int	i	=	0;	i	<	building.combinations_.Length;	i++){
@@ -303,7 +303,7 @@ namespace form{
 				}
 				list1_	=	apdat_.IntegerVectorToIntAry(ary);
 				list2_	=	new	int[list1_.Length];
-				for(int	i	=	1;	i	<	list1_.Length	-	1;	i++){
+				for(int	i	=	(chara_	!=	null	?	1	:	0);	i	<	list1_.Length	-	1;	i++){
 					for(int	j	=	list1_.Length	-	1;	j	>	i;	j--)
 					if(apdat_.characters_[list1_[j	-	1]].money_	>	apdat_.characters_[list1_[j]].money_){
 						int	tmp	=	list1_[j];

@@ -596,15 +596,15 @@ namespace form
                     g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
                     g.DrawString(chara.name_, 100, boxy, Graphics.TOP | Graphics.HCENTER);
                     String lodgingInfo = string.Empty;
-                    if (human_.lodgingDaysMax_ == 0 && BitUtil.Check(human_.flag_, Human.FLAG_ENTRANCE))
+                    if (human_ != null && human_.lodgingDaysMax_ == 0 && BitUtil.Check(human_.flag_, Human.FLAG_ENTRANCE))
                     {
                         lodgingInfo = "日帰り";
                     }
-                    if (human_.lodgingDaysMax_ == 1)
+                    if (human_ != null && human_.lodgingDaysMax_ == 1)
                     {
                         lodgingInfo = "宿泊";
                     }
-                    if (human_.lodgingDaysMax_ >= 2)
+                    if (human_ != null && human_.lodgingDaysMax_ >= 2)
                     {
                         lodgingInfo = LT("連泊 <0>日目", human_.lodgingDaysMax_);
                     }
@@ -631,7 +631,7 @@ namespace form
                     g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
                     g.DrawString(LF("10,,+1"), "所持金", 100, boxy);
                     g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-                    g.DrawString(LF("10,,+1"), YEN("円", human_.money_), ret[WNDRET_BOX_RIGHT] - 10, boxy, Graphics.TOP | Graphics.RIGHT);
+                    g.DrawString(LF("10,,+1"), (human_ != null) ? YEN("円", human_.money_) : string.Empty, ret[WNDRET_BOX_RIGHT] - 10, boxy, Graphics.TOP | Graphics.RIGHT);
                     boxy += 16;
 
                     g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));

@@ -78,6 +78,11 @@ public class ExtrasTests : GameTest
 		Assert.Contains("ハイスコア 2/2", Screen());
 		Run("key soft2");
 		Assert.Contains("スタート", Screen());
+		// 人気の出たお客が記録されていなくても、名前と得点は出る
+		sys.bins[AppData.SYSSAVEB_CHARAS] = new byte[Ap.characters_.Length];
+		FormManager.GetInstance().Push(new RankForm());
+		Run("frames 1");
+		Assert.Contains("12,345P", Screen());
 	}
 
 	[Fact]
