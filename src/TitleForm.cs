@@ -263,11 +263,11 @@ namespace form
                         try
                         {
                             apdat_.SaveSystem();
+                            RecordStore.WriteRecord(main.AppData.RS_SYSTEM, (selectSaveType_ == 0 ? main.AppData.RSSYS_AUTO1 : main.AppData.RSSYS_SAVE1) + selectSave_, new byte[0]);
                         }
                         catch (System.Exception)
                         {
                         }
-                        RecordStore.WriteRecord(main.AppData.RS_SYSTEM, (selectSaveType_ == 0 ? main.AppData.RSSYS_AUTO1 : main.AppData.RSSYS_SAVE1) + selectSave_, new byte[0]);
                     }
                     dialog_ = null;
                     return false;
