@@ -8,7 +8,7 @@ namespace java.lang
 			return s[index];
 		}
 
-		/** null は長さ 0 (GameForm.6.cs は null のメッセージを渡して GameForm.4.cs で長さを見る) */
+		/** null は長さ 0 (GameForm.Time.cs は null のメッセージを渡して GameForm.Update.cs で長さを見る) */
 		public static int Length(string s)
 		{
 			return s == null ? 0 : s.Length;
