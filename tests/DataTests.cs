@@ -1,4 +1,4 @@
-// Issue 4: the data tables load when the program starts; the data rules the jobs rest on.
+// The data tables load when the program starts; the data rules the jobs rest on.
 using System;
 using data;
 using form;

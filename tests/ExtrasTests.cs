@@ -1,4 +1,4 @@
-// Issue 10: options, achievements, the video reward, help, exit, high scores and the ending.
+// Options, achievements, the video reward, help, exit, high scores and the ending.
 using System;
 using System.Linq;
 using form;

@@ -1,4 +1,4 @@
-// Tests of issue 7: time, guests, money and reports, run from the title as a player starts a game.
+// Time, guests, money and reports, run from the title as a player starts a game.
 using System.Linq;
 using data;
 using form;

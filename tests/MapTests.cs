@@ -1,4 +1,4 @@
-// Issue 6: the game screen: map, building, corridors, demolition, facility info and lists, lot purchase, and the rules the map computes.
+// The game screen: map, building, corridors, demolition, facility info and lists, lot purchase, and the rules the map computes.
 using data;
 using form;
 using game;

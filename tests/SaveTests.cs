@@ -1,4 +1,4 @@
-// Issue 5: new game, save, continue, auto-save, overwrite and delete, and the system save, from the title as a player runs them.
+// New game, save, continue, auto-save, overwrite and delete, and the system save, from the title as a player runs them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;

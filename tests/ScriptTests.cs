@@ -1,4 +1,4 @@
-// Issue 8: events and scripts, the merchant, items, investments, guidebooks.
+// Events and scripts, the merchant, items, investments, guidebooks.
 using bririlin.unity.form;
 using data;
 using form;

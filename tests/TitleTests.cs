@@ -1,4 +1,4 @@
-// Issue 3: the program starts on the title screen; its menu, save slots, store and site links, exit dialog and taps.
+// The program starts on the title screen; its menu, save slots, store and site links, exit dialog and taps.
 using System;
 using System.IO;
 using form;
