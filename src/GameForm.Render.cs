@@ -3,17 +3,12 @@ using main;
 using game;
 using data;
 using bririlin.unity.math;
-using bririlin.unity.ui.common;
-using bririlin.unity.ui.graphic;
-using bririlin.unity.sound;
 using bririlin.unity.util;
 using bririlin.unity.graph;
 using bririlin.unity.graphics;
-using db;
 using java.lang;
 using java.util;
 using bririlin.unity;
-using bririlin.unity.graphics.model;
 using Map = game.Map;
 
 namespace form

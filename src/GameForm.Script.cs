@@ -2,26 +2,13 @@ namespace form
 {
 using global::java.lang;
 using global::java.util;
-using global::java.lang.reflect;
 using global::bririlin.common.cfg;
-using global::bririlin.unitygraphics;
-using global::bririlin.unity.touch;
-using global::bririlin.unity.nkanji;
 using global::bririlin.unity.math;
 using global::bririlin.common;
-using global::bririlin.ui;
 using global::bririlin.unity.ui;
-using global::job.game;
 using global::game;
-using global::job.field;
 using global::main;
-using global::raster;
 using global::bririlin.unity.form;
-using global::bririlin.unity.image;
-using global::txt;
-using global::bririlin.io;
-using global::bririlin.unity.sound;
-using global::bririlin.unity.reflect;
 using global::bririlin.unity.util;
 public partial class GameForm : MyFormBase
 	{

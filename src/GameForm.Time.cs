@@ -4,8 +4,6 @@ using bririlin;
 using bririlin.unity.util;
 using java.lang;
 using java.util;
-using jp.sourceforge.bririlin_engine;
-using jp.sourceforge.bririlin_engine.unity;
 
 using data;
 using game;

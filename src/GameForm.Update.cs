@@ -3,7 +3,6 @@ using java.lang;
 using java.util;
 using bririlin.unity.graph;
 using bririlin.unity.util;
-using bririlin.common.fwk.form;
 using bririlin.common.cfg;
 using data;
 using game;

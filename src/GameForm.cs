@@ -22,7 +22,6 @@ using form;
 using data;
 using game;
 using dalviren.panel;
-using thread;
 
 namespace form {
 	//______________________________________________________

@@ -4,7 +4,6 @@ using System;
 using java.lang;
 using java.util;
 
-using bririlin.common.util;
 using bririlin.unity.io;
 using bririlin.unity.ui;
 

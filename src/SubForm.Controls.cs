@@ -17,7 +17,6 @@ using java.lang;
 using data;
 using main;
 using surface;
-using touchlib;
 
 namespace form
 {

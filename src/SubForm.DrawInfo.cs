@@ -5,7 +5,6 @@ using bririlin.unity.util;
 using data;
 using game;
 using main;
-using sound;
 using surface;
 using java.util;
 using java.lang;

@@ -6,7 +6,6 @@ using game;
 using data;
 using main;
 using java.lang;
-using java.io;
 using java.util;
 namespace form
 {

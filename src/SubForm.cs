@@ -10,7 +10,6 @@
 using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using java.io;
 using java.lang;
 using java.util;
 using main;

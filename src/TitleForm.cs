@@ -8,7 +8,6 @@ namespace form
 	using bririlin.unity.form;
 	using bririlin.unity.graph;
 	using bririlin.unity.io;
-	using bririlin.unity.serialize;
 	using bririlin.unity.util;
 	using bririlin.common.cfg;
     using dalviren;

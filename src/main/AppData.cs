@@ -4,16 +4,10 @@ using game;
 using java.lang;
 using java.util;
 using bririlin.common.cfg;
-using bririlin.unity.ctrl;
 using bririlin.unity.form;
 using bririlin.unity.graph;
-using bririlin.unity.menu;
-using bririlin.unity.model;
-using bririlin.unity.obj;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using model;
-using serialize;
 
 namespace main
 {
