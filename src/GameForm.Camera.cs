@@ -248,13 +248,13 @@ namespace form {
 			//ピンチ(ピンチアウトが1、ピンチインが-1)
 			case 12:
 				touchBuildDrag_ = false;
-				// The running value can go past the maximum by PINCH_SACLE_PADDING; values from
+				// The running value can go past the maximum by PINCH_SCALE_PADDING; values from
 				// 100 up to 100 plus that padding all map to 100, so a pinch holds at 100 percent
 				// before zooming further in.
-				pinchScaleValue_ = AppData.Clamp(pinchScaleValue_ + e.pinch, GetScaleMin(), GetScaleMax() + PINCH_SACLE_PADDING);
+				pinchScaleValue_ = AppData.Clamp(pinchScaleValue_ + e.pinch, GetScaleMin(), GetScaleMax() + PINCH_SCALE_PADDING);
 				int pinchScaleValue = pinchScaleValue_;
 				if(pinchScaleValue > 100) {
-					pinchScaleValue = AppData.ClampMin(pinchScaleValue - PINCH_SACLE_PADDING, 100);
+					pinchScaleValue = AppData.ClampMin(pinchScaleValue - PINCH_SCALE_PADDING, 100);
 				}
 				SetScale(pinchScaleValue);
 				touchDragCamera_ = false;
@@ -378,7 +378,7 @@ namespace form {
 			return loc;
 		}
 		private bool CheckTouchCell(int xi, int yi, int tx, int ty) {
-			int[] loc = apdat_.TransormTopView(tx, ty);
+			int[] loc = apdat_.TransformTopView(tx, ty);
 			tx = loc[0]; ty = loc[1];
 			int[] top;
 			int x, y, w, h;
@@ -386,11 +386,11 @@ namespace form {
 			int mg = 2000 / scale_;
 			loc = apdat_.GetIsometric(xi, yi);
 			loc[0] += Map.STEP_X;
-			top = apdat_.TransormTopView(loc[0], loc[1] - mg);
+			top = apdat_.TransformTopView(loc[0], loc[1] - mg);
 			x = top[0]; y = top[1];
 			// The rectangle runs from above the cell's top to below its bottom, two STEP_Y steps
 			// down, both in top view, and the touch is tested in the same space.
-			top = apdat_.TransormTopView(loc[0], loc[1] + 2*Map.STEP_Y + mg);
+			top = apdat_.TransformTopView(loc[0], loc[1] + 2*Map.STEP_Y + mg);
 			w = top[0]; h = top[1];
 			return BririlinMath.CheckHitPointRect(tx, ty, x, y, w - x, h - y);
 		}

@@ -397,7 +397,7 @@ namespace form
       errFunc_ = 2;
       errLine_ = 0;
 
-      int scaleSafe = AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + PINCH_SACLE_PADDING);
+      int scaleSafe = AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + PINCH_SCALE_PADDING);
       if (scaleSafe != scale_)
       {
         SetScale(scaleSafe);

@@ -19,7 +19,7 @@ namespace form
         public bool RenderGameScreen(Graphics g, Offscreen offscreen) {
             VIEW_W = view_.GetGameWidth() - VIEW_X;
             VIEW_H = view_.GetGameHeight() - VIEW_Y;
-            int clampScale = main.AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + PINCH_SACLE_PADDING);
+            int clampScale = main.AppData.Clamp(scale_, GetScaleMin(), GetScaleMax() + PINCH_SCALE_PADDING);
             if (clampScale != scale_) {
                 SetScale(clampScale);
             }

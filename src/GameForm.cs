@@ -157,7 +157,7 @@ namespace form {
         public static int AROUNDWND_WIDTH = 240;
 		public static int AROUNDWND_HEIGHT = 70;
 
-		public static int PINCH_SACLE_PADDING = 40;
+		public static int PINCH_SCALE_PADDING = 40;
 		public int scale_;
 		public int pinchScaleValue_;
 
@@ -255,7 +255,7 @@ namespace form {
 			// 100 is unscaled. The pinch value starts half the padding above it: 100 + 40 / 2 =
 			// 120.
 			this.scale_ = 100;
-			this.pinchScaleValue_ = 100 + PINCH_SACLE_PADDING / 2;
+			this.pinchScaleValue_ = 100 + PINCH_SCALE_PADDING / 2;
 
 			menu_ = new SubForm(SubForm.TYPE_MAIN_MENU,
 								5,

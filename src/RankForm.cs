@@ -139,7 +139,7 @@ public class RankForm : MyFormBase
 
         // 年間収支
         if (page_ == 1) {
-            value = apdat_.GettMoneyNetHighScore();
+            value = apdat_.GetMoneyNetHighScore();
             value2 = apdat_.GetMoneyHighScore();
 
         }

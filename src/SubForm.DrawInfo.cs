@@ -167,7 +167,7 @@ namespace form
                             int x = startx + i * 24;
                             if (apdat_.guideBookData_[i].acquiredTrophy_)
                             {
-                                apdat_.DrawTropy(g, apdat_.guideBookData_[i], x, boxy, loopCounter_);
+                                apdat_.DrawTrophy(g, apdat_.guideBookData_[i], x, boxy, loopCounter_);
                             }
                             else
                             {

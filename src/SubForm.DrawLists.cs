@@ -308,7 +308,7 @@ namespace form
 				y = r[WNDRET_BOX_TOP] + 7+ 10;
 				apdat_.resGuide_.DrawSeb(g, x + 5, y - 2, AppData.RESGUIDE_SEB_GUIDE, guideBook.icon_);
 				if (guideBook.acquiredTrophy_) {
-					apdat_.DrawTropy(g, guideBook, x + 5 + 10, y - 2 + 46, loopCounter_);
+					apdat_.DrawTrophy(g, guideBook, x + 5 + 10, y - 2 + 46, loopCounter_);
 				}
 				if (guideBook.new_ == true) {
 					apdat_.resCom_.DrawSeb(g, x + 5, y - 2, AppData.RESCOM_SEB_NEW);
@@ -362,12 +362,12 @@ namespace form
 					g.SetClip(0, 0, 240, y + 59);
 					int	yy = AppData.ClampMin(60 - (mframe - 3) * 1, 0);
 					resEvents_[eventId].DrawSeb(g, 120, y + 59 + yy, RESPRIZE_SEB_TROPHY_PLINTH, 0);
-					apdat_.DrawTropy(g, guideBook_, 120, y + 59 - 8 + yy, prizeFrame_);
+					apdat_.DrawTrophy(g, guideBook_, 120, y + 59 - 8 + yy, prizeFrame_);
 					g.ClearClip();
 				}
 				else {
 					resEvents_[eventId].DrawSeb(g, 120, y + 59, RESPRIZE_SEB_TROPHY_PLINTH, 0);
-					apdat_.DrawTropy(g, guideBook_, 120, y + 59 - 8, prizeFrame_);
+					apdat_.DrawTrophy(g, guideBook_, 120, y + 59 - 8, prizeFrame_);
 				}
 				int	frame4 = 0;
 				if (prizeState_ == PRIZESTATE_GET) {

@@ -45,7 +45,7 @@ namespace main
 			return GetHighScore ();
 		}
 
-		public long GettMoneyNetHighScore ()
+		public long GetMoneyNetHighScore ()
 		{
 			return GetMoneyHighScore ();
 		}

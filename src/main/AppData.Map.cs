@@ -75,7 +75,7 @@ namespace main
 		}
 
 		// アイソメトリックの位置を真上から見た位置に（マスが SIZE_H 四方の正方形になる）
-		public int[] TransormTopView (int x, int y)
+		public int[] TransformTopView (int x, int y)
 		{
 			return new int[] {
 				(x * game.Map.STEP_Y + y * game.Map.STEP_X) / game.Map.STEP_X,

@@ -292,7 +292,7 @@ namespace main
 			resCom_.DrawSeb (g, x, y, RESCOM_SEB_ICON, icon);
 		}
 
-		public void DrawTropy (Graphics g, GuideBookData guideBook, int x, int y, int frame)
+		public void DrawTrophy (Graphics g, GuideBookData guideBook, int x, int y, int frame)
 		{
 			resCom_.DrawSeb (g, x, y, RESCOM_SEB_TROPHY, guideBook.trophyIcon_);
 		}
