@@ -279,7 +279,7 @@ namespace main
 			case 23:
 			case 24:
 				{
-					Vector chori = new Vector ();
+					Vector targets = new Vector ();
 					for (int j = 0; j < characters_.Length; j++) {
 						Character ch = characters_ [j];
 						if (!ch.CheckNormalCustomer())
@@ -288,28 +288,28 @@ namespace main
 							continue;
 						if (scr [1] < 1000) {
 							if (ch.id_ == (scr [1] % 1000)) {
-								chori.AddElement (ch);
+								targets.AddElement (ch);
 							}
 						} else if (scr [1] < 2000) {
 							if (ch.customerZone_ == (scr [1] % 1000)) {
-								chori.AddElement (ch);
+								targets.AddElement (ch);
 							}
 						} else if (scr [1] < 3000) {
 							if (ch.age_ == (scr [1] % 1000)) {
-								chori.AddElement (ch);
+								targets.AddElement (ch);
 							}
 						} else if (scr [1] < 4000) {
 							if (ch.gender_ == (scr [1] % 1000)) {
-								chori.AddElement (ch);
+								targets.AddElement (ch);
 							}
 						} else if (scr [1] < 5000) {
 							if (ch.income_ == (scr [1] % 1000)) {
-								chori.AddElement (ch);
+								targets.AddElement (ch);
 							}
 						}
 					}
-					for (int j = 0; j < chori.Size (); j++) {
-						Character ch = (Character)chori.ElementAt (j);
+					for (int j = 0; j < targets.Size (); j++) {
+						Character ch = (Character)targets.ElementAt (j);
 						if (type == 23) {
 							ch.popularity_ = ClampMax (ch.popularity_ + scr [2], Character.POPULARITY_MAX);
 						}
@@ -444,7 +444,6 @@ namespace main
 		public bool CheckTermScript (int[] terms)
 		{
 			var num = 0L;
-			num = 0;
 			var pos = 2;
 			var b = true;
 			switch (terms [1]) {
@@ -568,21 +567,21 @@ namespace main
 				break;
 			case 25:
 				{
-					var kari = terms [pos++];
+					var filter = terms [pos++];
 					var u = 0;
 					for (var i = 0; i < customerSlot_.Length; i++) {
 						if (customerSlot_ [i] == -1)
 							continue;
 						var x = false;
 						var k = characters_ [customerSlot_ [i]];
-						if (kari < 1000) {
-							x = k.id_ == (kari % 1000);
-						} else if (kari < 2000) {
-							x = k.customerZone_ == (kari % 1000);
-						} else if (kari < 3000) {
-							x = k.age_ == (kari % 1000);
-						} else if (kari < 4000) {
-							x = k.gender_ == (kari % 1000);
+						if (filter < 1000) {
+							x = k.id_ == (filter % 1000);
+						} else if (filter < 2000) {
+							x = k.customerZone_ == (filter % 1000);
+						} else if (filter < 3000) {
+							x = k.age_ == (filter % 1000);
+						} else if (filter < 4000) {
+							x = k.gender_ == (filter % 1000);
 						}
 						if (x) {
 							u++;
@@ -622,13 +621,13 @@ namespace main
 				break;
 			case 30:
 				{
-					var wari = terms [pos++];
-					if (wari < 1000) {
-						var kc = characters_ [wari];
+					var filter = terms [pos++];
+					if (filter < 1000) {
+						var kc = characters_ [filter];
 						if (kc.state_ == Character.STATE_FINDED)
 							num = kc.popularity_;
 					} else {
-						var u = wari % 1000;
+						var u = filter % 1000;
 						var i = 0;
 						while (i < characters_.Length) {
 							var kc = characters_ [i];
@@ -640,15 +639,15 @@ namespace main
 								++i;
 								continue;
 							}
-							if (wari < 2000) {
+							if (filter < 2000) {
 								if (kc.customerZone_ == (u)) {
 									num += (kc.popularity_);
 								}
-							} else if (wari < 3000) {
+							} else if (filter < 3000) {
 								if (kc.age_ == (u)) {
 									num += (kc.popularity_);
 								}
-							} else if (wari < 4000) {
+							} else if (filter < 4000) {
 								if (kc.gender_ == (u)) {
 									num += (kc.popularity_);
 								}
@@ -688,7 +687,7 @@ namespace main
 				break;
 			case 35:
 				{
-					b = (((int)Random (ZLOW)) < terms [pos++]);
+					b = (Random (ZLOW) < terms [pos++]);
 				}
 				break;
 			case 36:
@@ -922,7 +921,7 @@ namespace main
 					int y = (eff [2] - Graph.Easing (2, 10, 4, eff [4], ZLOW))
 					        - 2
 					        - camY;
-					DrawMoney (g, x, y, m, 2);
+					DrawMoney (g, x, y, m, Graphics.HCENTER);
 				} else if (eff [0] == EFF_SATISFACTION_UP) {
 					int y1 = eff [2] + (((eff [4] - 10) * (eff [4] - 10)) - ZLOW) / 10 - 10;
 					resCom_.DrawSeb (g, eff [1] - 10 - camX,
@@ -1001,9 +1000,9 @@ namespace main
 				drawMoney_tmp2[i] = (drawMoney_tmp1[n - i - 1]);
 			}
 			width += (len * 8);
-			if ((anchor & 2) != 0) {
+			if ((anchor & Graphics.HCENTER) != 0) {
 				x -= width / 2;
-			} else if ((anchor & 4) != 0) {
+			} else if ((anchor & Graphics.RIGHT) != 0) {
 				x -= width;
 			} else if ((anchor & 32) != 0) {
 				y -= 5;
@@ -1011,7 +1010,7 @@ namespace main
 				y -= 10;
 			}
 			if (Language.GetLanguageCode () != "ja-JP" &&
-			    Language.GetLanguageCode () != "en-US" && (anchor & 2) != 0) {
+			    Language.GetLanguageCode () != "en-US" && (anchor & Graphics.HCENTER) != 0) {
 				x -= 10;
 			}
 			n -= m1;

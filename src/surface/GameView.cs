@@ -123,7 +123,7 @@ namespace surface
 			FormBase top = global::form.FormManager.GetInstance().GetTopForm();
 			int type = c.value & unchecked((int)0xffff0000);
 			// 行の選択 (0x20000 リスト・ダイアログ、0x30000 タイトルメニュー) だけが決定になる
-			return (type == 0x20000 || type == 0x30000) && top != null && top.GetTouchValue(type, 0) == (short)(c.value & 0xffff);
+			return (type == TOUCH_SCROLL || type == 0x30000) && top != null && top.GetTouchValue(type, 0) == (short)(c.value & 0xffff);
 		}
 
 		public TouchComponent GetComponent(int id, int value)
