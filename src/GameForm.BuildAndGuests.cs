@@ -293,7 +293,7 @@ namespace form
 		}
 		int[] GetCurCellLocation()
 		{
-			int[] xy = GetCellLocation((int)apdat_.save_.ints[AppData.SAVEI_CURSOR_X], (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_Y]);
+			int[] xy = GetCellLocation(apdat_.save_.ints[AppData.SAVEI_CURSOR_X], apdat_.save_.ints[AppData.SAVEI_CURSOR_Y]);
 			getCurCellLocation_tmp[0] = xy[0]; 
 			getCurCellLocation_tmp[1] = xy[1];
 			return getCurCellLocation_tmp;
@@ -391,8 +391,8 @@ namespace form
 			catchHuman_ = human;
 			catchMapChip_ = null;
 			catchFrame_ = 0;
-			catchStartCursorX_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
-			catchStartCursorY_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
+			catchStartCursorX_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+			catchStartCursorY_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			ChangeState(STATE_CATCH);
 			trackingFocus_ = true;
 		}
@@ -402,8 +402,8 @@ namespace form
 			catchHuman_ = null;
 			catchMapChip_ = mc;
 			catchFrame_ = 0;
-			catchStartCursorX_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
-			catchStartCursorY_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
+			catchStartCursorX_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+			catchStartCursorY_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			ChangeState(STATE_CATCH);
 			trackingFocus_ = false;
 		}
@@ -412,8 +412,8 @@ namespace form
 			focus_ = null;
 			catchHuman_ = null;
 			catchFrame_ = 0;
-			catchStartCursorX_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
-			catchStartCursorY_ = (int)apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
+			catchStartCursorX_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_X];
+			catchStartCursorY_ = apdat_.save_.ints[AppData.SAVEI_CURSOR_Y];
 			ChangeState(STATE_PURCHASE_LOT);
 			trackingFocus_ = false;
 			sceneMode_ = true;

@@ -99,7 +99,7 @@ namespace form {
 						// case 5 is skipped for this touch.
 						if(state_ == STATE_BUILD_ROAD && buildRoadStartX_ == -1) {
 							touchCameraPoint_.AddElement(new int[2]);
-							canvas_.KeyClick(1048576);
+							canvas_.KeyClick(AppData.PAD_SELECT);
 						}
 					}
 				}
@@ -172,7 +172,7 @@ namespace form {
 				break;
 			// Tap handling runs only when no drag delta was recorded, so a touch that moved is
 			// never also taken as a tap.
-			case 5:
+			case TouchEvent.PUSH_RELEASED:
 				//タッチ移動フレームをカウントしない（タッチ職人対策対策）
 				if(touchCameraPoint_.Size() == 0) {
 					//フォーカス出来る
@@ -187,7 +187,7 @@ namespace form {
 								if(focus_.Visible() && BririlinMath.CheckHitPointRect(x, y, (int)focus_.x_
 																				   - hw / 2, (int)(focus_.y_
 																								   - hh - focus_.h_), hw, hh)) {
-									canvas_.KeyClick(1048576);
+									canvas_.KeyClick(AppData.PAD_SELECT);
 								}
 							}
 							else {
@@ -206,13 +206,13 @@ namespace form {
 							}
 						}
 						else {	//人が見つからなかったのでタッチ無効
-							canvas_.KeyClick(1048576);
+							canvas_.KeyClick(AppData.PAD_SELECT);
 						}
 					}
 					// Tapping the build cursor itself sends the key click and, in build mode, a
 					// cell effect carrying the cell and buildNo_.
 					if(touchBuildDrag_) {
-						canvas_.KeyClick(1048576);
+						canvas_.KeyClick(AppData.PAD_SELECT);
 						//エフェクト追加
 						if(state_ == STATE_BUILD) {
 							int[] loc = GetCurCellLocation();

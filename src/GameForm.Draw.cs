@@ -57,13 +57,13 @@ namespace form
         touchSpeed = 10;
       }
 
-      bool bKKeyL = key && canvas_.CheckKeyState(0x010000);
-      bool bKKeyR = key && canvas_.CheckKeyState(0x080000);
-      bool bKKeyU = key && canvas_.CheckKeyState(0x020000);
-      bool bKKeyD = key && canvas_.CheckKeyState(0x040000);
+      bool bKKeyL = key && canvas_.CheckKeyState(MyForm.KEY_LEFT);
+      bool bKKeyD = key && canvas_.CheckKeyState(MyForm.KEY_DOWN);
+      bool bKKeyU = key && canvas_.CheckKeyState(MyForm.KEY_UP);
+      bool bKKeyR = key && canvas_.CheckKeyState(MyForm.KEY_RIGHT);
 
       bool bTouchDrag = false;
-      if (!bKKeyL && !bKKeyR && !bKKeyU && !bKKeyD)
+      if (!bKKeyL && !bKKeyD && !bKKeyU && !bKKeyR)
       {
 
         if (state_ == STATE_BUILD || state_ == STATE_BUILD_ROAD || state_ == STATE_DESTRUCT || state_ == STATE_GUIDE_ROOM)
@@ -80,17 +80,17 @@ namespace form
             }
             if (x > VIEW_X + w - 24)
             {
-              bKKeyD = true;
+              bKKeyR = true;
             }
             if (y > VIEW_Y + h - 24)
             {
-              bKKeyR = true;
+              bKKeyD = true;
             }
             if (x < VIEW_X + 24)
             {
               bKKeyL = true;
             }
-            bTouchDrag = bKKeyU || bKKeyD || bKKeyR || bKKeyL;
+            bTouchDrag = bKKeyU || bKKeyR || bKKeyD || bKKeyL;
           }
         }
       }
@@ -98,12 +98,12 @@ namespace form
       //マウスカーソルの移動値
 
       // あわせて移動。
-      if (bKKeyD && bKKeyU)
+      if (bKKeyR && bKKeyU)
       {
         changeX = (touchSpeed / 1);
         changeY = -(touchSpeed / 2);
       }
-      else if (bKKeyD && bKKeyR)
+      else if (bKKeyR && bKKeyD)
       {
         changeX = (touchSpeed / 1);
         changeY = (touchSpeed / 2);
@@ -113,7 +113,7 @@ namespace form
         changeX = -(touchSpeed / 1);
         changeY = -(touchSpeed / 2);
       }
-      else if (bKKeyL && bKKeyR)
+      else if (bKKeyL && bKKeyD)
       {
         changeX = -(touchSpeed / 1);
         changeY = (touchSpeed / 2);
@@ -123,11 +123,11 @@ namespace form
       {
         changeY = -spead;
       }
-      else if (bKKeyR)
+      else if (bKKeyD)
       {
         changeY = spead;
       }
-      else if (bKKeyD)
+      else if (bKKeyR)
       {
         changeX = spead;
       }
@@ -428,10 +428,6 @@ namespace form
       errLine_ = 2;
 
 
-      // 地形
-      bool night = apdat_.CheckNightTime();
-      bool lowQuality = (apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1);
-
       // Ｚ軸ソートオブジェクトクリア。
       apdat_.ClearZSortObjects();
 
@@ -592,7 +588,7 @@ namespace form
               {
                 g.SetColor(Graphics.GetColorOfRGB(0, 200, 200));
               }
-              g.DrawString(textx, right - 8, VIEW_Y + VIEW_H - 17 + 1, 4);
+              g.DrawString(textx, right - 8, VIEW_Y + VIEW_H - 17 + 1, Graphics.TOP | Graphics.RIGHT);
             }
           }
           else
@@ -659,7 +655,7 @@ namespace form
             {
               g.SetColor(Graphics.GetColorOfRGB(0, 200, 200));
             }
-            g.DrawString(texty, right - 8, VIEW_Y + VIEW_H - 17 + 1, 4);
+            g.DrawString(texty, right - 8, VIEW_Y + VIEW_H - 17 + 1, Graphics.TOP | Graphics.RIGHT);
           }
         }
         if (state_ == STATE_BUILD_ROAD)
@@ -693,7 +689,7 @@ namespace form
               {
                 g.SetColor(Graphics.GetColorOfRGB(0, 200, 200));
               }
-              g.DrawString(text, right - 8, VIEW_Y + VIEW_H - 17 + 1, 4);
+              g.DrawString(text, right - 8, VIEW_Y + VIEW_H - 17 + 1, Graphics.TOP | Graphics.RIGHT);
             }
           }
         }

@@ -62,7 +62,6 @@ namespace form
                 bool isPlaying = !sceneMode_;
 
                 // Map
-                int buf_view_h_map = VIEW_H;
                 errLine_ = 6;
                 Map map = apdat_.map_;
 
@@ -858,10 +857,10 @@ namespace form
 
                 errLine_ = 23;
                 if (state_ == STATE_BUILD) {
-                    int iyy = cursor[0] * Map.STEP_X - cursor[1] * Map.STEP_X;
-                    int ixx = cursor[1] * Map.STEP_Y + cursor[0] * Map.STEP_Y;
-                    int drawTagX = iyy + drawMapStructX;
-                    int drawTagY = ixx + drawMapStructY;
+                    int ixx = cursor[0] * Map.STEP_X - cursor[1] * Map.STEP_X;
+                    int iyy = cursor[1] * Map.STEP_Y + cursor[0] * Map.STEP_Y;
+                    int drawTagX = ixx + drawMapStructX;
+                    int drawTagY = iyy + drawMapStructY;
                     ChipModel needModel = apdat_.chipModels_[buildNo_];
                     int haveNum = apdat_.haveChipModels_[needModel.id_];
                     if (needModel.Check(ChipModel.FLAG_UNIQUE)) {
@@ -878,7 +877,6 @@ namespace form
                     int iy = cursor[1];
                     if (apdat_.map_.CheckLot(ix, iy)) {
                         MapChip around = apdat_.map_.mapchips_[iy][ix];
-                        Building ib = onMouse.GetBuilding();
                         ChipModel chipModel = around.GetModel();
                         onMouseModel = chipModel;
 

@@ -92,7 +92,7 @@ public partial class GameForm : MyFormBase
 
 		public virtual int GetCharaPopularity(int charaNum)
 		{
-			return int.Parse(java.lang.JString.ValueOf(apdat_.characters_[charaNum].popularity_));
+			return apdat_.characters_[charaNum].popularity_;
 		}
 
 		public virtual void  EffortAchievement()

@@ -11,7 +11,6 @@ using main;
 
 namespace form
 {
-	using _A_ = GameForm;
 
 	public partial class GameForm : MyFormBase
 	{
@@ -590,20 +589,20 @@ namespace form
 				game.Building[] typeMapChips = apdat_.map_.GetMapChips(ChipModel.FLAG_ROAD_CHECK);
 
 				for(int i=0; i<typeMapChips.Length; ++i){
-					game.Building tyreMapchip = typeMapChips[i];
-					if(tyreMapchip.IsConstructing())
+					game.Building typeMapChip = typeMapChips[i];
+					if(typeMapChip.IsConstructing())
 					{
 						continue;
 					}
 
 					bool check = false;
-					data.ChipModel model = tyreMapchip.GetModel();
+					data.ChipModel model = typeMapChip.GetModel();
 					for(int y=0; y<model.sizeHeight_ && !check; ++y)
 					{
 						for(int x=0; x<model.sizeWidth_ && !check; ++x)
 						{
-							int checkXI = tyreMapchip.xi_ - (model.sizeWidth_ - 1) + x;
-							int checkYI = tyreMapchip.yi_ - (model.sizeHeight_ - 1) + y;
+							int checkXI = typeMapChip.xi_ - (model.sizeWidth_ - 1) + x;
+							int checkYI = typeMapChip.yi_ - (model.sizeHeight_ - 1) + y;
 							for(int dir=0; dir < AppData.DIRECT1.Length && !check; dir++)
 							{
 								int nextXi = checkXI + AppData.DIRECT1[dir][0];
@@ -624,9 +623,9 @@ namespace form
 
 					if(!check)
 					{
-						tyreMapchip.fukidashiNo_ = AppData.FUKIDASHI_MICHIGANAI;
-						tyreMapchip.fukidashiTimeMax_ = 40;
-						tyreMapchip.fukidashiTime_ = 0;
+						typeMapChip.fukidashiNo_ = AppData.FUKIDASHI_MICHIGANAI;
+						typeMapChip.fukidashiTimeMax_ = 40;
+						typeMapChip.fukidashiTime_ = 0;
 					}
 				}
 			}

@@ -254,7 +254,7 @@ namespace form
 						object[] intrScript = (object[])apdat_.popupScriptBuffer_.FirstElement();
 						apdat_.popupScriptBuffer_.RemoveElementAt(0);
 						string msg = (string)intrScript[2];
-						apdat_.ExecuteScript((int[])intrScript[0],StringEx.Length(msg)==0,(string)null,(int[])null);
+						apdat_.ExecuteScript((int[])intrScript[0],StringEx.Length(msg)==0,null,null);
 						
 						if(StringEx.Length(msg) > 0) {
 							apdat_.AddPopupMessage(((JInteger)intrScript[1]).IntValue(),(string)intrScript[2]);
@@ -418,7 +418,6 @@ namespace form
 					//アイテム発見
 					errLine_ = 15;
 					bool foundItem = false;
-					foundItem = false;
 					if(preTimeAll < 47700 && 47700 <= curTimeAll) {
 						foundItem = apdat_.UpdateFindItems(AppData.TIMING_MONTH,true,true);
 					}
@@ -555,7 +554,7 @@ namespace form
 							}
 						}
 						
-						if(canvas_.CheckKeyPulse(1048576)) {
+						if(canvas_.CheckKeyPulse(AppData.PAD_SELECT)) {
 							if(focus_ != null) {
 								if(trackingFocus_) {
 									//情報用フォームに切り替える
@@ -593,7 +592,7 @@ namespace form
 						if(cell2[0] != buildEffectX_ || cell2[1] != buildEffectY_) buildEffectWait_ = 0;
 					}
 					
-					if(canvas_.CheckKeyPulse(1048576)) {
+					if(canvas_.CheckKeyPulse(AppData.PAD_SELECT)) {
 						//建築
 						ChipModel model = apdat_.chipModels_[buildNo_];
 						
@@ -666,7 +665,7 @@ namespace form
 			} else if(state_ == STATE_DESTRUCT) {
 				if(frameCount==0) {
 					MoveCursor();
-					if(canvas_.CheckKeyPulse(1048576)) {
+					if(canvas_.CheckKeyPulse(AppData.PAD_SELECT)) {
 						//撤去
 						
 						bool isPriceShort = false;
@@ -766,11 +765,10 @@ namespace form
 					
 					int[] cell = GetCurCellLocation();
 					
-					if(canvas_.CheckKeyPulse(1048576)) {
+					if(canvas_.CheckKeyPulse(AppData.PAD_SELECT)) {
 						//スタート位置の指定
 						
 						ChipModel model = apdat_.chipModels_[buildNo_];
-						string name3 = model.name_;
 						
 						bool isOffsceen = (cell[1]<0 || buildPermissions_.Length <= cell[1] || cell[0]<0 || !(buildPermissions_[0].Length>cell[0]));
 						
@@ -838,7 +836,7 @@ namespace form
 					MoveCursor();
 					int[] cell = GetCurCellLocation();
 					
-					if(canvas_.CheckKeyPulse(1048576)) {
+					if(canvas_.CheckKeyPulse(AppData.PAD_SELECT)) {
 						if(apdat_.map_.CheckLot(cell[0],cell[1])) {
 							MapChip mapChip = apdat_.map_.mapchips_[cell[1]][cell[0]];
 							if(mapChip.GetModel().type_ == ChipModel.TYPE_GUEST_ROOM) {

@@ -302,15 +302,12 @@ namespace form {
 			height = view_.GetGameHeight() * 100 / 60 + 1;
 			format = Image.Format.ARGB32;
 			filterMode = Image.Filter.Point;
-			float scale = view_.GetScaleRatio() * this.scale_ / 100f;
 		}
 
 		public bool StaticRender(bririlin.unity.ui.Graphics g, Offscreen offscreen)
 		{
-			// Read once per render, so every chip in this pass gets the same night and quality
-			// setting.
+			// Read once per render, so every chip in this pass gets the same night setting.
 			bool isNight = apdat_.CheckNightTime();
-			bool isHighQuality = apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1;
 
 			// The Z-sort list is shared through AppData and is rebuilt from scratch each time, so
 			// entries from the previous render are cleared first.
@@ -545,11 +542,10 @@ namespace form {
 								if (structchip.id_ == AppData.CHIP_READING) {
 									int x_ = drawx2 + 35;
 									int y_ = drawy2 + 15;
-									int seb_ = AppData.RESGAME_SEB_READING_DESK;
                                     apdat_.InsertGameObject(4,
                                                             y * 100 + x,
                                                             drawy2 + Map.STEP_Y + 10,
-                                                            seb_,
+                                                            AppData.RESGAME_SEB_READING_DESK,
 															0,
                                                             x_,
                                                             y_,
@@ -558,11 +554,10 @@ namespace form {
 								if (structchip.id_ == AppData.CHIP_PINBALL) {
 									int x_ = drawx2 + 32;
 									int y_ = drawy2 +  9;
-									int seb_ = AppData.RESGAME_SEB_PINBALL_CHAIR;
                                     apdat_.InsertGameObject(4,
                                                             y * 100 + x,
                                                             drawy2 + Map.STEP_Y + 5,
-                                                            seb_,
+                                                            AppData.RESGAME_SEB_PINBALL_CHAIR,
 															0,
                                                             x_,
                                                             y_,
@@ -597,11 +592,10 @@ namespace form {
 								if (structchip.id_ == AppData.CHIP_FORTUNE) {
 									int x_ = drawx2 + 40;
 									int y_ = drawy2 + 15;
-									int seb_ = AppData.RESGAME_SEB_FORTUNE_CHAIR;
                                     apdat_.InsertGameObject(4,
                                                             y * 100 + x,
                                                             drawy2 + Map.STEP_Y + 12,
-                                                            seb_,
+                                                            AppData.RESGAME_SEB_FORTUNE_CHAIR,
 															0,
                                                             x_,
                                                             y_,
@@ -610,11 +604,10 @@ namespace form {
 								if (structchip.id_ == AppData.CHIP_KARAOKE) {
 									int x_ = drawx2 + 24;
 									int y_ = drawy2 + 12;
-									int seb_ = AppData.RESGAME_SEB_KARAOKE_STAND;
                                     apdat_.InsertGameObject(4,
                                                             y * 100 + x,
                                                             drawy2 + Map.STEP_Y + 12,
-                                                            seb_,
+                                                            AppData.RESGAME_SEB_KARAOKE_STAND,
 															0,
                                                             x_,
                                                             y_,
@@ -625,11 +618,10 @@ namespace form {
 								if (structchip.id_ == AppData.CHIP_PINGPONG_R) {
 									int x_ = drawx2 + 12 + 4;
 									int y_ = drawy2 +  6 - 2;
-									int seb_ = AppData.RESGAME_SEB_PINGPONG_TABLE;
                                     apdat_.InsertGameObject(4,
                                                             y * 100 + x,
                                                             drawy2 + Map.STEP_Y + 2,
-                                                            seb_,
+                                                            AppData.RESGAME_SEB_PINGPONG_TABLE,
 															0,
                                                             x_,
                                                             y_,
