@@ -212,7 +212,7 @@ namespace form
                     x2 = dx + width / 2 + 9;
                     // The value 0x20000 | i falls in the soft-key group, so a tap on row i reaches
                     // select_ through SetTouchValue.
-                    GameView.AddTouch(g, TOUCH_SCRSOFT, dx, dy + menuHeight * i, width, menuHeight, 0x20000 | i);
+                    GameView.AddTouch(g, TOUCH_SCRSOFT, dx, dy + menuHeight * i, width, menuHeight, TOUCH_COMMAND | i);
                 }
                 else
                 {
@@ -227,14 +227,14 @@ namespace form
                     }
                     // Other menu types register the row under TOUCH_LSOFT with the same soft-key
                     // value, so tapping a row also sets select_.
-                    GameView.AddTouch(g, TOUCH_LSOFT, dx, dy + menuHeight * i, width, menuHeight, 0x20000 | i);
+                    GameView.AddTouch(g, TOUCH_LSOFT, dx, dy + menuHeight * i, width, menuHeight, TOUCH_COMMAND | i);
                 }
                 // The selected row's text is raised by one pixel, matching the icon offset above.
                 if (i == select_)
                 {
                     y2--;
                 }
-                if (menu[1] == 0)
+                if (menu[1] == MENUSTATE_DISABLE)
                 {
                     g.SetColor(Graphics.GetColorOfRGB(104, 120, 131));
                 }
@@ -581,11 +581,11 @@ namespace form
             type &= unchecked((int)0xFFFF0000);
             switch (type)
             {
-                case 0x20000:    //ソフトキー
+                case TOUCH_COMMAND:    //ソフトキー
                     return select_;
                 case 0x40000:    //スクロール
                     return scrollValue_;
-                case 0x50000:
+                case TouchComponent.TYPE_BUILDTAB:
                     return buildCategory_;
                 default:
                     return base.GetTouchValue(type, index);
@@ -602,13 +602,13 @@ namespace form
             type &= unchecked((int)0xFFFF0000);
             switch (type)
             {
-                case 0x20000:    //ソフトキー
+                case TOUCH_COMMAND:    //ソフトキー
                     select_ = value;
                     break;
                 case 0x40000:    //スクロール
                     scrollValue_ = value;
                     break;
-                case 0x50000:
+                case TouchComponent.TYPE_BUILDTAB:
                     buildCategory_ = value;
                     break;
                 default:
@@ -639,21 +639,21 @@ namespace form
                 int value = 0;
                 switch (c.id)
                 {
-                    case (int)TOUCH_BUILDTAB:
+                    case TOUCH_BUILDTAB:
                         // A tab's value holds TYPE_BUILDTAB in the high bits and its category in
                         // the low 16. The step is the distance from the current category: tab 3
                         // while on 1 gives +2. Only event types 1 and 2 change the category, but
                         // any event on a tab counts as handled.
-                        if ((c.value & unchecked((int)0xFFFF0000)) == (int)TouchComponent.TYPE_BUILDTAB)
+                        if ((c.value & unchecked((int)0xFFFF0000)) == TouchComponent.TYPE_BUILDTAB)
                         {
                             if (e.type == 1 || e.type == 2)
                             {
-                                value = (c.value & (int)0x0000FFFF) - buildCategory_;
+                                value = (c.value & 0x0000FFFF) - buildCategory_;
                             }
                             check = false;
                         }
                         break;
-                    case (int)MyFormBase.TOUCH_SCRCROSS:
+                    case MyFormBase.TOUCH_SCRCROSS:
                         if (e.type == TouchEvent.PUSH_RELEASED)
                         {
                             // An arrow release starts a button effect that slides in the arrow's
@@ -701,7 +701,7 @@ namespace form
                     }
                     // Highlights the newly selected tab, provided it was registered in the current
                     // frame.
-                    TouchComponent tab = view_.GetComponent(TOUCH_BUILDTAB, (int)TouchComponent.TYPE_BUILDTAB | buildCategory_);
+                    TouchComponent tab = view_.GetComponent(TOUCH_BUILDTAB, TouchComponent.TYPE_BUILDTAB | buildCategory_);
                     if (tab != null)
                     {
                         view_.AddEffect(TouchEffect.ID_BUILDTAB, tab.paintX, tab.paintY, -1, tab);

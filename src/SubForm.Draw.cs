@@ -31,13 +31,12 @@ public partial class SubForm : MyFormBase {
 		
 		// ゲーム画面領域と物理画面領域が異なる場合
 		if ((view_.GetGameWidth() > 240) || (view_.GetGameHeight() > 240)) {
-			bririlin.unity.form.FormBase twoLayerForm = formMan_.GetForm(0);
-			int twoLayerFormId = twoLayerForm.GetId();
+			int bottomFormId = formMan_.GetForm(0).GetId();
 			// ゲーム画面でメニューを開いている時
-			if ((twoLayerFormId == main.AppData.FORMID_GAME) && this.IsMenu() && (type_ != TYPE_SORT_MENU)) {
+			if ((bottomFormId == main.AppData.FORMID_GAME) && this.IsMenu() && (type_ != TYPE_SORT_MENU)) {
 				// nop
 			}
-			else if (twoLayerFormId == main.AppData.FORMID_TITLE && type_ == TYPE_SAVE_MENU) {
+			else if (bottomFormId == main.AppData.FORMID_TITLE && type_ == TYPE_SAVE_MENU) {
 				lx += (view_.GetGameWidth() - 240) / 2;
 				if (view_.GetGameHeight() > 240) {
 					// Worked example: height 290 gives Clamp(20,0,40)=20, so ly grows by 20;
@@ -45,7 +44,7 @@ public partial class SubForm : MyFormBase {
 					ly += 40 - main.AppData.Clamp(310 - view_.GetGameHeight(), 0, 40);
 				}
 			}
-			else if ((twoLayerFormId == main.AppData.FORMID_TITLE) && (view_.GetGameHeight() > 240) &&
+			else if ((bottomFormId == main.AppData.FORMID_TITLE) && (view_.GetGameHeight() > 240) &&
 					((formMan_.GetFormsNum() <= 1) || (formMan_.GetForm(1).GetId() != main.AppData.FORMID_RANK))) {
 				ly += 40;
 			}

@@ -159,7 +159,7 @@ namespace form{
 							g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
 							g.FillRect(wRet[WNDRET_BOX_LEFT]+10+1,y+1, w-1-1,16+add-1);
 						}
-						surface.GameView.AddTouch(g, 10, wRet[WNDRET_BOX_LEFT]+10+1,y+1, w-1-1,16+add-1, 131072|i, TouchOption.Create(16));
+						surface.GameView.AddTouch(g, 10, wRet[WNDRET_BOX_LEFT]+10+1,y+1, w-1-1,16+add-1, TOUCH_COMMAND|i, TouchOption.Create(16));
 						g.SetColor(Graphics.GetColorOfRGB(206,187,153));
 						g.DrawRect(wRet[WNDRET_BOX_LEFT]+10,y, w-1,16+add);
 						g.DrawRect(wRet[WNDRET_BOX_LEFT]+10,y, w2,16+add);
@@ -413,7 +413,7 @@ namespace form{
 					if(0 <= frame_ && frame_ <= 39){
 						if(frame_ < 29 || (frame_-29+2)%4 != 0 || frame_ >= 39-1){//点滅
 							//アイテムのアイコン
-							apdat_.resCom_.DrawSeb(g, 120-8,y+(int)Graph.Easing(-10, 40-0, 30, frame_, 50)-8,  main.AppData.RESCOM_SEB_ICON,  item_.icon_);
+							apdat_.resCom_.DrawSeb(g, 120-8,y+Graph.Easing(-10, 40-0, 30, frame_, 50)-8,  main.AppData.RESCOM_SEB_ICON,  item_.icon_);
 						}
 					}
 					if(42 <= frame_){

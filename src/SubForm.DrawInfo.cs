@@ -173,9 +173,9 @@ namespace form
                             {
                                 g.SetRenderMode(0, 0, 0);
                                 int[] sprite = apdat_.resCom_.seb[AppData.RESCOM_SEB_TROPHY].GetSprite(apdat_.guideBookData_[i].trophyIcon_, 0);
-                                int nusiType = sprite[5];
+                                int cutHeight = sprite[5];
                                 sprite = apdat_.resCom_.seb[AppData.RESCOM_SEB_TROPHY].GetSprite(apdat_.guideBookData_[i].trophyIcon_, 2);
-                                g.DrawImage(apdat_.resCom_.img[sprite[1]], x + sprite[6], boxy + sprite[7] + nusiType, sprite[2], sprite[3] + nusiType, sprite[4], sprite[5] - nusiType);
+                                g.DrawImage(apdat_.resCom_.img[sprite[1]], x + sprite[6], boxy + sprite[7] + cutHeight, sprite[2], sprite[3] + cutHeight, sprite[4], sprite[5] - cutHeight);
                                 g.SetRenderMode(0, 255, 0);
                             }
                         }
@@ -1045,7 +1045,6 @@ namespace form
             {
                 int wndFlags = WNDFLAG_BOX;
                 int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, "看视频拿奖励", 8, 24, 21, 80, wndFlags);
-                int boxx = ret[WNDRET_BOX_LEFT] + 10;
                 int boxy = GetBoxHeaderY(ret[WNDRET_BOX_TOP]);
                 g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
                 g.DrawString("观看视频广告随机获得奖励物品", 120, boxy, Graphics.TOP | Graphics.HCENTER);
@@ -1071,12 +1070,9 @@ namespace form
 
                 if (!UnityEngine.PlayerPrefs.HasKey("Video_StartTime") || spanTime.Seconds + (spanTime.Minutes * 60) >= waitSeconds)
                 {
-                    String text = null;
-
-                    text = "观看视频";
                     g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-                    int[] cell = DrawCommand(g, text, 120, boxy + 120, Graphics.HCENTER, true, 1, true);
-                    GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell[0], cell[1], cell[2], cell[3], 786432);
+                    int[] cell = DrawCommand(g, "观看视频", 120, boxy + 120, Graphics.HCENTER, true, 1, true);
+                    GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell[0], cell[1], cell[2], cell[3], FormConfig.TYPE_VIDEO_END_GOT);
                 }
                 else
                 {
@@ -1088,7 +1084,6 @@ namespace form
             {
                 int wndFlags = WNDFLAG_BOX;
                 int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, "视频奖励", 8, 24, 21, 80, wndFlags);
-                int boxx = ret[WNDRET_BOX_LEFT] + 10;
                 int boxy = GetBoxHeaderY(ret[WNDRET_BOX_TOP]);
                 g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
                 g.DrawString("恭喜获得激励视频奖励", 120, boxy, Graphics.TOP | Graphics.HCENTER);
@@ -1101,22 +1096,18 @@ namespace form
                 ItemData item = apdat_.itemData_[18];
                 apdat_.resCom_.DrawSeb(g, 112, boxy + 65, AppData.RESCOM_SEB_ICON, item.icon_);
 
-                String text2 = null;
-                text2 = "好的";
                 g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-                int[] cell2 = DrawCommand(g, text2, 120, boxy + 120, Graphics.HCENTER, true, 1, true);
-                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], 851968);
+                int[] cell2 = DrawCommand(g, "好的", 120, boxy + 120, Graphics.HCENTER, true, 1, true);
+                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], FormConfig.TYPE_VIDEO_END_TORETURN);
             }
             else if (type_ == TYPE_EFFORT)
             {
                 int wndFlags = WNDFLAG_BOX;
-                String wndtitle = LT("八方来客图");
-                int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, wndtitle, 8, 24, 21, 80, wndFlags);
+                int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, LT("八方来客图"), 8, 24, 21, 80, wndFlags);
 
                 g.DrawScaledImage(apdat_.resCom_.img[107], ret[WNDRET_BOX_RIGHT] - 54, ret[WNDRET_BOX_TOP] - 65, 63, 22, 0, 0, 63, 22);
-                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, ret[WNDRET_BOX_RIGHT] - 54, ret[WNDRET_BOX_TOP] - 65, 63, 22, 983040);
+                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, ret[WNDRET_BOX_RIGHT] - 54, ret[WNDRET_BOX_TOP] - 65, 63, 22, FormConfig.TYPE_HELP_BUTTON);
 
-                int boxx = ret[WNDRET_BOX_LEFT] + 10;
                 int boxy = GetBoxHeaderY(ret[WNDRET_BOX_TOP]);
                 boxy = ret[WNDRET_BOX_TOP] + 7 + 2;
 
@@ -1133,11 +1124,9 @@ namespace form
                 {
                     if (GameForm.effortSave[i] == 1)
                     {
-                        String text = null;
-                        text = "领取“" + GameForm.effortName[i] + "”解锁奖励";
                         g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-                        int[] cell = DrawCommand(g, text, 120, boxy + 120, Graphics.HCENTER, true, 1, true);
-                        GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell[0], cell[1], cell[2], cell[3], 917504 | i);
+                        int[] cell = DrawCommand(g, "领取“" + GameForm.effortName[i] + "”解锁奖励", 120, boxy + 120, Graphics.HCENTER, true, 1, true);
+                        GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell[0], cell[1], cell[2], cell[3], FormConfig.TYPE_EFFORT_GET | i);
                         return;
                     }
                     else
@@ -1151,7 +1140,6 @@ namespace form
             {
                 int wndFlags = WNDFLAG_BOX;
                 int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, "成就奖励", 8, 24, 21, 80, wndFlags);
-                int boxx = ret[WNDRET_BOX_LEFT] + 10;
                 int boxy = GetBoxHeaderY(ret[WNDRET_BOX_TOP]);
                 g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
                 g.DrawString("恭喜获得成就奖励", 120, boxy, Graphics.TOP | Graphics.HCENTER);
@@ -1164,37 +1152,32 @@ namespace form
                 ChipModel chip = apdat_.chipModels_[AppData.CHIP_TUBO_ROOM + AppData.effortRewardBuildStringNum];
                 apdat_.resChip_.DrawSeb(g, 90, boxy + 70, chip.seb_);
 
-                String text2 = null;
-                text2 = "好的";
                 g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-                int[] cell2 = DrawCommand(g, text2, 120, boxy + 120, Graphics.HCENTER, true, 1, true);
-                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], 1114112);
+                int[] cell2 = DrawCommand(g, "好的", 120, boxy + 120, Graphics.HCENTER, true, 1, true);
+                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], FormConfig.TYPE_EFFORT_END_BACK);
             }
             else if (type_ == TYPE_SHUOMING)
             {
                 int wndFlags = WNDFLAG_BOX;
                 int[] ret = DrawWindow(g, AppData.WINDOW18_WIDTH, AppData.WINDOW18_HEIGHT, "说明", 8, 24, 21, 80, wndFlags);
-                int boxx = ret[WNDRET_BOX_LEFT] + 10;
                 int boxy = GetBoxHeaderY(ret[WNDRET_BOX_TOP]);
                 g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
                 g.DrawString("成就解锁", 120, boxy, Graphics.TOP | Graphics.HCENTER);
                 boxy = ret[WNDRET_BOX_TOP] + 7 + 2;
 
                 g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-                g.DrawText(LF("8,,+1"), "玩家将以下群体的知名度提高到<co=000080>一定程度</co>时，将会点", ret[WNDRET_BOX_LEFT] + 10, boxy-5, 210, 1);
-                g.DrawText(LF("8,,+1"), "亮对应地图，并获得<co=000080>建筑奖励</co>哦~", ret[WNDRET_BOX_LEFT] + 10, boxy+7, 210, 1);
-                g.DrawString(LF("8,,+1"), "吐蕃（" + isUnlock(40) + "）：吐蕃商人，吐蕃妇人", ret[WNDRET_BOX_LEFT] + 10, boxy+35, 1);
-                g.DrawString(LF("8,,+1"), "日本（" + isUnlock(41) + "）：遣唐使，留学僧", ret[WNDRET_BOX_LEFT] + 10, boxy+45, 1);
-                g.DrawString(LF("8,,+1"), "回鹘（" + isUnlock(42) + "）：游牧民，回鹘商人", ret[WNDRET_BOX_LEFT] + 10, boxy+55, 1);
-                g.DrawString(LF("8,,+1"), "大食（" + isUnlock(43) + "）：大食商人，胡姬", ret[WNDRET_BOX_LEFT] + 10, boxy+65, 1);
-                g.DrawString(LF("8,,+1"), "骨伦国（" + isUnlock(44) + "）：昆仑奴，南洋海盗", ret[WNDRET_BOX_LEFT] + 10, boxy+75, 1);
-                g.DrawString(LF("8,,+1"), "天竺（" + isUnlock(45) + "）：天竺商人，天竺少女", ret[WNDRET_BOX_LEFT] + 10, boxy+85, 1);
+                g.DrawText(LF("8,,+1"), "玩家将以下群体的知名度提高到<co=000080>一定程度</co>时，将会点", ret[WNDRET_BOX_LEFT] + 10, boxy-5, 210, Graphics.LEFT);
+                g.DrawText(LF("8,,+1"), "亮对应地图，并获得<co=000080>建筑奖励</co>哦~", ret[WNDRET_BOX_LEFT] + 10, boxy+7, 210, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "吐蕃（" + isUnlock(AppData.SAVEI_EFFORT_TUBO) + "）：吐蕃商人，吐蕃妇人", ret[WNDRET_BOX_LEFT] + 10, boxy+35, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "日本（" + isUnlock(AppData.SAVEI_EFFORT_RIBEN) + "）：遣唐使，留学僧", ret[WNDRET_BOX_LEFT] + 10, boxy+45, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "回鹘（" + isUnlock(AppData.SAVEI_EFFORT_HUIHU) + "）：游牧民，回鹘商人", ret[WNDRET_BOX_LEFT] + 10, boxy+55, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "大食（" + isUnlock(AppData.SAVEI_EFFORT_DASHI) + "）：大食商人，胡姬", ret[WNDRET_BOX_LEFT] + 10, boxy+65, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "骨伦国（" + isUnlock(AppData.SAVEI_EFFORT_GULUN) + "）：昆仑奴，南洋海盗", ret[WNDRET_BOX_LEFT] + 10, boxy+75, Graphics.LEFT);
+                g.DrawString(LF("8,,+1"), "天竺（" + isUnlock(AppData.SAVEI_EFFORT_TIANZHU) + "）：天竺商人，天竺少女", ret[WNDRET_BOX_LEFT] + 10, boxy+85, Graphics.LEFT);
 
-                String text2 = null;
-                text2 = "明白了";
                 g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
-                int[] cell2 = DrawCommand(g, text2, 120, boxy + 120, Graphics.HCENTER, true, 1, true);
-                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], 1048576);
+                int[] cell2 = DrawCommand(g, "明白了", 120, boxy + 120, Graphics.HCENTER, true, 1, true);
+                GameView.AddTouch(g, TOUCH_VIDEO_END_VALUE, cell2[0], cell2[1], cell2[2], cell2[3], Form60011.TYPE_BACK);
             }
             else if (type_ == TYPE_INVEST_LIST)
             {

@@ -26,7 +26,7 @@ namespace form
 				int x1 = 114;
 				if (select_ == 0) {
 					g.SetColor(Graphics.GetColorOfRGB(255, 255, 255));
-					g.DrawStringBold(apdat_.save_.strs[AppData.SAVES_NAME], 120, y - 5, Graphics.GetColorOfRGB(60, 200, 100), 2);
+					g.DrawStringBold(apdat_.save_.strs[AppData.SAVES_NAME], 120, y - 5, Graphics.GetColorOfRGB(60, 200, 100), Graphics.ALIGN_CENTRAL);
 					y += 4;
 					apdat_.resCom_.DrawSeb(g, x + (x1 - 10 - x) / 2, y + 96, AppData.RESCOM_SEB_HOTEL, 0);
 					if (prizeState_ == 0) {
@@ -46,9 +46,9 @@ namespace form
 					g.DrawString("総合順位", x1, y);
 					if (prizeState_ == 1) {
 						string	st = JString.ValueOf(guideBook_.ranking_);
-						int	yy = r[WNDRET_BOX_RIGHT] - 10 - 14 - 4 - (st.Length - 1) * 5;
-						apdat_.resCom_.DrawSeb(g, yy, y + 4, AppData.RESCOM_SEB_BUILD_EFFECT, AppData.ClampMax(frame_ * 2, apdat_.resCom_.seb[AppData.RESCOM_SEB_BUILD_EFFECT].GetMaxFrame() - 1));
-						apdat_.DrawNumImage(g, AppData.RESCOM_SEB_NUM9, st, r[WNDRET_BOX_RIGHT] - 10 - 14, y, 0, 4);
+						int	effectX = r[WNDRET_BOX_RIGHT] - 10 - 14 - 4 - (st.Length - 1) * 5;
+						apdat_.resCom_.DrawSeb(g, effectX, y + 4, AppData.RESCOM_SEB_BUILD_EFFECT, AppData.ClampMax(frame_ * 2, apdat_.resCom_.seb[AppData.RESCOM_SEB_BUILD_EFFECT].GetMaxFrame() - 1));
+						apdat_.DrawNumImage(g, AppData.RESCOM_SEB_NUM9, st, r[WNDRET_BOX_RIGHT] - 10 - 14, y, 0, Graphics.ALIGN_RIGHT);
 					}
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 					g.DrawString("位", r[WNDRET_BOX_RIGHT] - 10, y, Graphics.ALIGN_RIGHT);
@@ -257,8 +257,8 @@ namespace form
 				if (apdat_.save_.lngs[AppData.SAVEL_MONEY] < investData.cost_ || investData.state_ == InvestData.STATE_DEVELOP || investData.state_ == InvestData.STATE_EXECUTE) {
 					g.SetColor(Graphics.GetColorOfRGB(128, 128, 128));
 				}
-				int[] yy = DrawCommand(g, "投資をする", 120, y, Graphics.ALIGN_CENTRAL, true, 10, true);
-				GameView.AddTouch(g, MyFormBase.TOUCH_OK, yy[0], yy[1], yy[2], yy[3]);
+				int[] rr = DrawCommand(g, "投資をする", 120, y, Graphics.ALIGN_CENTRAL, true, 10, true);
+				GameView.AddTouch(g, MyFormBase.TOUCH_OK, rr[0], rr[1], rr[2], rr[3]);
 			}
 			else if (type_ == TYPE_UPKEEP) {
 				int flag = WNDFLAG_BOX;

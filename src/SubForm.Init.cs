@@ -26,18 +26,18 @@ namespace form{
 			SetSoftLabel(topName2,	lowName2,	null,	null);
 			if(type_	==	TYPE_MAIN_MENU){
 				menus_	=	null;
-				AddMenu(MENU_BUILD,	1);
-				AddMenu(MENU_CUSTOMER,	1);
+				AddMenu(MENU_BUILD,	MENUSTATE_ENABLE);
+				AddMenu(MENU_CUSTOMER,	MENUSTATE_ENABLE);
 				if(BitUtil.Check(apdat_.save_.ints[AppData.SAVEI_FLAG],	AppData.FLAG_MERCHANT)){
-					AddMenu(MENU_PURCHASE,	1);
+					AddMenu(MENU_PURCHASE,	MENUSTATE_ENABLE);
 				}
 				if(BitUtil.Check(apdat_.save_.ints[AppData.SAVEI_FLAG],	AppData.FLAG_INVEST)){
-					AddMenu(MENU_INVEST,	1);
+					AddMenu(MENU_INVEST,	MENUSTATE_ENABLE);
 				}
-				AddMenu(MENU_INFO,	1);
-				AddMenu(MENU_SYSTEM,	1);
-				AddMenu(MENU_EFFORT,	1);
-				AddMenu(MENU_VIDEO,	1);
+				AddMenu(MENU_INFO,	MENUSTATE_ENABLE);
+				AddMenu(MENU_SYSTEM,	MENUSTATE_ENABLE);
+				AddMenu(MENU_EFFORT,	MENUSTATE_ENABLE);
+				AddMenu(MENU_VIDEO,	MENUSTATE_ENABLE);
 				formTime++;
 				if(formTime	==	2)
 				if(apdat_.save_.ints[AppData.SAVEI_EFFORT_YINDAO]	==	0)
@@ -46,17 +46,17 @@ namespace form{
 					effortTalkThread.Start();
 				}
 			}	else	if(type_	==	TYPE_SYSTEM_MENU){
-				AddMenu(MENU_SAVE,	1);
-				AddMenu(MENU_CONFIG,	1);
-				AddMenu(MENU_TUTORIAL,	1);
-				AddMenu(MENU_RANKING,	1);
-				AddMenu(MENU_EXIT,	1);
+				AddMenu(MENU_SAVE,	MENUSTATE_ENABLE);
+				AddMenu(MENU_CONFIG,	MENUSTATE_ENABLE);
+				AddMenu(MENU_TUTORIAL,	MENUSTATE_ENABLE);
+				AddMenu(MENU_RANKING,	MENUSTATE_ENABLE);
+				AddMenu(MENU_EXIT,	MENUSTATE_ENABLE);
 			}	else	if(type_	==	TYPE_INFO_MENU){
-				AddMenu(MENU_FACILITY_LIST,	1);
-				AddMenu(MENU_HOTEL_INFO,	1);
-				AddMenu(MENU_DICTIONARY,	1);
+				AddMenu(MENU_FACILITY_LIST,	MENUSTATE_ENABLE);
+				AddMenu(MENU_HOTEL_INFO,	MENUSTATE_ENABLE);
+				AddMenu(MENU_DICTIONARY,	MENUSTATE_ENABLE);
 				if(BitUtil.Check(apdat_.save_.ints[AppData.SAVEI_FLAG],	AppData.FLAG_GUIDEBOOK)){
-					AddMenu(MENU_GUIDEBOOK,	1);
+					AddMenu(MENU_GUIDEBOOK,	MENUSTATE_ENABLE);
 				}
 			}	else	if(type_	==	TYPE_MANUAL){
 				textLay_	=	new	TextLayout();
@@ -131,15 +131,15 @@ namespace form{
 				resEvents_	=	new	ResourceManager[EVENT_END];
 				SetEvent(0);
 			}	else	if(type_	==	TYPE_SAVE_MENU){
-				AddMenu(MENU_CONTINUE,	1);
-				AddMenu(MENU_NEWGAME,	1);
-				AddMenu(MENU_DELETE,	1);
+				AddMenu(MENU_CONTINUE,	MENUSTATE_ENABLE);
+				AddMenu(MENU_NEWGAME,	MENUSTATE_ENABLE);
+				AddMenu(MENU_DELETE,	MENUSTATE_ENABLE);
 			}
 			//建設メニュー
 			if(type_	==	TYPE_BUILD){
-				Vector[]	actionVec	=	new	Vector[BCATEGORY_END];
-				for(int	i	=	0;	i	<	actionVec.Length;	i++){
-					actionVec[i]	=	new	Vector();
+				Vector[]	categoryVecs	=	new	Vector[BCATEGORY_END];
+				for(int	i	=	0;	i	<	categoryVecs.Length;	i++){
+					categoryVecs[i]	=	new	Vector();
 				}
 				for(int	i	=	0;	i	<	apdat_.chipModels_.Length;	i++){
 					if(apdat_.chipModels_[i]	==	null	||	apdat_.chipModels_[i].state_	!=	ChipModel.STATE_FINDED){
@@ -150,10 +150,10 @@ namespace form{
 						continue;
 					}
 					int	category	=	AppData.ClampMin(model.category_,	0);
-					actionVec[category].AddElement(new	JInteger(i));
+					categoryVecs[category].AddElement(new	JInteger(i));
 				}
-				for(int	j	=	0;	j	<	actionVec.Length;	j++){
-					ary	=	actionVec[j];
+				for(int	j	=	0;	j	<	categoryVecs.Length;	j++){
+					ary	=	categoryVecs[j];
 					for(int	i	=	0;	i	<	ary.Size()	-	1;	i++)
 					for(int	l	=	ary.Size()	-	1;	l	>	i;	l--)
 							if(apdat_.chipModels_[((JInteger)ary.ElementAt(l	-	1)).IntValue()].sort_	>	apdat_.chipModels_[((JInteger)ary.ElementAt(l)).IntValue()].sort_){
@@ -164,14 +164,14 @@ namespace form{
 				
 				}
 				buildList_	=	new	int[BCATEGORY_END][][];
-				for(int	l	=	0;	l	<	actionVec.Length;	l++){
+				for(int	l	=	0;	l	<	categoryVecs.Length;	l++){
 					int	addCnt	=	0;
 					if(l	==	0){
 						addCnt	=	1;
 					}
-					buildList_[l]	=	new	int[actionVec[l].Size()	+	addCnt][];
-					for(int	i	=	0;	i	<	actionVec[l].Size();	i++){
-						int	index	=	((JInteger)actionVec[l].ElementAt(i)).IntValue();
+					buildList_[l]	=	new	int[categoryVecs[l].Size()	+	addCnt][];
+					for(int	i	=	0;	i	<	categoryVecs[l].Size();	i++){
+						int	index	=	((JInteger)categoryVecs[l].ElementAt(i)).IntValue();
 						buildList_[l][i	+	addCnt]	=	new	int[]{apdat_.haveChipModels_[index],	index};
 					}
 				}
@@ -397,25 +397,25 @@ namespace form{
 						{
 							list1_[1]	=	value;
 						}	else	{
-							int	chipZoneEnd	=	useEffect[0];
-							if(chipZoneEnd	<	1000){
-								value	=	AppData.ClampMax(value,	ChipModel.AFFINITY_MAX	-	chipModel_.customerZoneAffinity_[chipZoneEnd]);
+							int	effectCode	=	useEffect[0];
+							if(effectCode	<	1000){
+								value	=	AppData.ClampMax(value,	ChipModel.AFFINITY_MAX	-	chipModel_.customerZoneAffinity_[effectCode]);
 								if(value	==	0){
 									continue;
 								}
-								int	newValue	=	chipModel_.customerZoneAffinity_[chipZoneEnd]	+	value;
-								if(chipModel_.customerZoneAffinity_[chipZoneEnd]	/	ChipModel.AFFINITY_UNIT	==	newValue	/	ChipModel.AFFINITY_UNIT	){
-									chipModel_.customerZoneAffinity_[chipZoneEnd]	=	newValue;
+								int	newValue	=	chipModel_.customerZoneAffinity_[effectCode]	+	value;
+								if(chipModel_.customerZoneAffinity_[effectCode]	/	ChipModel.AFFINITY_UNIT	==	newValue	/	ChipModel.AFFINITY_UNIT	){
+									chipModel_.customerZoneAffinity_[effectCode]	=	newValue;
 								}	else{
-									affinityVec.AddElement(new	int[]{chipZoneEnd	%	1000,	value});
+									affinityVec.AddElement(new	int[]{effectCode	%	1000,	value});
 								}
-							}	else if(chipZoneEnd	<	2000){
-								value	=	AppData.ClampMax(value,	EfficacyData.RANK_MAX	-	chipModel_.efficacies_[(chipZoneEnd	%	1000)]);
-								if(value	==	0	&&	apdat_.efficacyData_[(chipZoneEnd	%	1000)].state_	!=	EfficacyData.STATE_UNFINDED){
+							}	else if(effectCode	<	2000){
+								value	=	AppData.ClampMax(value,	EfficacyData.RANK_MAX	-	chipModel_.efficacies_[(effectCode	%	1000)]);
+								if(value	==	0	&&	apdat_.efficacyData_[(effectCode	%	1000)].state_	!=	EfficacyData.STATE_UNFINDED){
 									continue;
 								}
-								efficacyVec.AddElement(new	int[]{chipZoneEnd	%	1000,	value});
-							}	else if(chipZoneEnd	<	3000){
+								efficacyVec.AddElement(new	int[]{effectCode	%	1000,	value});
+							}	else if(effectCode	<	3000){
 								spMood	=	value;
 							}
 						}
@@ -706,11 +706,11 @@ namespace form{
 				value2_	=	value1_;
 				frame_	=	value1_	*	DICTIONARY_SPEED;
 			}	else	if(type_	==	TYPE_SORT_MENU){
-				AddMenu(MENU_SORT_POPULARITY,	1);
-				AddMenu(MENU_SORT_MOOD,	1);
-				AddMenu(MENU_SORT_CHARGE,	1);
-				AddMenu(MENU_SORT_VISITOR,	1);
-				AddMenu(MENU_SORT_PROFIT,	1);
+				AddMenu(MENU_SORT_POPULARITY,	MENUSTATE_ENABLE);
+				AddMenu(MENU_SORT_MOOD,	MENUSTATE_ENABLE);
+				AddMenu(MENU_SORT_CHARGE,	MENUSTATE_ENABLE);
+				AddMenu(MENU_SORT_VISITOR,	MENUSTATE_ENABLE);
+				AddMenu(MENU_SORT_PROFIT,	MENUSTATE_ENABLE);
 				x_	=	0;
 				y_	=	view_.GetGameHeight()	-	(menus_.Length	*	25	+	3)	-	14;
 				list2_	=	new	int[5];

@@ -91,7 +91,7 @@ public partial class SubForm : MyFormBase
 			const int X = 81;
 			if (FrameMenu() is int[] sel) {
 				int id = sel[0];
-				int tutorial = sel[1];
+				int state = sel[1];
 				if (id == MENU_BUILD) {
 					// かんり
 					Push(new SubForm(TYPE_BUILD));
@@ -128,7 +128,7 @@ public partial class SubForm : MyFormBase
 			// メニューフレーム
 			if (FrameMenu() is int[] sel) {
 				int id = sel[0];
-				int tutorial = sel[1];
+				int state = sel[1];
 				if (id == MENU_HOTEL_INFO) {
 					// ホテル
 					Push(new SubForm(TYPE_HOTEL_INFO));
@@ -138,7 +138,7 @@ public partial class SubForm : MyFormBase
 					Push(new SubForm(TYPE_LODGING_GROUP_LIST));
 				} else if (id == MENU_GUIDEBOOK) {
 					// がいどぶっく
-					if (tutorial == 0)
+					if (state == MENUSTATE_DISABLE)
 					return Push(MakeDialog("エントリーしていません"));
 					Push(new SubForm(TYPE_GUIDEBOOK_LIST));
 				} else if (id == MENU_DICTIONARY) {
@@ -167,7 +167,7 @@ public partial class SubForm : MyFormBase
 			// メニューフレーム
 			if (FrameMenu() is int[] sel) {
 				int id = sel[0];
-				int tutorial = sel[1];
+				int state = sel[1];
 				if (id == MENU_SAVE) {
 					// ほぞん
 					Push(new SubForm(TYPE_SAVE));
@@ -213,7 +213,7 @@ public partial class SubForm : MyFormBase
 			}
 			if (FrameMenu() is int[] sel) {
 				int id = sel[0];
-				int tutorial = sel[1];
+				int state = sel[1];
 				if (id == MENU_CONTINUE) {
 					result_ = 0;
 					return Pop();
@@ -299,31 +299,31 @@ public partial class SubForm : MyFormBase
 			}
 		} else if (type_ == TYPE_VIDEO) {
 			if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_CENTER)) {
-				SetTouchValue(786432, 0);
+				SetTouchValue(FormConfig.TYPE_VIDEO_END_GOT, 0);
 				return false;
 			}
 		} else if (type_ == TYPE_VIDEO_END) {
 			if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_CENTER)) {
-				SetTouchValue(851968, 0);
+				SetTouchValue(FormConfig.TYPE_VIDEO_END_TORETURN, 0);
 				return false;
 			}
 		} else if (type_ == TYPE_SHUOMING) {
 			if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_CENTER)) {
-				SetTouchValue(1048576, 0);
+				SetTouchValue(Form60011.TYPE_BACK, 0);
 				return false;
 			}
 		} else if (type_ == TYPE_EFFORT) {
 			if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_CENTER)) {
 				for (int i = 0; i < GameForm.effortSave.Length; i++) {
 					if (GameForm.effortSave[i] == 1) {
-						SetTouchValue(917504, i);
+						SetTouchValue(FormConfig.TYPE_EFFORT_GET, i);
 						return false;
 					}
 				}
 			}
 		} else if (type_ == TYPE_EFFORT_END) {
 			if (canvas_.CheckKeyRepeat((int)CheckKey.KEY_CENTER)) {
-				SetTouchValue(1114112, 0);
+				SetTouchValue(FormConfig.TYPE_EFFORT_END_BACK, 0);
 				return false;
 			}
 		} else if (type_ == TYPE_CONFIG) {

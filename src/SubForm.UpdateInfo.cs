@@ -235,7 +235,7 @@ namespace form
                     if (list1_[select_] != -1)
                     {
                         int find = AppData.SearchInteger(apdat_.customerSlot_, list1_[select_]);
-                        if ((object)chara_ != (object)apdat_.characters_[list1_[select_]] && find != -1)
+                        if (chara_ != apdat_.characters_[list1_[select_]] && find != -1)
                         {
                             return Push(MakeDialog("既に設定されています"));
                         }
@@ -352,7 +352,7 @@ namespace form
                             }
                         }
 
-                        SubForm returnData = apdat_.ExecuteScript(itemData.purchaseScript_, true, (string)null, (int[])null, 0);
+                        SubForm returnData = apdat_.ExecuteScript(itemData.purchaseScript_, true, null, null, 0);
 
                         if (ary1_.Size() != 0)
                         {
@@ -417,20 +417,20 @@ namespace form
                 {
                     if (list1_.Length > 0)
                     {
-                        int investConut = 0;
+                        int investCount = 0;
                         for (int i = 0; i < list1_.Length; i++)
                         {
                             InvestData investData = apdat_.investData_[list1_[i]];
                             if (investData.state_ == InvestData.STATE_DEVELOP || investData.state_ == InvestData.STATE_EXECUTE)
                             {
-                                investConut++;
+                                investCount++;
                             }
                         }
 
                         InvestData target = apdat_.investData_[list1_[select_]];
                         if (target.state_ == InvestData.STATE_FINDED)
                         {
-                            if (investConut >= 3)
+                            if (investCount >= 3)
                             {
                                 return Push(MakeDialog("すでに三つ投資しています"));
                             }
@@ -893,10 +893,10 @@ namespace form
 
                     ary2_ = new Vector();
                     int w = 0;
-                    int type = 4;
+                    int xStep = 4;
                     for (int y = -14; y >= -180; y -= 6)
                     {
-                        for (int x = 18; x < 200; x += type)
+                        for (int x = 18; x < 200; x += xStep)
                         {
                             ary2_.AddElement(new int[]
                             {
@@ -908,7 +908,7 @@ namespace form
                         }
 
                         w = (w + 8) % 20;
-                        type += 3;
+                        xStep += 3;
                     }
                 }
 
@@ -1149,10 +1149,10 @@ namespace form
 
             else if (type_ == TYPE_SORT_MENU)
             {
-                int[] rect = FrameMenu();
-                if (rect != null)
+                int[] sel = FrameMenu();
+                if (sel != null)
                 {
-                    int menu = rect[0];
+                    int menu = sel[0];
                     int sortType = 0;
                     if (menu == MENU_SORT_POPULARITY)
                     {

@@ -508,12 +508,12 @@ namespace form
 		/// </summary>
 		internal static int[] CONFIG_VALUES =
 		{
-			393216,
-			458752,
-			524288,
-			589824,
-			655360,
-			720896
+			FormConfig.TYPE_OPTIONS_QUALITY,
+			FormConfig.TYPE_OPTIONS_GAME_SPEED,
+			FormConfig.TYPE_OPTIONS_BGM,
+			FormConfig.TYPE_OPTIONS_SE,
+			FormConfig.TYPE_OPTIONS_CURRENCY,
+			FormConfig.TYPE_OPTIONS_ORIENTATION_LOCK
 		};
 		/// <summary>
 		/// True only for the first two entries, display quality and speed.
@@ -631,8 +631,7 @@ namespace form
 		/// </summary>
 		public static SubForm MakeDialog(string text)
 		{
-			SubForm form = MakeDialog(text, string.Empty);
-			return form;
+			return MakeDialog(text, string.Empty);
 		}
 
 		public static SubForm MakeDialog(string text, string buttons, int defaultSelect)
@@ -647,7 +646,7 @@ namespace form
 		{
 			// Builds an ordinary yes/no dialog first, then replaces its type. Setting the type
 			// before this call would be undone, since `MakeDialog` writes `TYPE_DIALOG`.
-			SubForm form = MakeDialog(text, "はい\tいいえ");
+			SubForm form = MakeDialog(text, BUTTONSTR_HAI_IIE);
 			form.type_ = SubForm.TYPE_NO_MYMENU;
 			return form;
 		}
