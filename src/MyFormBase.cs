@@ -200,8 +200,7 @@ public partial class MyFormBase : FormBase
 
     internal bool Active()
     {
-        FormManager formMan = FormManager.GetInstance();
-        return this == formMan.GetTopForm() && app_.Focus();
+        return this == FormManager.GetInstance().GetTopForm() && app_.Focus();
     }
 
     // ---- menu ---
@@ -408,7 +407,7 @@ public partial class MyFormBase : FormBase
 
     private void ClickEffortReward(int value){
 		Pop();
-		apdat_.save_.ints[40+value]=2;
+		apdat_.save_.ints[AppData.SAVEI_EFFORT_TUBO+value]=2;
 		GetEffortBuildReward(value);
 		apdat_.SaveGame();
     }
@@ -475,9 +474,9 @@ public partial class MyFormBase : FormBase
 		if (itemID< 0) {
 			apdat_.AddMoney (20000);
 		} else {
-			data.ItemData miss = apdat_.itemData_[itemID];
-			if (miss.category_ == data.CategoryData.ID_ITEM) {
-				apdat_.stock_ [miss.id_]++;
+			data.ItemData item = apdat_.itemData_[itemID];
+			if (item.category_ == data.CategoryData.ID_ITEM) {
+				apdat_.stock_ [item.id_]++;
             }
 		}
 
@@ -486,17 +485,17 @@ public partial class MyFormBase : FormBase
 	private void GetEffortReward(int itemID){
 		AppData.effortRewardStringNum = itemID;
 		apdat_.AddMoney (effortMoneyReward [itemID]*100);
-		data.ItemData miss1 = apdat_.itemData_[effortRewardItem [itemID,0]];
-		if (miss1.category_ == data.CategoryData.ID_ITEM) {
+		data.ItemData item1 = apdat_.itemData_[effortRewardItem [itemID,0]];
+		if (item1.category_ == data.CategoryData.ID_ITEM) {
 			for(int i=0;i<effortRewardNum[itemID];i++){
-				apdat_.stock_ [miss1.id_]++;
+				apdat_.stock_ [item1.id_]++;
 			}
 		}
 		if (effortRewardItem [itemID,1] > 0) {
-			data.ItemData miss2 = apdat_.itemData_[effortRewardItem [itemID,1]];
-			if (miss2.category_ == data.CategoryData.ID_ITEM) {
+			data.ItemData item2 = apdat_.itemData_[effortRewardItem [itemID,1]];
+			if (item2.category_ == data.CategoryData.ID_ITEM) {
 				for(int i=0;i<effortRewardNum[itemID];i++){
-					apdat_.stock_ [miss2.id_]++;
+					apdat_.stock_ [item2.id_]++;
 				}
 			}
 		}

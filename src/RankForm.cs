@@ -66,7 +66,6 @@ public class RankForm : MyFormBase
                 continue;
             }
 
-            Character c = apdat_.characters_[i];
             choice.AddElement(new JInteger(i));
         }
         chara_ = -1;
@@ -93,9 +92,9 @@ public class RankForm : MyFormBase
         switch (state_) {
         case STATE_TOP:
 
-            if (canvas_.CheckKeyRepeat(0x10000)) {
+            if (canvas_.CheckKeyRepeat(Canvas.LEFT)) {
                 page_ = (page_ - 1 + 2) % 2;
-            } else if (canvas_.CheckKeyRepeat(0x40000)) {
+            } else if (canvas_.CheckKeyRepeat(Canvas.RIGHT)) {
                 page_ = (page_ + 1) % 2;
             }
             else if (apdat_.IsPushSoftLabel(AppData.SOFT_MODORU)) {

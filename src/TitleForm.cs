@@ -96,8 +96,7 @@ namespace form
                 }
                 if (apdat_.characters_[i].Check(data.Character.FLAG_CUSTOMER) && !apdat_.characters_[i].Check(data.Character.FLAG_SPECIAL))
                 {
-                    data.Character gr = apdat_.characters_[i];
-                    if (gr.gender_ == norenType_)
+                    if (apdat_.characters_[i].gender_ == norenType_)
                     {
                         v.AddElement(new java.lang.JInteger(i));
                     }
@@ -105,7 +104,6 @@ namespace form
             }
             humans_ = new Vector();
             int x = 55 + main.AppData.Random(5);
-            int num_ = 0;
             while (x < 150 && v.Size() > 0)
             {
                 int idx_ = main.AppData.Random(v.Size());
@@ -114,7 +112,6 @@ namespace form
                 humans_.AddElement(new int[] { charaId, x, y, -1, 0 });
                 v.RemoveElementAt(idx_);
                 x = x + 10 + main.AppData.Random(20);
-                num_++;
             }
             for (int i = 0; i < humans_.Size() - 1; i++)
             {
@@ -144,8 +141,7 @@ namespace form
         }
         public override bool Update()
         {
-            bool ret = _update();
-            return ret;
+            return _update();
         }
         public bool _update()
         {
@@ -163,11 +159,11 @@ namespace form
             if (state_ == STATE_MENU)
             {
                 apdat_.resCom_.seb[main.AppData.RESCOM_SEB_FINGER_L].Frame();
-                if (canvas_.CheckKeyRepeat(131072))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_UP))
                 {
                     selMenu_ = (selMenu_ - 1 + MENU_END) % MENU_END;
                 }
-                if (canvas_.CheckKeyRepeat(524288))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_DOWN))
                 {
                     selMenu_ = (selMenu_ + 1 + MENU_END) % MENU_END;
                 }
@@ -201,7 +197,7 @@ namespace form
                     Canvas.OpenBrowser(GameDefines.URL_SITE);
                     return true;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(main.AppData.PAD_SELECT))
                 {
                     if (selMenu_ == MENU_START)
                     {
@@ -226,19 +222,19 @@ namespace form
             {
                 apdat_.resCom_.seb[main.AppData.RESCOM_SEB_FINGER_L].Frame();
                 int num_ = 2;
-                if (canvas_.CheckKeyRepeat(65536))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_LEFT))
                 {
                     selectSave_ = (selectSave_ - 1 + num_) % num_;
                 }
-                if (canvas_.CheckKeyRepeat(262144))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_RIGHT))
                 {
                     selectSave_ = (selectSave_ + 1 + num_) % num_;
                 }
-                if (canvas_.CheckKeyRepeat(131072))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_UP))
                 {
                     selectSaveType_ = (selectSaveType_ - 1 + 2) % 2;
                 }
-                if (canvas_.CheckKeyRepeat(524288))
+                if (canvas_.CheckKeyRepeat(MyForm.KEY_DOWN))
                 {
                     selectSaveType_ = (selectSaveType_ + 1 + 2) % 2;
                 }
@@ -271,7 +267,7 @@ namespace form
                     dialog_ = null;
                     return false;
                 }
-                if (canvas_.CheckKeyPulse(1048576))
+                if (canvas_.CheckKeyPulse(main.AppData.PAD_SELECT))
                 {
                     if (apdat_.sysSave_.ints[(selectSaveType_ == 0 ? main.AppData.SYSSAVEI_AUTO1_DATE : main.AppData.SYSSAVEI_SAVE1_DATE) + selectSave_] != -1)
                     {
@@ -306,7 +302,7 @@ namespace form
             {
                 try
                 {
-                    canvas_.SetSoftLabel(string.Empty, string.Empty, (string)null, (string)null);
+                    canvas_.SetSoftLabel(string.Empty, string.Empty, null, null);
                     canvas_.UpdateSoftLabel();
                     apdat_.LoadGame(selectSave_, selectSaveType_ == 0);
                     apdat_.frmGame_ = new GameForm();
@@ -421,7 +417,6 @@ namespace form
                     int menuadd = 22;
                     for (int i = 0; i < title.Length; i++)
                     {
-                        int linky = 137;
                         g.SetColor(Graphics.GetColorOfRGB(51, 35, 18));
                         g.DrawString(title[i], menux + 30, view_.GetGameHeight() - 90 + menuadd * i + 4, 2);
                         if (state_ == STATE_MENU && i == selMenu_)
@@ -487,7 +482,7 @@ namespace form
                                 g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
                                 g.FillRect(x + 7 + width / 2 - 36 - 5, memy + 15 - 1, 82, 14);
                             }
-                            surface.GameView.AddTouch(g, 3, 0, memy - 5, 240, height + 10, 131072 | i);
+                            surface.GameView.AddTouch(g, 3, 0, memy - 5, 240, height + 10, TOUCH_COMMAND | i);
                             apdat_.resCom_.DrawSeb(g, x + 10, memy + 15, main.AppData.RESCOM_SEB_SAVELOAD, 0);
                             g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
                             g.DrawString("\u7a7a\u304d\u30b9\u30ed\u30c3\u30c8", x + 7 + width / 2, memy + 15, 2);
@@ -503,7 +498,7 @@ namespace form
                                 g.SetColor(Graphics.GetColorOfRGB(200, 200, 255));
                                 g.FillRect(x + 7 + 90 - 42 - 5, memy + 7 - 1, 94, 14);
                             }
-                            surface.GameView.AddTouch(g, 3, 0, memy - 5, 240, height + 10, 131072 | i);
+                            surface.GameView.AddTouch(g, 3, 0, memy - 5, 240, height + 10, TOUCH_COMMAND | i);
                             apdat_.resCom_.DrawSeb(g, x + 10, memy + 6, main.AppData.RESCOM_SEB_SAVELOAD, i == 0 ? 1 : 0);
                             g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
                             g.DrawString(apdat_.sysSave_.strs[(i == 0 ? main.AppData.SYSSAVES_AUTO1_NAME : main.AppData.SYSSAVES_SAVE1_NAME) + selectSave_], x + 7 + 90, memy + 7, 2);
@@ -569,7 +564,7 @@ namespace form
             {
                 case 196608:
                     return selMenu_;
-                case 131072:
+                case TOUCH_COMMAND:
                     return selectSaveType_;
             }
             return base.GetTouchValue(type, index);
@@ -582,7 +577,7 @@ namespace form
                 case 196608:
                     selMenu_ = value;
                     break;
-                case 131072:
+                case TOUCH_COMMAND:
                     selectSaveType_ = value;
                     break;
                 default:
