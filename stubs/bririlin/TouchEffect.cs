@@ -8,21 +8,12 @@ namespace bririlin.unity.surface
 		public const int ID_BUTTON = 2;
 		public const int ID_BUILDTAB = 3;
 
-		public int id_;
-		public int x_, y_;
-		public int tex_;
-		public TouchComponent component_;
 		/** 効果の対象 (人なら Human、マスなら {x, y, 建物番号}) */
 		public object arg_;
 		public float vx_;
 
 		public TouchEffect(int id, int x, int y, int tex, TouchComponent component)
 		{
-			id_ = id;
-			x_ = x;
-			y_ = y;
-			tex_ = tex;
-			component_ = component;
 		}
 	}
 }

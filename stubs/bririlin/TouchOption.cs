@@ -1,11 +1,9 @@
-// Stand-in for the framework's touch-area options: flag bits, drag steps, extra values.
+// Stand-in for the framework's touch-area options: flag bits (the drag steps and extra values are not kept).
 namespace bririlin.unity.surface
 {
 	public class TouchOption
 	{
 		public int flag_;
-		public int dragX_, dragY_;
-		public int[] values_;
 
 		public static TouchOption Create(int flag)
 		{
@@ -14,13 +12,13 @@ namespace bririlin.unity.surface
 
 		public static TouchOption Create(int[] values)
 		{
-			return new TouchOption { values_ = values };
+			return new TouchOption();
 		}
 
 		/** ドラッグを受ける (x, y の刻み) */
 		public static TouchOption Drag(int dx, int dy)
 		{
-			return new TouchOption { dragX_ = dx, dragY_ = dy };
+			return new TouchOption();
 		}
 
 		public TouchOption Flag(int flag)

@@ -12,8 +12,7 @@ namespace java.lang
 
 		public long FreeMemory()
 		{
-			System.GCMemoryInfo info = System.GC.GetGCMemoryInfo();
-			return info.TotalAvailableMemoryBytes - System.GC.GetTotalMemory(false);
+			return System.GC.GetGCMemoryInfo().TotalAvailableMemoryBytes - System.GC.GetTotalMemory(false);
 		}
 	}
 }
