@@ -1,5 +1,6 @@
 // Tests of SubForm._draw: each screen kind it draws, opened the way the program opens it, as seen on the host's screen.
 using System.Text.RegularExpressions;
+using bririlin.unity.surface;
 using form;
 using main;
 using surface;
@@ -155,7 +156,7 @@ public class DrawTests : GameTest
 		int bgm = ad.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL];
 		Assert.True(bgm < 5);
 		// 値の右半分は一つ上の値。スピードは開放されるまで変えられない
-		TapValue(0x80000 | (bgm + 1));
+		TapValue(FormConfig.TYPE_OPTIONS_BGM | (bgm + 1));
 		Assert.Equal(bgm + 1, ad.sysSave_.ints[AppData.SYSSAVEI_BGM_LEVEL]);
 		Assert.DoesNotMatch(@"value=0x7000", Screen());
 	}
@@ -214,10 +215,10 @@ public class DrawTests : GameTest
 		string s = Screen();
 		Assert.Equal(SubForm.TYPE_BUILD, Top().type_);
 		foreach (string tab in new[] { "環境", "工房", "観光" }) Assert.NotNull(Line(s, tab));
-		Assert.True(HasTouch(s, 0x50001) && HasTouch(s, 0x50002) && HasTouch(s, GameView.KEYID_LEFT) && HasTouch(s, GameView.KEYID_RIGHT));
+		Assert.True(HasTouch(s, TouchComponent.TYPE_BUILDTAB | 1) && HasTouch(s, TouchComponent.TYPE_BUILDTAB | 2) && HasTouch(s, GameView.KEYID_LEFT) && HasTouch(s, GameView.KEYID_RIGHT));
 		Assert.NotNull(Line(s, "撤去"));
 		// 観光のタブ: その種類の見つかった施設と値段
-		TapValue(0x50002);
+		TapValue(TouchComponent.TYPE_BUILDTAB | 2);
 		s = Screen();
 		Assert.Null(Line(s, "撤去"));
 		foreach (data.ChipModel m in ad.chipModels_) {

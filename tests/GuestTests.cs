@@ -292,12 +292,12 @@ public class GuestTests : GameTest
 		Ints[AppData.SAVEI_WEEK] = 0;
 		Ints[AppData.SAVEI_TIME] = 86400 - 10;
 		Game.ProgressTime(30, 0);
-		Assert.Equal(new[] { 0, 3, 1, 20 }, new[] { Ints[0], Ints[1], Ints[2], Ints[3] });
+		Assert.Equal(new[] { 0, 3, 1, 20 }, new[] { Ints[AppData.SAVEI_YEAR], Ints[AppData.SAVEI_MONTH], Ints[AppData.SAVEI_WEEK], Ints[AppData.SAVEI_TIME] });
 		Assert.Equal(700, Ap.recordReports_[AppData.REPORTTERM_MONTH][AppData.REPORTTYPE_IN][AppData.REPORT_ETC]);
 		Ints[AppData.SAVEI_MONTH] = 11;
 		Ints[AppData.SAVEI_WEEK] = 3;
 		Game.ProgressTime(86400, 0);
-		Assert.Equal(new[] { 1, 0, 0, 20 }, new[] { Ints[0], Ints[1], Ints[2], Ints[3] });
+		Assert.Equal(new[] { 1, 0, 0, 20 }, new[] { Ints[AppData.SAVEI_YEAR], Ints[AppData.SAVEI_MONTH], Ints[AppData.SAVEI_WEEK], Ints[AppData.SAVEI_TIME] });
 		Assert.Equal(0, Ap.recordReports_[AppData.REPORTTERM_MONTH][AppData.REPORTTYPE_IN][AppData.REPORT_ETC]);
 		Assert.Equal(0, Ap.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_IN][AppData.REPORT_ETC]);
 		int[] log = (int[])Ap.lodgingLog_.FirstElement();

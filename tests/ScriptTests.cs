@@ -232,7 +232,7 @@ public class ScriptTests : GameTest
 		while (Top() is SubForm && ((SubForm)Top()).type_ == SubForm.TYPE_TALK) Run("frames 20", "key select");
 		Run("key soft2", "frames 2");
 		Assert.Same(Ad.frmGame_, Top());
-		GuideBookData gb = Ad.guideBookData_[0];
+		GuideBookData gb = Ad.guideBookData_[GuideBookData.ID_CHOUNAI];
 		gb.votes_.AddElement(new object[]{ "よい宿", new int[]{ 5, 40 } });
 		gb.passageMonth_ = gb.publishInterval_ - 1;
 		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;		// 発売日 (正午) の手前
@@ -334,8 +334,8 @@ public class ScriptTests : GameTest
 		Ad.save_.ints[AppData.SAVEI_FLAG] |= AppData.FLAG_GUIDEBOOK | AppData.FLAG_EXPL_GUIDEBOOK;
 		Ad.ExecuteScript(new int[][] { new int[]{21, 0}, new int[]{22, 0}, new int[]{21, 2}, new int[]{22, 2} });
 		GuideBookData special = Ad.guideBookData_[2];		// 名湯百選: 特別な本、手でエントリーした町内ガイドと並ぶ
-		Assert.True(Ad.guideBookData_[0].entry_);
-		Assert.Equal(0, Ad.GetManualEntryGuideBook());
+		Assert.True(Ad.guideBookData_[GuideBookData.ID_CHOUNAI].entry_);
+		Assert.Equal(GuideBookData.ID_CHOUNAI, Ad.GetManualEntryGuideBook());
 		special.votes_.AddElement(new object[]{ "よい湯", new int[]{ 5, 99 } });
 		special.passageMonth_ = special.publishInterval_ - 1;
 		Ad.save_.ints[AppData.SAVEI_WEEK] = 2;
@@ -343,7 +343,7 @@ public class ScriptTests : GameTest
 		Run("frames 100");
 		Assert.Contains("名湯百選　", Screen());
 		long money = Ad.save_.lngs[AppData.SAVEL_MONEY];
-		Assert.Equal(1, Ad.guideBookData_[0].passageMonth_);
+		Assert.Equal(1, Ad.guideBookData_[GuideBookData.ID_CHOUNAI].passageMonth_);
 		Assert.Equal(2, special.ranking_);
 		Run("key select", "frames 30");
 		Assert.Equal(money + 200000, Ad.save_.lngs[AppData.SAVEL_MONEY]);
